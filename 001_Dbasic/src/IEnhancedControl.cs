@@ -1,0 +1,13 @@
+namespace Dbasic
+{
+	/// <summary>
+	/// Exposes the property name an enhanced control reports.
+	/// </summary>
+	public interface IEnhancedControl
+	{
+		string propName
+		{
+			get;
+		}
+	}
+}

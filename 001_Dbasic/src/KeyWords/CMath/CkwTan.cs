@@ -1,0 +1,32 @@
+namespace Dbasic.KeyWords.CMath {
+    using System;
+    using Microsoft.Win32;
+    using System.Windows.Forms;
+    using System.Resources;
+    using Dbasic;
+    using Dbasic.KeyWords;
+    using Dbasic.Other;
+    using Dbasic.EnhancedControls;
+    /// <summary>
+    /// Summary description for CkwTan.
+    /// </summary>
+    public class CkwTan:CkeyWords {
+        public CkwTan(CRunner CRunner):base(CRunner) {
+        }
+        #region Method
+        /// <summary>
+        /// The argument is taken in radians. The result is returned as a string formatted with the
+        /// shared culture.
+        /// </summary>
+        public override  MethodReturn Method(Place place, ref Locals locals) {
+			//':',"(")
+            place.WordI ++;
+            RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+			place = RunReturn.place;
+            place.WordI ++;
+            double object1 = RunReturn.vDouble;
+			return new MethodReturn(place,System.Math.Tan(object1).ToString(Dbasic.CRunner.cul),0.0);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+namespace Dbasic.KeyWords.CMath;
+
+/// <summary>
+/// ROUND(x[, digits]) rounds to the given number of decimals, defaulting to 0. It uses banker's
+/// rounding, so ROUND(2.5) gives "2".
+/// </summary>
+public class CkwRound : CkeyWords
+
+{
+    public CkwRound(CRunner CRunner)
+        : base(CRunner)
+	{
+	}
+	
+	public override MethodReturn Method(Place place, ref Locals locals)
+	{
+		place.WordI = place.WordI + 1; // skip (
+		
+		RunReturn vResult = CRunner.RunCode(place, false, true, ref locals);
+		place = vResult.place;
+		double number1 = vResult.vDouble;
+		
+		int number2 = 0;
+		
+		if (CRunner.nextWord(false, ref place).Value == ",")
+		{
+			place.WordI = place.WordI + 1; // skip ,
+			vResult = new RunReturn();
+			
+			
+			vResult = CRunner.RunCode(place, false, true, ref locals);
+			place = vResult.place;
+			number2 = (int)vResult.vDouble;
+		}
+		
+		place.WordI = place.WordI + 1; // skip )
+		return new MethodReturn(place, Math.Round(number1, number2).ToString(CRunner.cul), 0.0);
+	}
+}//CkwRound

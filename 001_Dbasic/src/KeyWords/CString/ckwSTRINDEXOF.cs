@@ -1,0 +1,34 @@
+namespace Dbasic.KeyWords.CString;
+
+/// <summary>
+/// StrIndexOf(s, find, start) returns the zero-based position of find, searching from start, or -1
+/// if it is absent.
+/// </summary>
+public class CkwStrIndexOf : CkeyWords
+
+{
+	public CkwStrIndexOf(CRunner CRunner) : base(CRunner)
+	{
+	}
+	
+	public override MethodReturn Method(Place place, ref Locals locals)
+	{
+		place.WordI = place.WordI + 1; // skip (
+		RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
+		place = vResult.place;
+		string str1 = vResult.vString;
+		
+		place.WordI = place.WordI + 1; // skip ,
+		vResult = CRunner.RunCode(place, true, true, ref locals);
+		place = vResult.place;
+		place.WordI = place.WordI + 1; // skip ,
+		string str2 = vResult.vString;
+		
+		
+		vResult = CRunner.RunCode(place, false, true, ref locals);
+		place = vResult.place;
+		place.WordI = place.WordI + 1; // skip )
+		int startIndex = (int)vResult.vDouble;
+		return new MethodReturn(place, str1.IndexOf(str2, startIndex).ToString(CRunner.cul), 0.0);
+	}
+}//CkwStrIndexOf

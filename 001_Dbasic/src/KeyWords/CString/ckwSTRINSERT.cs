@@ -1,0 +1,34 @@
+namespace Dbasic.KeyWords.CString;
+
+/// <summary>
+/// StrInsert(s, i, t) inserts t at zero-based index i. i must be between 0 and the length of s.
+/// </summary>
+public class CkwStrInsert : CkeyWords
+
+{
+    public CkwStrInsert(CRunner CRunner)
+        : base(CRunner)
+	{
+	}
+	
+	public override MethodReturn Method(Place place, ref Locals locals)
+	{
+		place.WordI = place.WordI + 1; // skip (
+		RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
+		place = vResult.place;
+		string str1 = vResult.vString;
+		
+		place.WordI = place.WordI + 1; // skip ,
+		vResult = CRunner.RunCode(place, false, true, ref locals);
+		place = vResult.place;
+		place.WordI = place.WordI + 1; // skip ,
+		int idx = (int)vResult.vDouble;
+		
+		vResult = CRunner.RunCode(place, true, true, ref locals);
+		string str2;
+		place = vResult.place;
+		place.WordI = place.WordI + 1; // skip )
+		str2 = vResult.vString;
+		return new MethodReturn(place, str1.Insert(idx, str2), 0.0);
+	}
+}//CkwStrInsert

@@ -1,0 +1,284 @@
+using System;
+using Dbasic.Other;
+
+namespace Dbasic.KeyWords;
+
+/// <summary>
+/// Handles assignment to a local, a global, a whole array, or one element of an array with up to
+/// three indices.
+/// </summary>
+public class CkwLet : CkeyWords
+{
+
+    public CkwLet(CRunner CRunner)
+        : base(CRunner)
+	{
+	}
+	
+	public override MethodReturn Method(Place place, ref Locals locals)
+	{
+		var word = CRunner.nextWord(true, ref place);
+
+		var sName = word.Value;
+		string value;
+		var iKeyWord = word.KeyWord;
+
+		int arrayIndexCount = 0;
+		int arrayIndex1 = 0;
+		int arrayIndex2 = 0;
+		int arrayIndex3 = 0;
+
+		word = CRunner.nextWord(true, ref place);
+
+
+		// An opening parenthesis after the name means either a whole-array assignment "name() =
+		// ..." or an indexed element "name(i[,j[,k]]) = ...".
+		if (word.Value == "(")
+		{
+			if (CRunner.nextWord(false, ref place).Value == ")")
+			{
+				// Moves past ")" and "=" so the next word is the right-hand side.
+				place.WordI = place.WordI + 2; // do (), now do "="
+				if (CRunner.nextWord(false, ref place).KeyWord == 131) // This is the New keyword for arrays
+				{
+                    // The element type is taken from the array already stored under this name, so
+                    // the array must have been declared before "name() = New (...)".
+                    CRunner.globals.Arrays[(object)sName] = HandleArrayKeyword(ref place, ref locals, ((Array)CRunner.globals.Arrays[(object)sName]).GetType().GetElementType());
+				}
+				else
+				{
+					place = CRunner.RunCode(place, true, true, ref locals).place;
+                    // The right-hand side is expected to leave an array in returnObject, for
+                    // example the result of StrSplit.
+                    CRunner.globals.Arrays[(object)sName] = CRunner.returnObject;
+				}
+				return new MethodReturn(place);
+			}
+			// Each index is evaluated as a number and truncated to int, so 2.7 selects element 2.
+			arrayIndexCount++;
+			place = CRunner.RunCode(place, false, true, ref locals).place;
+			arrayIndex1 = (int)CRunner.vDouble;
+            
+            if (CRunner.nextWord(true, ref place).Value == ",")
+            {
+                arrayIndexCount++;
+                place = CRunner.RunCode(place, false, true, ref locals).place;
+                arrayIndex2 = (int)CRunner.vDouble;
+
+                if (CRunner.nextWord(true, ref place).Value == ",")
+                {
+                    arrayIndexCount++;
+                    place = CRunner.RunCode(place, false, true, ref locals).place;
+                    arrayIndex3 = (int)CRunner.vDouble;
+                    // After the third index this skips the closing ")". With one or two indices
+                    // the ")" was already consumed by the nextWord that looked for ",".
+                    place.WordI = place.WordI + 1;
+                }
+            }
+			
+			word = CRunner.nextWord(true, ref place);
+		}
+		
+		if (word.Value != "=")
+		{
+			CRunner.ThrowError("Syntax error.", place.LineI);
+		}
+
+		if (arrayIndexCount > 0)
+		{
+			Array array = (Array)CRunner.globals.Arrays[(object)sName];
+			System.Type elementType = array.GetType().GetElementType();
+			object val;
+			// String, char and bool elements are evaluated as strings and converted. Every other
+			// element type is evaluated as a number and then converted.
+			if (elementType == typeof(string) || elementType == typeof(char) || elementType == typeof(bool)) // If the array is a string, we get the word as is.
+			{
+                place = CRunner.RunCode(place, true, true, ref locals).place;
+				val = Convert.ChangeType(CRunner.vString, elementType, CRunner.cul);
+			}
+			else
+			{
+                place = CRunner.RunCode(place, false, true, ref locals).place;
+				val = Convert.ChangeType(CRunner.vDouble, elementType, CRunner.cul);
+			}
+			// SetValue throws if the number of indices does not match the rank of the stored
+			// array.
+			switch (arrayIndexCount)
+			{
+				case 1:
+					array.SetValue(val, arrayIndex1);
+					break;
+				case 2:
+					int[] indices = new[] {arrayIndex1, arrayIndex2};
+					array.SetValue(val, indices);
+					break;
+				case 3:
+					int[] index = new[] {arrayIndex1, arrayIndex2, arrayIndex3};
+					array.SetValue(val, index);
+					break;
+			}
+		}
+        else
+        {
+            // The Global flag on the name's keyword decides whether the value goes to the global
+            // or the local register. Both store the string result.
+            if ((iKeyWord & CConstants.Global) == CConstants.Global)
+            {
+                RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
+                place = vResult.place;
+                value = vResult.vString;
+
+                CRunner.globals.Reg[(object)sName] = (object)value;
+            }
+            else
+            {
+                RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
+                place = vResult.place;
+                value = vResult.vString;
+
+                locals.Reg[(object)sName] = (object)value;
+            }
+        }
+
+        return new MethodReturn(place);
+
+
+    }
+	
+	/// <summary>
+	/// Builds a new array from a "New" literal. A literal whose first word is "(" is read as
+	/// two-dimensional, "((a,b),(c,d))"; anything else is read as one-dimensional.
+	/// </summary>
+	public Array HandleArrayKeyword(ref Place place, ref Locals locals, System.Type arrayType)
+	{
+        // Skips the "=" and then "New", so nextWord reaches the literal.
+        place.WordI = place.WordI + 1;
+        place.WordI = place.WordI + 1; // skip New
+		int num7;
+        // The literal is scanned once to count sizes and then evaluated from this saved position.
+        Place place2 = place;
+		if (CRunner.nextWord(false, ref place).Value == "(")
+		{
+			// num counts columns from the commas at depth 2 in the first row only. num2 counts
+			// rows from the commas at depth 1. For ((1,2,3),(4,5,6)) that gives 2 rows and 3
+			// columns.
+			int num = 1;
+			int num2 = 1;
+            int num6 = 1; //left paranthesis count
+            bool tempBool = true;
+            while (num6 > 0)
+			{
+				Word obj = CRunner.nextWord(true, ref place);
+				string value = obj.Value;
+				if (value == "(")
+				{
+					num6++;
+				}
+				else if (value == ")")
+				{
+					num6--;
+				}
+				if (value == ",")
+				{
+					if (num6 == 1.0)
+					{
+						num2++;
+                        // After the first comma between rows, later row commas no longer add
+                        // columns, so every row is assumed to be as wide as the first.
+                        tempBool = false;
+                    }
+					else if (tempBool&&num6 == 2.0)
+					{
+						num++;
+					}
+				}
+			}
+            place = place2;
+			System.Type elementType = arrayType;
+			int[] lengths = new int[2]
+			{
+				num2,
+				num
+			};
+			Array array = Array.CreateInstance(elementType, lengths);
+			int[] indices = new int[2];
+            // Steps back one word so that each row's "+2" skip lands on the first element.
+            place.WordI = place.WordI - 1; //skip the ','
+            for (int i = 0; i < num2; i++)
+			{
+				indices[0] = i;
+                place.WordI = place.WordI + 2; // skips a ( and a ,
+				for (int j = 0; j < num; j++)
+				{
+					indices[1] = j;
+					if (arrayType == typeof(string) || arrayType == typeof(char) || arrayType == typeof(bool))
+					{
+                        RunReturn obj2 = CRunner.RunCode(place, true, true, ref locals);
+                        place = obj2.place;
+						array.SetValue(Convert.ChangeType(obj2.vString, arrayType, CRunner.cul), indices);
+					}
+					else
+					{
+                        RunReturn obj3 = CRunner.RunCode(place, false, true, ref locals);
+                        place = obj3.place;
+						array.SetValue(Convert.ChangeType(obj3.vDouble, arrayType, CRunner.cul), indices);
+					}
+                    place.WordI = place.WordI + 1; // skips the ',' or ')'
+				}
+			}
+            place.WordI = place.WordI + 1; // skips the ')'
+            return array;
+		}
+		// In the one-dimensional case, only commas at the outer depth count as elements, so
+		// (1,f(2,3)) gives 2 elements, not 3.
+		int num3 = 1;
+		int num4 = 1;
+		while (num4 > 0)
+		{
+			Word obj4 = CRunner.nextWord(true, ref place);
+			string value2 = obj4.Value;
+			if (value2 == "(")
+			{
+				num4++;
+			}
+			else if (value2 == ")")
+			{
+				num4--;
+			}
+			else if (value2 == "," && num4 == 1.0)
+			{
+				num3++;
+			}
+		}
+        place = place2;
+		System.Type elementType2 = arrayType;
+		int[] lengths2 = new int[1]
+		{
+			num3
+		};
+		Array array2 = Array.CreateInstance(elementType2, lengths2);
+		num7 = 0;
+		Word word2;
+		// Elements are evaluated until a ")" follows an element. If that comes earlier than the
+		// counted length, the rest of the array keeps its default values.
+		do
+		{
+			if (arrayType == typeof(string) || arrayType == typeof(char) || arrayType == typeof(bool))
+			{
+                RunReturn obj5 = CRunner.RunCode(place, true, true, ref locals);
+                place = obj5.place;
+				array2.SetValue(Convert.ChangeType(obj5.vString, arrayType, CRunner.cul), num7);
+			}
+			else
+			{
+                RunReturn obj6 = CRunner.RunCode(place, false, true, ref locals);
+                place = obj6.place;
+				array2.SetValue(Convert.ChangeType(obj6.vDouble, arrayType, CRunner.cul), num7);
+			}
+			num7++;
+            word2 = CRunner.nextWord(true, ref place);
+		}
+		while (word2.Value != ")");
+		return array2;
+	}
+}//CkwLet

@@ -1,0 +1,55 @@
+namespace Dbasic.KeyWords.Time {
+    using System;
+    using Microsoft.Win32;
+    using System.Windows.Forms;
+    using System.Resources;
+    using Dbasic;
+    using Dbasic.KeyWords;
+    using Dbasic.Other;
+    using Dbasic.EnhancedControls;
+    /// <summary>
+    /// Summary description for CkwTimeAdd.
+    /// </summary>
+    public class CkwTimeAdd:CkeyWords {
+        public CkwTimeAdd(CRunner CRunner):base(CRunner) {
+        }
+        #region Method
+        /// <summary>
+        /// Takes ticks, hours, minutes and seconds, in that order, separated by single words. It
+        /// returns the new tick count as a string.
+        /// </summary>
+        public override  MethodReturn Method(Place place, ref Locals locals) {
+			//':',"(")
+            place.WordI ++;
+            RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+			place = RunReturn.place;
+			long object1 = (long)RunReturn.vDouble;
+            //' '
+			place.WordI ++;
+            RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+			place = RunReturn.place;
+            double object2 = RunReturn.vDouble;
+            //' '
+			place.WordI ++;
+            RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+			place = RunReturn.place;
+            double object3 = RunReturn.vDouble;
+            //' '
+			place.WordI ++;
+            RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+			place = RunReturn.place;
+            double object4 = RunReturn.vDouble;
+			//':',"(",')'
+            place.WordI ++;
+
+            System.DateTime cTime = new DateTime(object1);
+            // Fractional and negative amounts work. For example, 1.5 hours adds 90 minutes. A
+            // result outside the DateTime range throws.
+            cTime = cTime.AddHours(object2);
+            cTime = cTime.AddMinutes(object3);
+            cTime = cTime.AddSeconds(object4);
+			return new MethodReturn(place,cTime.Ticks.ToString(Dbasic.CRunner.cul),0.0);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+namespace Dbasic.KeyWords.Time {
+    using System;
+    using Microsoft.Win32;
+    using System.Windows.Forms;
+    using System.Resources;
+    using Dbasic;
+    using Dbasic.KeyWords;
+    using Dbasic.Other;
+    using Dbasic.EnhancedControls;
+    /// <summary>
+    /// Summary description for CkwTimeMinute.
+    /// </summary>
+    public class CkwTimeMinute:CkeyWords {
+        public CkwTimeMinute(CRunner CRunner):base(CRunner) {
+        }
+        #region Method
+        public override  MethodReturn Method(Place place, ref Locals locals) {
+			//':',"(")
+            place.WordI ++;
+            RunReturn RunReturn = CRunner.RunCode(place , false , true  , ref locals);
+			place = RunReturn.place;
+            long object1 = (long)RunReturn.vDouble;
+			//':',"(",')'
+            place.WordI ++;
+            // Returns the minute, 0-59, of the given tick count.
+            System.DateTime cTime=new DateTime(object1);
+			return new MethodReturn(place, cTime.Minute.ToString(Dbasic.CRunner.cul), 0d);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Windows.Forms;
+
+namespace bControls
+{
+	public class _clsAnimSlider
+	{
+		int timerTick = 10;
+
+		int timerJump = 0;
+
+		Control tc1 = null;
+		Control tc2 = null;
+		
+		Timer timer = null;
+
+		int sc = 320; 
+		
+		public enum _dir {left, right};
+		
+		public void Slide (Control c1, Control c2, int timeMS, _dir dirc)
+		{
+			sc = Screen.PrimaryScreen.WorkingArea.Width;
+			
+			// Step size in pixels equals the number of ticks; 300 ms at 10 ms ticks moves 30
+			// pixels per tick.
+			int stepCount = timeMS / timerTick;
+			
+			// With left, the first control moves right until its left edge is past 0; with right,
+			// it moves left until it is fully off screen.
+			if (dirc == _dir.left)
+				timerJump = stepCount;
+			else
+				timerJump = -stepCount;
+
+			// Each call builds a new timer, so a call made before the previous slide ends leaves
+			// the older timer running.
+			timer = new Timer();
+
+			tc1 = c1;
+			tc2 = c2;
+
+			timer.Interval = timerTick;
+			timer.Tick += new EventHandler(timer_Tick);
+			timer.Enabled = true;
+		}
+		
+		private void timer_Tick (object sender, EventArgs e)
+		{
+			if (timerJump < 0)
+			{
+
+				if (tc1 != null)
+				{
+					if (tc1.Left + tc1.Width < 0)
+					{
+						if (tc2 != null) tc2.Left  = 0;
+						timer.Enabled = false;
+					}
+					else
+					{
+						if (tc1 != null)
+						{
+							tc1.Left = tc1.Left + timerJump;
+							// The second control stays attached to the right edge of the first
+							// during the slide.
+							if (tc2 != null) tc2.Left = tc1.Left + tc1.Width;
+						}
+					}
+				}
+				else
+				{
+					timer.Enabled = false;
+				}
+			}
+			else
+			{
+				if (tc1 != null)
+				{
+				
+					if (tc1.Left > 0)
+					{
+						timer.Enabled = false;
+						if (tc2 != null) tc2.Left  = sc;
+						if (tc1 != null) tc1.Left  = 0;
+					}
+					else
+					{
+						if (tc1 != null)
+						{
+							tc1.Left = tc1.Left + timerJump;
+							if (tc2 != null) tc2.Left = tc1.Left + tc1.Width;
+						}
+					}
+				}
+				else
+				{
+					timer.Enabled = false;
+				}
+			}
+		}
+	}
+}
