@@ -15,8 +15,8 @@ namespace Dbasic
 
 		public static string AppPath()
 		{
-			// CodeBase is a URI-style path; only its directory part is returned.
-			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			// CodeBase is a URI; its local path is taken before the directory part is returned.
+			return Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 		}
 	}
 }

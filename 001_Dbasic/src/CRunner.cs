@@ -983,7 +983,7 @@ namespace Dbasic
                 tdRunning = Thread.CurrentThread;
                 Place place = (Place)htSubs[
                     FixModuleNames("app_start",
-                                   B4Pruntime.Class1.MainName.ToLower(cul))];
+                                   B4Pruntime.Program.MainName.ToLower(cul))];
                 StartSub(place, new Hashtable()); // App_Start
             }
             catch
@@ -1849,6 +1849,21 @@ namespace Dbasic
             }
 
             return sNum[1];
+        }
+
+        /// <summary>
+        /// Replays one stored triple on the operands in sNum, through the same operator code as
+        /// calcBinOpr. The stored indexes are already the resolved slots, so no ownership is
+        /// followed; the result goes back into sNum[a].
+        /// </summary>
+        private void calcSolvedBinOpr(int a, int opr, int b, double[] sNum)
+        {
+            Num[a].owned = 0;
+            Num[b].owned = 0;
+            Num[a].val = sNum[a];
+            Num[b].val = sNum[b];
+            calcBinOpr(a, opr, b, false);
+            sNum[a] = Num[a].val;
         }
 
         /// <summary>

@@ -220,7 +220,7 @@ namespace Dbasic.Controls
 			CRunner.htControls.Add(cln.name, new WrapControl(cln, this));
 
             //Add the control to its parent
-            Control parent = ((WrapControl)CRunner.htControls[levelObject]).control;
+            Control parent = (Control)((WrapControl)CRunner.htControls[levelObject]).control;
 			parent.Controls.Add(cln);
 
             AddEvents(cln);

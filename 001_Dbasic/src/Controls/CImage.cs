@@ -166,7 +166,7 @@ namespace Dbasic.Controls
 
             // The parent must already be registered; a missing name fails here, before the new
             // control is added.
-            Control panel = ((WrapControl)CRunner.htControls[sParent]).control;
+            Control panel = (Control)((WrapControl)CRunner.htControls[sParent]).control;
             panel.Controls.Add(img);
             // Adding a name that is already registered throws, and by then the picture has already
             // been placed on the parent.
@@ -255,7 +255,7 @@ namespace Dbasic.Controls
             // Registers before looking up the parent, so a duplicate name throws before anything
             // is added to the form.
             CRunner.htControls.Add(img.name, new WrapControl(img, this));
-            Control ctrParent = ((WrapControl)CRunner.htControls[sParent]).control;
+            Control ctrParent = (Control)((WrapControl)CRunner.htControls[sParent]).control;
             ctrParent.Controls.Add(img);
             AddEvents(img);
 

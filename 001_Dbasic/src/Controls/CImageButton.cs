@@ -219,7 +219,7 @@ namespace Dbasic.Controls
             // Registered before the parent lookup, so a duplicate name throws before the button
             // joins the form.
             CRunner.htControls.Add(btn.name,new WrapControl(btn,this));
-            Control ctrParent = ((WrapControl)CRunner.htControls[sParent]).control;
+            Control ctrParent = (Control)((WrapControl)CRunner.htControls[sParent]).control;
             ctrParent.Controls.Add(btn);
             AddEvents(btn);
         }
@@ -310,7 +310,7 @@ namespace Dbasic.Controls
             // Script-made buttons always start in "cnormalimage" mode and without a bitmap.
             btn.imageMode = "cnormalimage";
 
-            Control panel = ((WrapControl)CRunner.htControls[sParent]).control;
+            Control panel = (Control)((WrapControl)CRunner.htControls[sParent]).control;
             panel.Controls.Add(btn);
             // A duplicate name throws here, after the button is already on the parent.
             CRunner.htControls.Add(sName, new WrapControl(btn, this));

@@ -186,7 +186,7 @@ namespace Dbasic.Controls
 			txt.Visible = true;
 			// The parent must already be registered; an unknown name makes the lookup null and the
 			// cast fails.
-			System.Windows.Forms.Control con = ((WrapControl) CRunner.htControls[parent]).control;
+			System.Windows.Forms.Control con = (System.Windows.Forms.Control)((WrapControl) CRunner.htControls[parent]).control;
 			con.Controls.Add(txt);
 			// Hashtable.Add throws on a duplicate name, after the box has already been added to
 			// its parent.
@@ -312,7 +312,7 @@ namespace Dbasic.Controls
 			// Registered before the parent lookup, so a missing parent leaves the name registered
 			// but the box unparented.
 			CRunner.htControls.Add(txt.name, (object) new WrapControl(txt, this));
-			System.Windows.Forms.Control con = ((WrapControl) CRunner.htControls[parent]).control;
+			System.Windows.Forms.Control con = (System.Windows.Forms.Control)((WrapControl) CRunner.htControls[parent]).control;
 			con.Controls.Add(txt);
 			AddEvents(txt);
 		}

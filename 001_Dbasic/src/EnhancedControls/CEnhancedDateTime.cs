@@ -2,6 +2,7 @@ namespace Dbasic.EnhancedControls {
 	using System;
 	using System.Drawing;
 	using System.Windows.Forms;
+	using Dbasic.DesignerCommon;
 
 	/// <summary>
 	/// Owner-drawn date field that shows Value as text and opens a DayPickerPopup on tap; the popup

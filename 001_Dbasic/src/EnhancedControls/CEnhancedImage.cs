@@ -3,13 +3,6 @@ using System.Windows.Forms;
 namespace Dbasic.EnhancedControls
 {
     /// <summary>
-    /// Gives the runtime access to the picture of an image control.
-    /// </summary>
-    public interface IImage
-    {
-        System.Drawing.Image ReturnImage { get; }
-    }
-    /// <summary>
     /// Picture box with a script name; imageMode starts as "CNormalImage" and picFile starts empty.
     /// </summary>
     public class CEnhancedImage : PictureBox, IImage, IEnhancedControl

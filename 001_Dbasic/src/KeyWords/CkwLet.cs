@@ -56,20 +56,20 @@ public class CkwLet : CkeyWords
 			}
 			// Each index is evaluated as a number and truncated to int, so 2.7 selects element 2.
 			arrayIndexCount++;
-			place = CRunner.RunCode(place, false, true, ref locals).place;
-			arrayIndex1 = (int)CRunner.vDouble;
+			RunReturn rr1 = CRunner.RunCode(place, false, true, ref locals); place = rr1.place;
+			arrayIndex1 = (int)rr1.vDouble;
             
             if (CRunner.nextWord(true, ref place).Value == ",")
             {
                 arrayIndexCount++;
-                place = CRunner.RunCode(place, false, true, ref locals).place;
-                arrayIndex2 = (int)CRunner.vDouble;
+                RunReturn rr2 = CRunner.RunCode(place, false, true, ref locals); place = rr2.place;
+                arrayIndex2 = (int)rr2.vDouble;
 
                 if (CRunner.nextWord(true, ref place).Value == ",")
                 {
                     arrayIndexCount++;
-                    place = CRunner.RunCode(place, false, true, ref locals).place;
-                    arrayIndex3 = (int)CRunner.vDouble;
+                    RunReturn rr3 = CRunner.RunCode(place, false, true, ref locals); place = rr3.place;
+                    arrayIndex3 = (int)rr3.vDouble;
                     // After the third index this skips the closing ")". With one or two indices
                     // the ")" was already consumed by the nextWord that looked for ",".
                     place.WordI = place.WordI + 1;
@@ -93,13 +93,13 @@ public class CkwLet : CkeyWords
 			// element type is evaluated as a number and then converted.
 			if (elementType == typeof(string) || elementType == typeof(char) || elementType == typeof(bool)) // If the array is a string, we get the word as is.
 			{
-                place = CRunner.RunCode(place, true, true, ref locals).place;
-				val = Convert.ChangeType(CRunner.vString, elementType, CRunner.cul);
+                RunReturn rr4 = CRunner.RunCode(place, true, true, ref locals); place = rr4.place;
+				val = Convert.ChangeType(rr4.vString, elementType, CRunner.cul);
 			}
 			else
 			{
-                place = CRunner.RunCode(place, false, true, ref locals).place;
-				val = Convert.ChangeType(CRunner.vDouble, elementType, CRunner.cul);
+                RunReturn rr5 = CRunner.RunCode(place, false, true, ref locals); place = rr5.place;
+				val = Convert.ChangeType(rr5.vDouble, elementType, CRunner.cul);
 			}
 			// SetValue throws if the number of indices does not match the rank of the stored
 			// array.

@@ -1,0 +1,7 @@
+namespace Dbasic.Other
+{
+	public class InternalControls
+	{
+		public static void InitializeControlsTypes(CRunner r) { }
+	}
+}
