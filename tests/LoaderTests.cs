@@ -26,4 +26,92 @@ End Sub
         Assert.Equal("x5y", Script.Global(r, "s"));
         Assert.Equal("big", Script.Global(r, "c"));
     }
+
+    [Fact]
+    public void BlocksLoopsJumpsSubsModulesAndArrays()
+    {
+        CRunner r = Script.Run(@"
+#Module Main
+Sub Globals
+    r = """"
+    Dim arr(5)
+End Sub
+Sub App_Start
+    For i = 10 To 1 Step -3
+        r = r & i & "",""
+    Next
+    x = 7
+    If x < 5 Then
+        r = r & ""lt5""
+    Else If x < 8 Then
+        r = r & ""lt8""
+    Else
+        r = r & ""big""
+    End If
+    Select x * 2
+        Case 1, 14
+            r = r & "";c14""
+        Case Else
+            r = r & "";else""
+    End Select
+    n = 0
+    Do While n < 3
+        n = n + 1
+    Loop
+    Do Until n >= 6
+        n = n + 2
+    Loop
+    r = r & "";"" & n
+    If (n = 6 Or n = 7) And Not(n = 6) Then r = r & "";ok""
+    Goto skip
+    r = r & "";notskipped""
+skip:
+    r = r & "";"" & Add(2, 3) & "";"" & Other.Twice(4)
+    arr(2) = ""v"" & n
+    r = r & "";"" & arr(2)
+End Sub
+Sub Add(a, b)
+    Return a + b
+End Sub
+#Module Other
+Sub Twice(v)
+    Return v * 2
+End Sub
+");
+        Assert.Equal("10,7,4,1,lt8;c14;7;ok;5;8;v7", Script.Global(r, "r"));
+    }
+
+    [Fact]
+    public void DesignerBuildsFormsAndControlsOfEachModule()
+    {
+        CRunner r = Script.Run(@"
+#Module Main
+#Form Form1 Text=""First form""
+#Label Label1 Parent=Form1 Left=5 Top=6 Width=70 Height=20 Text=""start""
+Sub App_Start
+    Label1.Text = Label1.Text & "" and "" & Two.Label1.Text
+End Sub
+#Module Two
+#Form Form1 Text=""Second""
+#Label Label1 Parent=Form1 Text=""other""
+");
+        var label = (System.Windows.Forms.Label)Script.Control(r, "Label1");
+        Assert.Equal("start and other", label.Text);
+        Assert.Equal(new System.Drawing.Rectangle(5, 6, 70, 20), label.Bounds);
+        Assert.Same(Script.Control(r, "Form1"), label.Parent);
+        Assert.Equal("Second", ((System.Windows.Forms.Form)Script.Control(r, "Form1", "two")).Text);
+    }
+
+    [Theory]
+    [InlineData("Sub App_Start\n If 1 = 1 Then\n x = 1\nEnd Sub", "Line number: 5", "Missing \"end if\"")]
+    [InlineData("Sub App_Start\n x = 1\n Next\nEnd Sub", "Line number: 4", "Syntax error.")]
+    [InlineData("Sub App_Start\n For i = 1 To 2\n", "Line number: 3", "Missing \"next\"")]
+    [InlineData("Sub App_Start\n x = Nothing(2)\nEnd Sub", "Line number: 3", "Unknown word: nothing")]
+    public void MalformedProgramIsReportedWithItsLine(string body, string line, string message)
+    {
+        CRunner r = Script.New();
+        var ex = Assert.Throws<CException>(() => r.CBuildDesigner.Load(new MemoryStream(Encoding.UTF8.GetBytes("#Module Main\n" + body))));
+        Assert.Contains(line, ex.Message);
+        Assert.Contains(message, ex.Message);
+    }
 }

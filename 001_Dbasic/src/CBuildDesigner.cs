@@ -467,7 +467,7 @@ namespace Dbasic
 			}
 			Block top = blocks.Count > 0 ? (Block)blocks.Peek() : null;
 			if (top == null || (top.kind != kind && !(kind == "do" && top.kind == "do_while")))
-				throw LoadError(st, top == null ? "Syntax error." : "Missing \"" + CloseWord(top.kind) + "\".");
+				throw LoadError(st, top == null || top.kind == "sub" ? "Syntax error." : "Missing \"" + CloseWord(top.kind) + "\".");
 			if (kind != "sub" && kind != "for" && kind != "do")
 			{
 				top.entries.Add(v);
