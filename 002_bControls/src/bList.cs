@@ -594,8 +594,7 @@ namespace bControls
             itemStruct.CreateNew(Text, Image, ImageLeft, ImageTop, ImageWidth, ImageHeight, true, BackColor1,
                 BackColor2, ForeColor, FontSize);
             itemStruct.TextPadding = TextPadding;
-            // The gradient flag is true when both colours are equal.
-            itemStruct.isFillGradient = itemStruct.BackColor1 == itemStruct.BackColor2;
+            itemStruct.isFillGradient = itemStruct.BackColor1 != itemStruct.BackColor2;
             this._List.Add(itemStruct.Value);
             itemStruct.ParentList = this._List;
             return itemStruct.Value;

@@ -45,6 +45,7 @@ public class CkwShell : CkeyWords
 	[DllImport("CoreDll.dll", EntryPoint = "WaitForSingleObject")]
 	private static extern int WaitForSingleObject(nint Handle, int Wait);
 
+	[StructLayout(LayoutKind.Sequential)]
 	public class ProcessInfo
 	{
 		public nint hProcess;

@@ -1,0 +1,100 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using bControls;
+using Dbasic;
+using Dbasic.Other;
+using Xunit;
+
+/// <summary>
+/// The bList library used from a script: loaded from the #Dll line, created through New and
+/// AddObject, and its Click running the script's sub.
+/// </summary>
+public class BControlsTests
+{
+    const string Program =
+        "#Module Main\r\n" +
+        "#Dll bControls.dll\r\n" +
+        "#Object List1 bList\r\n" +
+        "#Form Form1 Text=\"List\"\r\n" +
+        "Sub Globals\r\n" +
+        "  clicked = -1\r\n  count = 0\r\n  text = \"\"\r\n" +
+        "End Sub\r\n" +
+        "Sub App_Start\r\n" +
+        "  Form1.Show\r\n" +
+        "  List1.New2(\"Form1\", 0, 0, 200, 200)\r\n" +
+        "  List1.ItemHeight = 40\r\n" +
+        "  List1.AddFromString(\"flat\", cRed, cWhite)\r\n" +
+        "  List1.AddFromString4(\"gradient\", cRed, cBlue, cWhite, 10, 5, \"\", 0, 0, 0, 0)\r\n" +
+        "  AddObject(\"Item1\", \"bListItem\")\r\n" +
+        "  Item1.New1\r\n" +
+        "  Item1.CreateNew\r\n" +
+        "  Item1.Text = \"third\"\r\n" +
+        "  List1.Add(Item1.Value)\r\n" +
+        "  count = List1.Count\r\n" +
+        "  text = Item1.Text\r\n" +
+        "End Sub\r\n" +
+        "Sub List1_Click\r\n" +
+        "  clicked = List1.LastClickedIndex\r\n" +
+        "End Sub\r\n";
+
+    static bList List(CRunner r)
+    {
+        return (bList)((SWrapObject)Script.Control(r, "List1")).Object;
+    }
+
+    [Fact]
+    public void ScriptBuildsAListAndItsClickRunsTheSub()
+    {
+        CRunner r = Script.Run(Program);
+        Assert.Equal("3", Script.Global(r, "count"));
+        Assert.Equal("third", Script.Global(r, "text"));
+
+        // A tap on the second row: down, the mover timer running, up 150 ms later.
+        _iListInner inner = List(r).ControlRef;
+        Pump(50);
+        MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, 100, 60, 0);
+        Call(inner, "OnMouseDown", e);
+        Pump(150);
+        Call(inner, "OnMouseUp", e);
+        Assert.Equal("1", Script.Global(r, "clicked"));
+    }
+
+    [Fact]
+    public void ItemsDrawByTheirFill()
+    {
+        CRunner r = Script.Run(Program);
+        bList list = List(r);
+        // Elliptic items are made in C# only.
+        list.Add(new _pictureListItem("elliptic", null, _listItem._itemFillTypes.elliptic, Color.Yellow, Color.Navy, null));
+        _iListInner inner = list.ControlRef;
+        using (Bitmap b = new Bitmap(inner.Width, inner.Height))
+        {
+            inner.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+            NativeStubTests.AssertNear(Color.Red, b.GetPixel(150, 20));
+            // AddFromString with two colours: a gradient from the first down to the second.
+            NativeStubTests.AssertNear(Color.Red, b.GetPixel(150, 42));
+            NativeStubTests.AssertNear(Color.Blue, b.GetPixel(150, 77));
+            // The ellipse in BackColor, the rest of its row in BackColor2.
+            NativeStubTests.AssertNear(Color.Yellow, b.GetPixel(150, 140));
+            NativeStubTests.AssertNear(Color.Navy, b.GetPixel(4, 124));
+        }
+    }
+
+    static void Pump(int ms)
+    {
+        int start = Environment.TickCount;
+        while (Environment.TickCount - start < ms)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+    }
+
+    static void Call(Control c, string method, EventArgs e)
+    {
+        c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+    }
+}
