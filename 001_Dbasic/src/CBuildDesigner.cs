@@ -331,11 +331,15 @@ namespace Dbasic
 				}
 				if (first == "end_sub")
 					sub = null;
-				if (sub == "globals" && IsName(first) && (Tok(t, 1) == "=" || first == "dim"))
-					m.globals[first == "dim" ? Tok(t, 1) : first] = null;
+				if (sub == "globals" && IsName(first) && Tok(t, 1) == "=")
+					m.globals[first] = null;
+				int depth = 0;
 				for (int i = 0; i < t.Count; i++)
 				{
 					string w = Tok(t, i);
+					depth += w == "(" ? 1 : w == ")" ? -1 : 0;
+					if (sub == "globals" && first == "dim" && depth == 0 && IsName(w) && (Tok(t, i - 1) == "dim" || Tok(t, i - 1) == ","))
+						m.globals[w] = null;
 					// "Dim a(3)" and "a() = ..." make arrays.
 					if (IsName(w) && Tok(t, i + 1) == "(" && (Tok(t, i - 1) == "dim" || (Tok(t, i - 1) == "," && first == "dim") || (Tok(t, i + 2) == ")" && !CRunner.htKeyWords.Contains(w))))
 						m.arrays[w] = null;
@@ -676,6 +680,9 @@ namespace Dbasic
 				return new Word(Word.SugMila.Mishtane, key, CConstants.Global | CConstants.Array, 0);
 			if (md.controls.Contains(name) && !local)
 			{
+				// FileSearch and DirSearch read their list argument as the control's key.
+				if (Tok(t, i - 1) == "(" && (Tok(t, i - 2) == "filesearch" || Tok(t, i - 2) == "dirsearch"))
+					return new Word(Word.SugMila.noMeaning, key, 0, 0);
 				if (next == "." || (statementStart && next == "="))
 					return new Word(Word.SugMila.Pakad, key, 0, 0);
 				return new Word(Word.SugMila.Mahrozet, written, 0, 0);
