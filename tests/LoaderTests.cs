@@ -88,15 +88,18 @@ End Sub
 #Module Main
 #Form Form1 Text=""First form""
 #Label Label1 Parent=Form1 Left=5 Top=6 Width=70 Height=20 Text=""start""
+#TextBox Text1 Parent=Form1 Text=""typed""
 Sub App_Start
-    Label1.Text = Label1.Text & "" and "" & Two.Label1.Text
+    Label1.Text = Label1.Text & "" and "" & Two.Label1.Text & "" "" & Text1
+    Text1 = ""set""
 End Sub
 #Module Two
 #Form Form1 Text=""Second""
 #Label Label1 Parent=Form1 Text=""other""
 ");
         var label = (System.Windows.Forms.Label)Script.Control(r, "Label1");
-        Assert.Equal("start and other", label.Text);
+        Assert.Equal("start and other typed", label.Text);
+        Assert.Equal("set", ((System.Windows.Forms.Control)Script.Control(r, "Text1")).Text);
         Assert.Equal(new System.Drawing.Rectangle(5, 6, 70, 20), label.Bounds);
         Assert.Same(Script.Control(r, "Form1"), label.Parent);
         Assert.Equal("Second", ((System.Windows.Forms.Form)Script.Control(r, "Form1", "two")).Text);
@@ -113,5 +116,17 @@ End Sub
         var ex = Assert.Throws<CException>(() => r.CBuildDesigner.Load(new MemoryStream(Encoding.UTF8.GetBytes("#Module Main\n" + body))));
         Assert.Contains(line, ex.Message);
         Assert.Contains(message, ex.Message);
+    }
+
+    [Fact]
+    public void EmbeddedExampleRunsAsTheRuntimeStartsIt()
+    {
+        CRunner r = Script.New();
+        r.CBuildDesigner.OpenCompiled3(typeof(CRunner).Assembly.GetManifestResourceStream("B4Pruntime.n.b4p"), new string[0]);
+        Assert.Same(Script.Control(r, "Form1"), r.mainForm);
+        Assert.Equal("Squares, sum 55:", ((System.Windows.Forms.Control)Script.Control(r, "Label1")).Text);
+        Assert.Equal(5, ((System.Windows.Forms.ListBox)Script.Control(r, "List1")).Items.Count);
+        Assert.True(Directory.Exists(CReturnPath.AppPath()));
+        r.mainForm.Close();
     }
 }

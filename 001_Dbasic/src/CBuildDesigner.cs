@@ -130,7 +130,7 @@ namespace Dbasic
 						CRunner.alDesignText.Add(m.name + " " + line.Substring(1));
 					else
 						throw new CException("Line number: " + (n + 1) + "\r\nUnknown directive: " + parts[0]);
-					m.controls[parts[1].ToLower(CRunner.cul)] = null;
+					m.controls[parts[1].ToLower(CRunner.cul)] = kind;
 					continue;
 				}
 				Statement st = new Statement();
@@ -350,19 +350,19 @@ namespace Dbasic
 							pos = i + 4;
 						string name = Tok(t, pos);
 						if (name.StartsWith("\"") && (Tok(t, pos + 1) == "," || Tok(t, pos + 1) == ")"))
-							AddControlName(m, name.Trim('"').ToLower(CRunner.cul));
+							AddControlName(m, name.Trim('"').ToLower(CRunner.cul), w.Substring(3));
 					}
 				}
 			}
 		}
 
-		private void AddControlName(Module m, string name)
+		private void AddControlName(Module m, string name, string kind)
 		{
 			int dot = name.IndexOf('.');
 			if (dot > -1 && htModules.Contains(name.Substring(0, dot)))
-				((Module)htModules[name.Substring(0, dot)]).controls[name.Substring(dot + 1)] = null;
+				((Module)htModules[name.Substring(0, dot)]).controls[name.Substring(dot + 1)] = kind;
 			else
-				m.controls[name] = null;
+				m.controls[name] = kind;
 		}
 
 		#endregion
@@ -683,7 +683,11 @@ namespace Dbasic
 				// FileSearch and DirSearch read their list argument as the control's key.
 				if (Tok(t, i - 1) == "(" && (Tok(t, i - 2) == "filesearch" || Tok(t, i - 2) == "dirsearch"))
 					return new Word(Word.SugMila.noMeaning, key, 0, 0);
-				if (next == "." || (statementStart && next == "="))
+				// A text box, radio button or check box alone stands for its text or checked
+				// value, except where AddEvent names it.
+				string kind = (string)md.controls[name];
+				bool value = (kind == "textbox" || kind == "radiobtn" || kind == "checkbox") && !(Tok(t, i - 1) == "(" && Tok(t, i - 2) == "addevent");
+				if (next == "." || (statementStart && next == "=") || value)
 					return new Word(Word.SugMila.Pakad, key, 0, 0);
 				return new Word(Word.SugMila.Mahrozet, written, 0, 0);
 			}
