@@ -129,4 +129,26 @@ End Sub
         Assert.True(Directory.Exists(CReturnPath.AppPath()));
         r.mainForm.Close();
     }
+
+    [Fact]
+    public void ConstantsArriveAsTheValuesTheirReadersTake()
+    {
+        CRunner r = Script.Run(@"
+#Module Main
+#Form Form1
+#Table Table1 Parent=Form1
+#Image Image1 Parent=Form1
+Sub Globals
+    r = """"
+End Sub
+Sub App_Start
+    Table1.AddCol(cNumber, ""n"", 40)
+    Table1.AddRow(2.5)
+    Image1.Mode = cStretchImage
+    r = cRed & "";"" & cWrite & "";"" & Table1.Cell(""n"", 0) * 2 & "";"" & Image1.Mode
+End Sub
+");
+        Assert.Equal("-65536;1;5;cstretchimage", Script.Global(r, "r"));
+        Assert.Equal(typeof(double), ((Dbasic.EnhancedControls.CEnhancedTable)Script.Control(r, "Table1")).dataTable.Columns[0].DataType);
+    }
 }

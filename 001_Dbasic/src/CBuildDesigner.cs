@@ -208,6 +208,20 @@ namespace Dbasic
 			c.Add("cread", new Constant("0"));
 			c.Add("cwrite", new Constant("1"));
 			c.Add("crandom", new Constant("2"));
+			// Column types of a table (Ctable addcol).
+			c.Add("cstring", new Constant("1"));
+			c.Add("cnumber", new Constant("2"));
+			// Image modes, read as text.
+			foreach (string mode in new string[] { "cnormalimage", "cstretchimage", "ccenterimage" })
+				c.Add(mode, new Constant(mode));
+			// Msgbox buttons and icons, and the answers it returns.
+			string[] buttons = { "OK", "OKCancel", "AbortRetryIgnore", "YesNoCancel", "YesNo", "RetryCancel" };
+			for (int i = 0; i < buttons.Length; i++)
+				c.Add("cmsgbox" + buttons[i].ToLower(CRunner.cul), new Constant(i.ToString(CRunner.cul)));
+			foreach (MessageBoxIcon icon in new MessageBoxIcon[] { MessageBoxIcon.None, MessageBoxIcon.Hand, MessageBoxIcon.Question, MessageBoxIcon.Exclamation, MessageBoxIcon.Asterisk })
+				c.Add("cmsgbox" + icon.ToString().ToLower(CRunner.cul), new Constant(((int)icon).ToString(CRunner.cul)));
+			foreach (DialogResult answer in new DialogResult[] { DialogResult.OK, DialogResult.Cancel, DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore, DialogResult.Yes, DialogResult.No })
+				c.Add("c" + answer.ToString().ToLower(CRunner.cul), new Constant(((int)answer).ToString(CRunner.cul)));
 		}
 
 		#region Tokens
@@ -592,7 +606,10 @@ namespace Dbasic
 				else if (tok == "new" && next == "(")
 					w.KeyWord = 131;
 				else if (CRunner.htConstants.Contains(tok))
-					w = new Word(Word.SugMila.Mispar, ((Constant)CRunner.htConstants[tok]).Value, 0, 0);
+				{
+					w.Value = ((Constant)CRunner.htConstants[tok]).Value;
+					w.sugMila = char.IsLetter(w.Value[0]) ? Word.SugMila.Mahrozet : Word.SugMila.Mispar;
+				}
 				else if (tok == "cappend" || tok == "cascii")
 				{
 				}
