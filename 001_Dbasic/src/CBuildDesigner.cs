@@ -19,9 +19,6 @@ namespace Dbasic
 	{
 		private CRunner CRunner;
 
-		private const string GeneralWords =
-			" then else else_if end_if end_sub end_select next to step case loop while until and or as type private public end sub ";
-
 		/// <summary>
 		/// Keywords whose first arguments name a control, with how many: parent and name, or name
 		/// only. The loader puts keyword 132 in front of each so the name gets its module.
@@ -415,19 +412,7 @@ namespace Dbasic
 			if (blocks.Count > 0)
 			{
 				Block b = (Block)blocks.Peek();
-				CRunner.ThrowError("Missing \"" + CloseWord(b.kind) + "\".", b.line);
-			}
-		}
-
-		private static string CloseWord(string kind)
-		{
-			switch (kind)
-			{
-				case "sub": return "end sub";
-				case "if": return "end if";
-				case "select": return "end select";
-				case "for": return "next";
-				default: return "loop";
+				CRunner.ThrowError("Missing \"" + CRunner.htLoops[b.kind] + "\".", b.line);
 			}
 		}
 
@@ -445,61 +430,44 @@ namespace Dbasic
 			int li = line.index;
 			Word first = (Word)line.words[0];
 			string v = first.Value;
-			int kw = first.sugMila == Word.SugMila.Shmura ? first.KeyWord : 0;
-			bool blockIf = kw == 1 && ((Word)line.words[1]).sugMila != Word.SugMila.Klali;
-			if (v == "sub" || blockIf || kw == 2 || kw == 3 || kw == 4 || kw == 5 || kw == 6)
+			// An opener is a key of CRunner.htLoops and its closer the value; a single-line If
+			// opens nothing.
+			if (v == "sub" || (first.sugMila == Word.SugMila.Shmura && CRunner.htLoops.Contains(v) && (v != "if" || ((Word)line.words[1]).sugMila != Word.SugMila.Klali)))
 			{
 				Block b = new Block();
-				b.kind = v == "sub" ? "sub" : blockIf ? "if" : kw == 2 ? "select" : kw == 5 ? "for" : kw == 6 ? "do" : "do_while";
+				b.kind = v;
 				b.line = li;
 				blocks.Push(b);
 				if (v == "sub")
 					CRunner.htSubs.Add(CRunner.FixModuleNames(Tok(st.toks, 1), m.name), new Place(li, 1));
 				return;
 			}
-			string kind = null;
-			switch (v)
+			bool branch = v == "else if" || v == "else" || v == "case";
+			if (!branch && !CRunner.htLoops.ContainsValue(v))
 			{
-				case "else if":
-				case "else":
-				case "end if":
-					kind = "if";
-					break;
-				case "case":
-				case "end select":
-					kind = "select";
-					break;
-				case "next":
-					kind = "for";
-					break;
-				case "loop":
-					kind = "do";
-					break;
-				case "end sub":
-					kind = "sub";
-					break;
-				default:
-					if (first.sugMila == Word.SugMila.Klali)
-						throw LoadError(st, "Syntax error.");
-					return;
+				if (first.sugMila == Word.SugMila.Klali)
+					throw LoadError(st, "Syntax error.");
+				return;
 			}
 			Block top = blocks.Count > 0 ? (Block)blocks.Peek() : null;
-			if (top == null || (top.kind != kind && !(kind == "do" && top.kind == "do_while")))
-				throw LoadError(st, top == null || top.kind == "sub" ? "Syntax error." : "Missing \"" + CloseWord(top.kind) + "\".");
-			if (kind != "sub" && kind != "for" && kind != "do")
+			if (top == null || (top.kind == "sub" && v != "end sub"))
+				throw LoadError(st, "Syntax error.");
+			if (branch ? top.kind != (v == "case" ? "select" : "if") : (string)CRunner.htLoops[top.kind] != v)
+				throw LoadError(st, "Missing \"" + CRunner.htLoops[top.kind] + "\".");
+			if (top.kind == "if" || top.kind == "select")
 			{
 				top.entries.Add(v);
 				top.entries.Add(new Place(li, 0));
-				if (v != "end if" && v != "end select")
+				if (branch)
 					return;
 			}
 			blocks.Pop();
-			if (kind == "sub")
+			if (top.kind == "sub")
 				return;
-			if (top.kind == "do_while" && line.words.Count > 1)
+			if ((top.kind == "do while" || top.kind == "do until") && line.words.Count > 1)
 				throw LoadError(st, "Syntax error.");
 			int level = CRunner.alGotoWords.Count;
-			if (kind == "if" || kind == "select")
+			if (top.entries.Count > 0)
 			{
 				CRunner.alGotoWords.Add(top.entries.Count + 1);
 				CRunner.alGotoWords.AddRange(top.entries);
@@ -594,7 +562,7 @@ namespace Dbasic
 				{
 					// A property or method name, or a type name: the keyword or handler reads it.
 				}
-				else if (GeneralWords.IndexOf(" " + tok + " ") > -1)
+				else if (tok == "sub" || CRunner.htGeneralKW.Contains(tok.Replace('_', ' ')) || CRunner.htLoops.ContainsValue(tok.Replace('_', ' ')))
 				{
 					w.sugMila = Word.SugMila.Klali;
 					w.Value = tok.Replace('_', ' ');
