@@ -151,4 +151,24 @@ End Sub
         Assert.Equal("-65536;1;5;cstretchimage", Script.Global(r, "r"));
         Assert.Equal(typeof(double), ((Dbasic.EnhancedControls.CEnhancedTable)Script.Control(r, "Table1")).dataTable.Columns[0].DataType);
     }
+
+    [Fact]
+    public void ImageControlHandsOnItsPicture()
+    {
+        CRunner r = Script.Run(@"
+#Module Main
+#Form Form1
+#Image Image1 Parent=Form1 Width=20 Height=20
+#Image Image2 Parent=Form1 Width=20 Height=20
+Sub App_Start
+    ErrorLabel(failed)
+    Form1.Line(0, 0, 30, 30, cRed, BF)
+    Image1.Image = Form1.Image
+    Image2.Image = Image1.Image
+failed:
+End Sub
+");
+        var image = (System.Drawing.Bitmap)((System.Windows.Forms.PictureBox)Script.Control(r, "Image2")).Image;
+        Assert.Equal(System.Drawing.Color.Red.ToArgb(), image.GetPixel(5, 5).ToArgb());
+    }
 }
