@@ -131,40 +131,9 @@ namespace Dbasic.Controls
 		/// </summary>
 		public MethodReturn addCombo(Place place, ref Locals locals)
 		{
-			RunReturn rr;
-			string parentName;
-			place.WordI++;//Move past the "(".
-			Word word1 = CRunner.nextWord(false, ref place);
-			if (((word1.KeyWord & CConstants.Immediate) == CConstants.Immediate) && CRunner.htControls.Contains(word1.Value.ToLower(CRunner.cul)))
-			{
-				parentName = CRunner.nextWord(true, ref place).Value.ToLower(CRunner.cul);
-			}
-			else
-			{
-				rr = CRunner.RunCode(place, true, true, ref locals);
-				place = rr.place;
-				parentName = rr.vString.ToLower(CRunner.cul);
-			}
-			place.WordI++;//Move past the ",".
-			rr = CRunner.RunCode(place, true, true, ref locals);
-			place = rr.place;
-			string name = rr.vString.ToLower(CRunner.cul);
-			place.WordI++;
-			rr = CRunner.RunCode(place, false, true, ref locals);
-			place = rr.place;
-			int left = (int)rr.vDouble;
-			place.WordI++;
-			rr = CRunner.RunCode(place, false, true, ref locals);
-			place = rr.place;
-			int top = (int)rr.vDouble;
-			place.WordI++;
-			rr = CRunner.RunCode(place, false, true, ref locals);
-			place = rr.place;
-			int width = (int)rr.vDouble;
-			place.WordI++;
-			rr = CRunner.RunCode(place, false, true, ref locals);
-			place = rr.place;
-			int height = (int)rr.vDouble;
+			string parentName, name;
+			int left, top, width, height;
+			place = ReadAddArguments(place, ref locals, out parentName, out name, out left, out top, out width, out height);
 			place.WordI++;//Move past the ")".
 
 			CEnhancedCombo cmb = new CEnhancedCombo();
