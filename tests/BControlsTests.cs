@@ -83,6 +83,31 @@ public class BControlsTests
         }
     }
 
+    /// <summary>
+    /// New1 sizes the list before an inner list has read the runtime's factors, so it runs in a
+    /// new AppDomain, where bControls' statics are fresh.
+    /// </summary>
+    [Fact]
+    public void New1GivesTheDefaultSize()
+    {
+        AppDomain domain = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
+        try
+        {
+            domain.DoCallBack(RunNew1);
+            Assert.Equal(new Size(100, 100), (Size)domain.GetData("size"));
+        }
+        finally
+        {
+            AppDomain.Unload(domain);
+        }
+    }
+
+    static void RunNew1()
+    {
+        CRunner r = Script.Run("#Module Main\r\n#Dll bControls.dll\r\n#Object List1 bList\r\n#Form Form1\r\nSub App_Start\r\n  List1.New1(\"Form1\")\r\nEnd Sub\r\n");
+        AppDomain.CurrentDomain.SetData("size", List(r).ControlRef.Size);
+    }
+
     static void Pump(int ms)
     {
         int start = Environment.TickCount;

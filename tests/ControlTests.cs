@@ -178,16 +178,27 @@ End Sub
     }
 
     /// <summary>
-    /// A picture button takes the form's base layer as its image and paints it; a calendar's
-    /// popup raises ValueChanged for a script value and, for a tapped day, ValueChanged and CloseUp.
+    /// A picture button takes the form's base layer as its image and paints it, and a transparent
+    /// one shows the form through a 24-bit picture's keyed pixels; a calendar's popup raises
+    /// ValueChanged for a script value and, for a tapped day, ValueChanged and CloseUp; AddEvent
+    /// hooks ValueChanged to another sub.
     /// </summary>
     [Fact]
     public void ImageButtonAndCalendarPopup()
     {
+        // A 24-bit picture all in the transparent colour, over a blue part of the form.
+        using (Bitmap key = new Bitmap(10, 10, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+        {
+            using (Graphics g = Graphics.FromImage(key))
+                g.Clear(Color.Violet);
+            key.Save(Path.Combine(Script.Dir, "ctl_key.bmp"), System.Drawing.Imaging.ImageFormat.Bmp);
+        }
         CRunner r = Script.Run(@"
 #Form Form1 Text=""F"" Color=cWhite
 #ImageButton Ib1 Parent=Form1 Left=10 Top=40 Width=30 Height=30 Mode=cNormalImage
 #Calendar Cal1 Parent=Form1 Left=10 Top=10 Width=120 Height=20 Format=""yyyy""
+#Calendar Cal2 Parent=Form1
+#ImageButton Ib2 Parent=Form1 Left=50 Top=40 Width=10 Height=10 Image=""ctl_key.bmp"" Transparent=true
 Sub Globals
     s = """"
 End Sub
@@ -195,8 +206,11 @@ Sub App_Start
     Form1.Line(0, 0, 5, 5, cRed, BF)
     Ib1.Image = Form1.Image
     Ib1.Transparent = true
+    Form1.Line(50, 40, 60, 50, cBlue, BF)
     Cal1.FirstDay = 2
     Cal1.Value = 630822816000000000
+    AddEvent(""Cal2"", ValueChanged, ""OnCal2"")
+    Cal2.Value = 630822816000000000
     s = s & Ib1.Transparent & Ib1.Mode & Cal1.FirstDay
 End Sub
 Sub Cal1_ValueChanged
@@ -205,19 +219,85 @@ End Sub
 Sub Cal1_Close
     s = s & ""closed""
 End Sub
+Sub OnCal2
+    s = s & ""added""
+End Sub
 ");
         var button = (CEnhancedImageButton)Script.Control(r, "Ib1");
         using (Bitmap shot = new Bitmap(30, 30))
         {
             button.DrawToBitmap(shot, new Rectangle(0, 0, 30, 30));
             Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(2, 2).ToArgb());
+            ((Control)Script.Control(r, "Ib2")).DrawToBitmap(shot, new Rectangle(0, 0, 10, 10));
+            Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(5, 5).ToArgb());
         }
         // 1 January 2000 is a Saturday; with Monday first, the second row starts on 3 January.
         var popup = ((CEnhancedDateTime)Script.Control(r, "Cal1")).m_dayPicker;
         typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(popup, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 20 + 2 * 16 + 5, 0) });
         Assert.Equal(new DateTime(2000, 1, 3), popup.Value);
-        Assert.Equal("changedtruecNormalImage2changedclosed", Script.Global(r, "s"));
+        Assert.Equal("changedaddedtruecNormalImage2changedclosed", Script.Global(r, "s"));
+    }
+
+    /// <summary>
+    /// A property that a control doesn't have is stepped over and the sub goes on, without
+    /// starting the program again.
+    /// </summary>
+    [Fact]
+    public void UnknownPropertyIsIgnored()
+    {
+        CRunner r = Script.Run(@"
+#Form Form1
+#TextBox Text1 Parent=Form1
+#NumUpDown Num1 Parent=Form1
+#ListBox List1 Parent=Form1
+#ImageList Images1
+Sub Globals
+    s = ""globals""
+End Sub
+Sub App_Start
+    s = """"
+    x = Text1.Foo
+    s = s & ""t""
+    x = Num1.Foo
+    s = s & ""n""
+    x = List1.Foo
+    s = s & ""l""
+    x = Images1.Foo
+    s = s & ""i""
+End Sub
+");
+        Assert.Equal("tnli", Script.Global(r, "s"));
+    }
+
+    /// <summary>
+    /// A table saved as XML loads back into another; a cell is selected before the form is shown.
+    /// </summary>
+    [Fact]
+    public void TableXmlAndSelectCell()
+    {
+        CRunner r = Script.Run(@"
+#Form Form1
+#Table Table1 Parent=Form1
+#Table Table2 Parent=Form1
+Sub Globals
+    s = """"
+End Sub
+Sub App_Start
+    ErrorLabel(done)
+    Table1.AddCol(cString, ""name"", 40)
+    Table1.AddCol(cNumber, ""price"", 40)
+    Table1.AddRow(""kiwi"", 0.75)
+    Table1.AddRow(""fig"", 2)
+    Table1.SaveXML(""ctl_table.xml"")
+    Table2.LoadXML(""ctl_table.xml"")
+    Table1.SelectCell(""price"", 1)
+    s = Table2.RowCount & Table2.Cell(""name"", 0) & Table2.Cell(""price"", 1)
+done:
+End Sub
+");
+        Assert.Equal("2kiwi2", Script.Global(r, "s"));
+        Assert.Equal(new DataGridCell(1, 1), ((DataGrid)Script.Control(r, "Table1")).CurrentCell);
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class KeywordTests
 Sub Globals
  r = """"
  Dim a(5), t(2, 3) As Int32
- Dim g
+ Dim g, q
 End Sub
 Sub App_Start
  ErrorLabel(done)
@@ -43,6 +43,7 @@ Sub App_Start
  DoEvents
  r = i & "","" & j & "","" & k & "","" & CallSub(""Twice"", 21) & "","" & CallSub(""main.Twice"", 1)
  g = Guard
+ q = Quiet
  AppClose
  r = ""after""
 done:
@@ -57,6 +58,13 @@ Sub Guard
 failed:
  Return ""caught""
 End Sub
+Sub Quiet
+ ErrorLabel(failed)
+ Sound(""missing.wav"")
+ Return ""no error""
+failed:
+ Return ""caught""
+End Sub
 ");
         Assert.Equal("3,4,7,42,2", Script.Global(r, "r"));
         Assert.Equal("3", Script.Array(r, "a").GetValue(2));
@@ -64,6 +72,7 @@ End Sub
         int[,] t = (int[,])Script.Array(r, "t");
         Assert.Equal(new[] { 2, 3, 7 }, new[] { t.GetLength(0), t.GetLength(1), t[1, 2] });
         Assert.Equal("caught", Script.Global(r, "g"));
+        Assert.Equal("caught", Script.Global(r, "q"));
         Assert.True(r.blnQuitFlag);
     }
 

@@ -15,16 +15,63 @@ Sub Globals
     a = 0
     s = """"
     c = """"
+    n = """"
 End Sub
 Sub App_Start
+    ErrorLabel(done)
     a = 2 + 3 * (4 - 1) ^ 2 / 9
     s = ""x"" & a & ""y""
+    n = ""n="" & -a & "";v"" & -a * 2
     If a > 4 And s <> """" Then c = ""big"" Else c = ""small""
+done:
 End Sub
 ");
         Assert.Equal("5", Script.Global(r, "a"));
         Assert.Equal("x5y", Script.Global(r, "s"));
         Assert.Equal("big", Script.Global(r, "c"));
+        Assert.Equal("n=-5;v-10", Script.Global(r, "n"));
+    }
+
+    [Fact]
+    public void LabelsBelongToTheirSub()
+    {
+        CRunner r = Script.Run(@"
+#Module Main
+Sub Globals
+    r = """"
+End Sub
+Sub App_Start
+    A
+    B
+    C
+    D
+End Sub
+Sub A
+    Goto finish
+    r = r & ""no""
+finish:
+    r = r & ""A,""
+End Sub
+Sub B
+    Goto finish
+finish:
+    r = r & ""B,""
+End Sub
+Sub C
+    ErrorLabel(finish)
+    CallSub(""NoSuch"")
+    r = r & ""no""
+finish:
+    r = r & ""C,""
+End Sub
+Sub D
+    ErrorLabel(finish)
+    CallSub(""NoSuch"")
+finish:
+    r = r & ""D""
+End Sub
+");
+        Assert.Equal("A,B,C,D", Script.Global(r, "r"));
     }
 
     [Fact]
@@ -145,10 +192,10 @@ Sub App_Start
     Table1.AddCol(cNumber, ""n"", 40)
     Table1.AddRow(2.5)
     Image1.Mode = cStretchImage
-    r = cRed & "";"" & cWrite & "";"" & Table1.Cell(""n"", 0) * 2 & "";"" & Image1.Mode
+    r = cRed & "";"" & cWrite & "";"" & Table1.Cell(""n"", 0) * 2 & "";"" & Image1.Mode & "";"" & cMsgboxHand & "","" & cMsgboxExclamation
 End Sub
 ");
-        Assert.Equal("-65536;1;5;cstretchimage", Script.Global(r, "r"));
+        Assert.Equal("-65536;1;5;cstretchimage;16,48", Script.Global(r, "r"));
         Assert.Equal(typeof(double), ((Dbasic.EnhancedControls.CEnhancedTable)Script.Control(r, "Table1")).dataTable.Columns[0].DataType);
     }
 

@@ -52,6 +52,8 @@ namespace Dbasic
 		private ArrayList modules;
 		private Hashtable htModules;
 		private Stack blocks;
+		// The sub being compiled: labels are keyed by module and sub.
+		private string sub;
 
 		static CBuildDesigner()
 		{
@@ -215,8 +217,8 @@ namespace Dbasic
 			string[] buttons = { "OK", "OKCancel", "AbortRetryIgnore", "YesNoCancel", "YesNo", "RetryCancel" };
 			for (int i = 0; i < buttons.Length; i++)
 				c.Add("cmsgbox" + buttons[i].ToLower(CRunner.cul), new Constant(i.ToString(CRunner.cul)));
-			foreach (MessageBoxIcon icon in new MessageBoxIcon[] { MessageBoxIcon.None, MessageBoxIcon.Hand, MessageBoxIcon.Question, MessageBoxIcon.Exclamation, MessageBoxIcon.Asterisk })
-				c.Add("cmsgbox" + icon.ToString().ToLower(CRunner.cul), new Constant(((int)icon).ToString(CRunner.cul)));
+			foreach (string icon in new string[] { "None", "Hand", "Question", "Exclamation", "Asterisk" })
+				c.Add("cmsgbox" + icon.ToLower(CRunner.cul), new Constant(((int)Enum.Parse(typeof(MessageBoxIcon), icon)).ToString(CRunner.cul)));
 			foreach (DialogResult answer in new DialogResult[] { DialogResult.OK, DialogResult.Cancel, DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore, DialogResult.Yes, DialogResult.No })
 				c.Add("c" + answer.ToString().ToLower(CRunner.cul), new Constant(((int)answer).ToString(CRunner.cul)));
 		}
@@ -394,6 +396,7 @@ namespace Dbasic
 					if (blocks.Count > 0)
 						throw LoadError(st, "Missing \"end sub\".");
 					pars = (ArrayList)m.subs[Tok(st.toks, 1)];
+					sub = Tok(st.toks, 1);
 					inGlobals = Tok(st.toks, 1) == "globals";
 				}
 				else if (blocks.Count == 0)
@@ -504,7 +507,7 @@ namespace Dbasic
 			}
 			if (t.Count == 2 && IsName(Tok(t, 0)) && Tok(t, 1) == ":")
 			{
-				string label = CRunner.FixModuleNames(Tok(t, 0), m.name);
+				string label = CRunner.FixModuleNames(sub + "." + Tok(t, 0), m.name);
 				CRunner.htLabels[label] = new Place(CRunner.lines.Count, 0);
 				words.Add(new Word(Word.SugMila.Tavit, label, 0, 0));
 				return words;
@@ -591,14 +594,14 @@ namespace Dbasic
 					else if (w.KeyWord == 26 && IsName(next))
 					{
 						words.Add(w);
-						w = new Word(Word.SugMila.Tavit, CRunner.FixModuleNames(next, m.name), 0, 0);
+						w = new Word(Word.SugMila.Tavit, CRunner.FixModuleNames(sub + "." + next, m.name), 0, 0);
 						i++;
 					}
 					else if (w.KeyWord == 100 && next == "(" && IsName(Tok(t, i + 2)))
 					{
 						words.Add(w);
 						words.Add(new Word(Word.SugMila.Peula, "(", 0, 0));
-						w = new Word(Word.SugMila.Tavit, CRunner.FixModuleNames(Tok(t, i + 2), m.name), 0, 0);
+						w = new Word(Word.SugMila.Tavit, CRunner.FixModuleNames(sub + "." + Tok(t, i + 2), m.name), 0, 0);
 						i += 2;
 					}
 					else if (htControlArgs.Contains(w.KeyWord) && next == "(")

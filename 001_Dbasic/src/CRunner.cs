@@ -491,14 +491,16 @@ namespace Dbasic
 
                             case Word.SugMila.Peula:
                                 {
-                                    // In string mode "&" only restarts the sub-expression start.
-                                    // In math mode it ends the number, and the start word is
-                                    // marked -3 for this line.
+                                    // In string mode "&" restarts the sub-expression start and
+                                    // clears the last operand, so a minus after it gets the 0
+                                    // left operand. In math mode it ends the number, and the
+                                    // start word is marked -3 for this line.
                                     if (word.Value == "&")
                                     {
                                         if (returnType == STRING)
                                         {
                                             firstWordPlace = place.WordI + 1;
+                                            val = null;
                                             break;
                                         }
 

@@ -15,12 +15,14 @@ namespace Dbasic
 		}
 
 		/// <summary>
-		/// Starts playing and returns at once; a missing file or one that is not a wave file
-		/// throws from SoundPlayer.
+		/// Loads the file first, so a missing file or one that is not a wave file throws on the
+		/// script's thread; then starts playing and returns at once.
 		/// </summary>
 		public void Play()
 		{
-			new SoundPlayer(file).Play();
+			SoundPlayer player = new SoundPlayer(file);
+			player.Load();
+			player.Play();
 		}
 	}
 }

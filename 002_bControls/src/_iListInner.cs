@@ -22,8 +22,9 @@ namespace bControls
 		public static double scaleY;
 
 		public static int startYDragging = 0;
-		public static double fixY;
-		public static double fixX;
+		// 1 until the first inner list reads the runtime's factors from the thread slots.
+		public static double fixY = 1;
+		public static double fixX = 1;
 
 		public static int DIRECTION_NONE = -1;
 		public static int DIRECTION_UP = 0;

@@ -138,7 +138,7 @@ namespace Dbasic.Controls
 		}
 
 		/// <summary>
-		/// "lostfocus" is wired to ValueChanged, which runs the "&lt;name&gt;_valuechanged" sub.
+		/// "valuechanged" is wired to ValueChanged, which runs the "&lt;name&gt;_valuechanged" sub.
 		/// </summary>
 		public override void AddRunTimeEvent(object sender, string name)
 		{
@@ -151,7 +151,7 @@ namespace Dbasic.Controls
 				case "close":
 					cln.CloseUp += new EventHandler(_Close);
 					break;
-				case "lostfocus":
+				case "valuechanged":
 					cln.ValueChanged += new EventHandler(ValueChanged);
 					break;
 			}

@@ -169,9 +169,8 @@ namespace Dbasic.Controls
                
             }
 
-            // Unknown property names return default(MethodReturn) here, not a MethodReturn
-            // carrying place.
-            return default(MethodReturn);
+            // An unknown property is silently ignored.
+            return new MethodReturn(place);
 
         }
 

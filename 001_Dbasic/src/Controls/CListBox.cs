@@ -127,8 +127,8 @@ namespace Dbasic.Controls {
                     place.WordI ++;//Move past the ")".
 					return new MethodReturn(place,list.Items[itemIndex2].ToString(),0.0);
             }
-            // An unknown property returns an empty result without advancing place.
-            return new MethodReturn();//Should never get here!
+            // An unknown property is silently ignored.
+            return new MethodReturn(place);
 		}
 		/// <summary>
 		/// Creates a list box with parent, name, left, top, width and height. Events are wired only

@@ -73,9 +73,8 @@ namespace Dbasic.Controls {
 					}
 					return new MethodReturn(place, ((decimal)num.Increment).ToString(CRunner.cul), 0);
 			}
-			// Unknown property names fall through and return an empty result without advancing
-			// place.
-			return new MethodReturn();
+			// An unknown property is silently ignored.
+			return new MethodReturn(place);
 		}
 	
 		private void AddEvents(CEnhancedNumUpDown num) {

@@ -285,9 +285,9 @@ namespace Dbasic.Controls {
 				xmlInput.XmlResolver=null;
 				c.TableStyles[0].GridColumnStyles.Clear();
 				DataSet temp=new DataSet("temp");
-				// ReadSchema reads an inline schema if there is one; files written by savexml use
-				// IgnoreSchema, so their columns are read back with types inferred from the data.
-				temp.ReadXml(xmlInput,XmlReadMode.ReadSchema);
+				// Auto reads an inline schema if there is one; files written by savexml use
+				// IgnoreSchema, so their columns are inferred from the data, as strings.
+				temp.ReadXml(xmlInput,XmlReadMode.Auto);
 				foreach(DataColumn d in temp.Tables[0].Columns)
 				{
 					c.TableStyles[0].GridColumnStyles.Add(NewColumnStyle(d.ColumnName));
@@ -368,6 +368,11 @@ namespace Dbasic.Controls {
 				place=code.place;
 				place.WordI++;
 				int row2=(int)code.vDouble;
+				// Mono's DataGrid refuses CurrentCell until its window handle exists.
+				if(!c.IsHandleCreated)
+				{
+					IntPtr handle=c.Handle;
+				}
 				// Takes a column name and turns it into the grid column index through the table
 				// ordinal.
 				c.CurrentCell=new DataGridCell(row2,dt.Columns[colNmae].Ordinal);

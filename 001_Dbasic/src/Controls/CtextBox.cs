@@ -107,8 +107,8 @@ namespace Dbasic.Controls
 					me.handled = true;
 					return new MethodReturn(place);
 			}
-			// Unknown property names return an empty MethodReturn without the advanced place.
-			return new MethodReturn();
+			// An unknown property is silently ignored.
+			return new MethodReturn(place);
 		}
 
 		/// <summary>

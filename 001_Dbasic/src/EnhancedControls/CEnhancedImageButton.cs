@@ -68,7 +68,10 @@ namespace Dbasic.EnhancedControls
 					attr = new ImageAttributes();
 					attr.SetColorKey(trans, trans);
 				}
-				e.Graphics.DrawImage(MyBitmap, dest, 0, 0, MyBitmap.Width, MyBitmap.Height, GraphicsUnit.Pixel, attr);
+				// libgdiplus paints the keyed pixels of a 24-bit bitmap white, so a transparent
+				// picture is drawn from a 32-bit copy.
+				using (Bitmap copy = transparent ? new Bitmap(MyBitmap) : null)
+					e.Graphics.DrawImage(copy ?? MyBitmap, dest, 0, 0, MyBitmap.Width, MyBitmap.Height, GraphicsUnit.Pixel, attr);
 			}
 			TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, ForeColor,
 				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
