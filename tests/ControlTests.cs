@@ -271,7 +271,8 @@ End Sub
     }
 
     /// <summary>
-    /// A table saved as XML loads back into another; a cell is selected before the form is shown.
+    /// A table saved as XML loads back into another, also one with columns and no rows; a cell
+    /// is selected before the form is shown.
     /// </summary>
     [Fact]
     public void TableXmlAndSelectCell()
@@ -280,6 +281,7 @@ End Sub
 #Form Form1
 #Table Table1 Parent=Form1
 #Table Table2 Parent=Form1
+#Table Table3 Parent=Form1
 Sub Globals
     s = """"
 End Sub
@@ -293,16 +295,21 @@ Sub App_Start
     Table2.LoadXML(""ctl_table.xml"")
     Table1.SelectCell(""price"", 1)
     s = Table2.RowCount & Table2.Cell(""name"", 0) & Table2.Cell(""price"", 1)
+    Table3.AddCol(cNumber, ""n"", 40)
+    Table3.SaveXML(""ctl_empty.xml"")
+    Table2.LoadXML(""ctl_empty.xml"")
+    s = s & "";"" & Table2.ColCount & Table2.RowCount
 done:
 End Sub
 ");
-        Assert.Equal("2kiwi2", Script.Global(r, "s"));
+        Assert.Equal("2kiwi2;10", Script.Global(r, "s"));
         Assert.Equal(new DataGridCell(1, 1), ((DataGrid)Script.Control(r, "Table1")).CurrentCell);
     }
 
     [Fact]
     public void FileStreams()
     {
+        File.WriteAllBytes(Path.Combine(Script.Dir, "ctl_utf8.txt"), System.Text.Encoding.UTF8.GetBytes("\u00e9t\u00e9"));
         CRunner r = Script.Run(@"
 Sub Globals
     s = """"
@@ -324,10 +331,47 @@ Sub App_Start
     FileOpen(c3, ""ctl_random.dat"", cRandom)
     s = s & FileGet(c3, 0) & FileGet(c3, 8, 2)
     FileClose(c3)
+    FileOpen(c4, ""ctl_utf8.txt"", cRead, cASCII)
+    s = s & FileRead(c4)
+    FileClose(c4)
 End Sub
 ");
-        Assert.Equal("onetwo@eof@2.5hi", Script.Global(r, "s"));
+        Assert.Equal("onetwo@eof@2.5hi??t??", Script.Global(r, "s"));
         Assert.Empty(r.htStreams);
         Assert.Equal(10, new FileInfo(Path.Combine(Script.Dir, "ctl_random.dat")).Length);
+    }
+
+    /// <summary>A public field of an external class, set from a script.</summary>
+    public class FieldHolder
+    {
+        public string Text = "";
+    }
+
+    /// <summary>
+    /// A field of an object from a loaded library is set and read; the value is evaluated once.
+    /// </summary>
+    [Fact]
+    public void ObjectField()
+    {
+        CRunner r = Script.Run(@"
+#Dll B4P.Tests.dll
+#Object H1 FieldHolder
+Sub Globals
+    n = 0
+    s = """"
+End Sub
+Sub App_Start
+    ErrorLabel(done)
+    H1.New1
+    H1.Text = Bump(""ab"")
+    s = H1.Text & n
+done:
+End Sub
+Sub Bump(v)
+    n = n + 1
+    Return v
+End Sub
+");
+        Assert.Equal("ab1", Script.Global(r, "s"));
     }
 }

@@ -801,6 +801,9 @@ namespace Dbasic
         /// </summary>
         public string StartSub(Place subsPlace, Hashtable localsReg)
         {
+            // A Goto or an error label moves subsPlace, so the header line is kept for the error
+            // report.
+            int headerLine = subsPlace.LineI;
             try
             {
                 subsPlace = new Place(subsPlace.LineI + 1, -1);
@@ -862,9 +865,8 @@ namespace Dbasic
                 string subName = "?????";
                 try
                 {
-                    // Sub places in htSubs point at word 1 of the header line, which is one line
-                    // above the body start.
-                    Place p = new Place(subsPlace.LineI - 1, 1);
+                    // Sub places in htSubs point at word 1 of the header line.
+                    Place p = new Place(headerLine, 1);
                     foreach (DictionaryEntry de in htSubs)
                         if (((Place)de.Value).Equals(p))
                         {
@@ -1426,7 +1428,7 @@ namespace Dbasic
 
             RunReturn rr = RunCode(place, false, STRING, ref locals);
             place = rr.place;
-            R = (int)rr.vDouble;
+            R = (int)(long)rr.vDouble;
 
             if (CheckNextWord(place))
             {

@@ -89,9 +89,9 @@ namespace Dbasic.Controls
 			chk.BackColor = Color.FromArgb(212, 208, 200);
 			chk.ForeColor = Color.Black;
 			chk.Visible = true;
-			// A duplicate name throws; the parent must already be registered.
-			CRunner.htControls.Add(name, new WrapControl(chk, this));
+			// The parent must already be registered; a duplicate name throws.
 			Control parent = (Control)((WrapControl)CRunner.htControls[parentName]).control;
+			CRunner.htControls.Add(name, new WrapControl(chk, this));
 			parent.Controls.Add(chk);
 			AddEvents(chk);
 			return new MethodReturn(place);

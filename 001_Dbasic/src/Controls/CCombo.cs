@@ -145,9 +145,9 @@ namespace Dbasic.Controls
 			cmb.BackColor = Color.White;
 			cmb.ForeColor = Color.Black;
 			cmb.Visible = true;
-			// A duplicate name throws; the parent must already be registered.
-			CRunner.htControls.Add(name, new WrapControl(cmb, this));
+			// The parent must already be registered; a duplicate name throws.
 			Control parent = (Control)((WrapControl)CRunner.htControls[parentName]).control;
+			CRunner.htControls.Add(name, new WrapControl(cmb, this));
 			parent.Controls.Add(cmb);
 			AddEvents(cmb);
 			return new MethodReturn(place);

@@ -167,10 +167,10 @@ namespace Dbasic.Controls
             // The parent must already be registered; a missing name fails here, before the new
             // control is added.
             Control panel = (Control)((WrapControl)CRunner.htControls[sParent]).control;
-            panel.Controls.Add(img);
-            // Adding a name that is already registered throws, and by then the picture has already
-            // been placed on the parent.
+            // Adding a name that is already registered throws before the picture is placed on
+            // the parent.
             CRunner.htControls.Add(sName, new WrapControl(img, this));
+            panel.Controls.Add(img);
             // Must run after registration; handlers are wired only when a matching "name_click"
             // sub exists.
             AddEvents(img);

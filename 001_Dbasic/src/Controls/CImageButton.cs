@@ -311,9 +311,9 @@ namespace Dbasic.Controls
             btn.imageMode = "cnormalimage";
 
             Control panel = (Control)((WrapControl)CRunner.htControls[sParent]).control;
-            panel.Controls.Add(btn);
-            // A duplicate name throws here, after the button is already on the parent.
+            // A duplicate name throws here, before the button is on the parent.
             CRunner.htControls.Add(sName, new WrapControl(btn, this));
+            panel.Controls.Add(btn);
             AddEvents(btn);
             return new MethodReturn(place);
         }

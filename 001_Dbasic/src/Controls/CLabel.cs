@@ -110,12 +110,12 @@ namespace Dbasic.Controls {
             lbl.BackColor = backColor;
             lbl.ForeColor = textColor;
             lbl.Visible = true;
+			// The parent must already be registered; an unknown parent throws before the label
+			// is registered.
+			Control parent=(Control)((WrapControl)CRunner.htControls[parentType]).control;
             // Names are lower-cased, so they are case-insensitive. A duplicate name throws from
             // Hashtable.Add.
             CRunner.htControls.Add(name,new WrapControl(lbl,this));
-			// The parent must already be registered. The label is registered before this lookup,
-			// so an unknown parent throws after registration.
-			Control parent=(Control)((WrapControl)CRunner.htControls[parentType]).control;
             parent.Controls.Add(lbl);
             return new MethodReturn(place);
         }

@@ -186,9 +186,9 @@ namespace Dbasic.Controls {
             list.BackColor = backColor;
             list.ForeColor = textColor;
             list.Visible = true;
-            // A duplicate name throws. The parent must already be registered.
-            CRunner.htControls.Add(name,new WrapControl(list,this));
+            // The parent must already be registered. A duplicate name throws.
 			Control parent=(Control)((WrapControl)CRunner.htControls[parentType]).control;
+            CRunner.htControls.Add(name,new WrapControl(list,this));
             parent.Controls.Add(list);
             AddEvents(list);
             return new MethodReturn(place);

@@ -184,8 +184,8 @@ namespace Dbasic.Controls {
 			num.Minimum = 0;
 			num.Height = (int)(21.5 * CRunner.scaleY / CRunner.fixY);
 
-			CRunner.htControls.Add(name, new WrapControl(num, this));
 			Control c = (Control)((WrapControl)CRunner.htControls[parent]).control;
+			CRunner.htControls.Add(name, new WrapControl(num, this));
 			c.Controls.Add(num);
 			AddEvents(num);
 			return new MethodReturn(place);

@@ -42,9 +42,8 @@ namespace Dbasic.Controls {
 
                 if (hasama) {
                     place.WordI++;
-                    // Here place is not taken from rr, so place is left wherever YazeEreh moved
-                    // it.
                     fi.SetValue(o, YazeEreh(fi.FieldType, ref place, out RunReturn rr, ref locals));
+                    place = rr.place;
                     return new MethodReturn(place);
                 }
                 return new MethodReturn(place, KabelEreh(fi.GetValue(o)), 0);
@@ -180,7 +179,7 @@ namespace Dbasic.Controls {
             
             else if (t == typeof(Color)) {
                 rr = CRunner.RunCode(place, false, true, ref locals);
-                ret = Color.FromArgb((int)rr.vDouble);
+                ret = Color.FromArgb((int)(long)rr.vDouble);
             }
 			
             else if (typeof(System.IO.Stream).IsAssignableFrom(t)) {

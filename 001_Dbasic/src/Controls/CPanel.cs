@@ -131,13 +131,13 @@ namespace Dbasic.Controls
 			pnl.BackColor = System.Drawing.Color.White;			
 			pnl.Visible = true;
 			
+			// The parent has to be registered before this call; its lookup comes before the panel
+			// is registered.
+			Control cont = ((Control) ((WrapControl)CRunner.htControls[parName]).control);
+		
 			// A duplicate name makes Hashtable.Add throw before the panel is attached to any
 			// parent.
 			CRunner.htControls.Add(name, new WrapControl(pnl, this));
-		
-			// The parent has to be registered before this call; its lookup comes after the panel
-			// is registered.
-			Control cont = ((Control) ((WrapControl)CRunner.htControls[parName]).control);
 			cont.Controls.Add(pnl);
 			
 			// Handlers are attached only for subs that exist when the panel is made; later subs

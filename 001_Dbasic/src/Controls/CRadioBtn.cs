@@ -191,10 +191,10 @@ namespace Dbasic.Controls
 			radioBtn.ForeColor = foreColor;
 			radioBtn.Visible = true;
 			
+			Control cont = ((Control) ((WrapControl)CRunner.htControls[parName]).control);
+		
 			// A duplicate name throws here, before the control is added to its parent.
 			CRunner.htControls.Add(name, new WrapControl(radioBtn, this));
-		
-			Control cont = ((Control) ((WrapControl)CRunner.htControls[parName]).control);
 			cont.Controls.Add(radioBtn);
 			
 			AddEvents(radioBtn);

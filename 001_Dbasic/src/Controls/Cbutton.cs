@@ -63,9 +63,9 @@ namespace Dbasic.Controls
 			btn.BackColor = Color.FromArgb(212, 208, 200);
 			btn.ForeColor = Color.Black;
 			btn.Visible = true;
-			// A duplicate name throws; the parent must already be registered.
-			CRunner.htControls.Add(name, new WrapControl(btn, this));
+			// The parent must already be registered; a duplicate name throws.
 			Control parent = (Control)((WrapControl)CRunner.htControls[parentName]).control;
+			CRunner.htControls.Add(name, new WrapControl(btn, this));
 			parent.Controls.Add(btn);
 			AddEvents(btn);
 			return new MethodReturn(place);

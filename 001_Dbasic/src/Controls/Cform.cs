@@ -61,7 +61,7 @@ namespace Dbasic.Controls {
 
                         // Repainting the whole background with the new colour wipes out anything
                         // drawn on the base layer.
-                        ctEncForm.graphics.FillRectangle(new SolidBrush(ctEncForm.BackColor), 0, 0, ctEncForm.Width, ctEncForm.Height);
+                        using (SolidBrush brush = new SolidBrush(ctEncForm.BackColor)) ctEncForm.graphics.FillRectangle(brush, 0, 0, ctEncForm.Width, ctEncForm.Height);
                         ctEncForm.Refresh();
                     } else {
                         return new MethodReturn(place, ctEncForm.BackColor.ToArgb().ToString(CRunner.cul), 0);
@@ -86,7 +86,7 @@ namespace Dbasic.Controls {
                         // picture.
                         if (retVal.vString.Length == 0) {
                             //If it's just blank then fill the background with (BackColor)
-                            ctEncForm.graphics.FillRectangle(new SolidBrush(ctEncForm.BackColor), 0, 0, ctEncForm.Width, ctEncForm.Height);
+                            using (SolidBrush brush = new SolidBrush(ctEncForm.BackColor)) ctEncForm.graphics.FillRectangle(brush, 0, 0, ctEncForm.Width, ctEncForm.Height);
                         } else {
                             LoadPicture(ctEncForm, CRunner.BitmapFromString(retVal.vString));
                         }
@@ -133,7 +133,7 @@ namespace Dbasic.Controls {
                     place = retVal.place;
                     if (retVal.vString.Length == 0) {
                         //If it's just blank then fill the background with (BackColor)
-                        ctEncForm.graphics.FillRectangle(new SolidBrush(ctEncForm.BackColor), 0, 0, ctEncForm.Width, ctEncForm.Height);
+                        using (SolidBrush brush = new SolidBrush(ctEncForm.BackColor)) ctEncForm.graphics.FillRectangle(brush, 0, 0, ctEncForm.Width, ctEncForm.Height);
                     } else {
                         LoadPicture(ctEncForm, retVal.vString);
                     }
@@ -312,14 +312,14 @@ namespace Dbasic.Controls {
                 // Any word other than b or bf after the comma draws nothing.
                 switch ((CRunner.UnfixModuleNames(BOrF))) {
                     case "b":
-                        g.DrawRectangle(new Pen(clr), r);
+                        using (Pen pen = new Pen(clr)) g.DrawRectangle(pen, r);
                         break;
                     case "bf":
-                        g.FillRectangle(new SolidBrush(clr), r);
+                        using (SolidBrush brush = new SolidBrush(clr)) g.FillRectangle(brush, r);
                         break;
                 }
             } else {
-                g.DrawLine(new Pen(clr), x1, y1, x2, y2);
+                using (Pen pen = new Pen(clr)) g.DrawLine(pen, x1, y1, x2, y2);
             }
 
             // Grown by one pixel because a pen drawn on the rectangle also covers its right and
@@ -560,12 +560,12 @@ namespace Dbasic.Controls {
                 currentFOrNot = CRunner.nextWord(true, ref place).Value.ToLower(CRunner.cul);
                 // A word other than F after the comma draws nothing at all.
                 if (CRunner.UnfixModuleNames(currentFOrNot) == "f") {
-                    g.FillEllipse(new SolidBrush(clr), x - r, y - r, 2 * r, 2 * r);
+                    using (SolidBrush brush = new SolidBrush(clr)) g.FillEllipse(brush, x - r, y - r, 2 * r, 2 * r);
                 }
                 //increment pointer to F, so when it increments again its at the end
                 place.WordI++;
             } else {
-                g.DrawEllipse(new Pen(clr), x - r, y - r, 2 * r, 2 * r);
+                using (Pen pen = new Pen(clr)) g.DrawEllipse(pen, x - r, y - r, 2 * r, 2 * r);
             }
 
             // Grown by one pixel so the outline's right and bottom edge are repainted too.
@@ -621,7 +621,9 @@ namespace Dbasic.Controls {
             Color clr = CRunner.GetColor(ref place, ref locals);
             Rectangle r = new Rectangle(Math.Min(x1, x2), Math.Min(y1, y2), Math.Abs(x2 - x1), Math.Abs(y2 - y1));
             // The size is divided by fixY so text scales like the other script coordinates.
-            g.DrawString(Variable, new Font(form.Font.Name, (float)(FontSize / CRunner.fixY), form.Font.Style), new SolidBrush(clr), r);
+            using (Font font = new Font(form.Font.Name, (float)(FontSize / CRunner.fixY), form.Font.Style))
+            using (SolidBrush brush = new SolidBrush(clr))
+                g.DrawString(Variable, font, brush, r);
 
             r.Height++;
             r.Width++;

@@ -64,9 +64,8 @@ namespace Dbasic.Controls {
 						isUni=true;
 					place.WordI++;
 				}
-				c.TableStyles[0].GridColumnStyles.Add(tc);
-				// An unknown type code leaves type null, and Type.GetType(null) throws. Only 1
-				// (string) and 2 (double) are handled.
+				// An unknown type code leaves type null, and Type.GetType(null) throws before
+				// anything is added. Only 1 (string) and 2 (double) are handled.
 				dt.Columns.Add(name2,Type.GetType(type));
 				// Existing rows get 0 or an empty string before AllowDBNull is turned off; without
 				// this, the rule would fail on the nulls the new column starts with.
@@ -78,9 +77,11 @@ namespace Dbasic.Controls {
 						dt.Rows[i][name2]="";
 				}
 				// If there are duplicate values when Unique is set to true, such as several 0s or
-				// empty strings, this throws.
+				// empty strings, this throws and the column is taken out again.
 				dt.Columns[name2].AllowDBNull=false;
-				dt.Columns[name2].Unique=isUni;
+				try{dt.Columns[name2].Unique=isUni;}
+				catch{dt.Columns.Remove(name2);throw;}
+				c.TableStyles[0].GridColumnStyles.Add(tc);
 				return new MethodReturn(place);
 
 			case "filter":
@@ -262,17 +263,25 @@ namespace Dbasic.Controls {
 				// Tables.Clear after writing; sort and filter are restored and the grid rebinds
 				// afterwards.
 				ds.Tables.Add(dt);
-				code=this.CRunner.RunCode(place,true,true,ref locals);
-				place=code.place;
-				place.WordI++;
-				// File names are relative to b4pDir. The writer is closed only on the success
-				// path.
-				XmlTextWriter xmlOutput=new XmlTextWriter(Path.Combine(CRunner.b4pDir,code.vString),System.Text.Encoding.UTF8);
-				ds.WriteXml(xmlOutput,XmlWriteMode.IgnoreSchema);
-				ds.Tables.Clear();
-				dt.DefaultView.Sort=curSort;
-				dt.DefaultView.RowFilter=curFilter;
-				xmlOutput.Close();
+				XmlTextWriter xmlOutput=null;
+				try
+				{
+					code=this.CRunner.RunCode(place,true,true,ref locals);
+					place=code.place;
+					place.WordI++;
+					// File names are relative to b4pDir. The schema is written too, so the columns
+					// and their types come back even when the table has no rows.
+					xmlOutput=new XmlTextWriter(Path.Combine(CRunner.b4pDir,code.vString),System.Text.Encoding.UTF8);
+					ds.WriteXml(xmlOutput,XmlWriteMode.WriteSchema);
+				}
+				finally
+				{
+					ds.Tables.Clear();
+					dt.DefaultView.Sort=curSort;
+					dt.DefaultView.RowFilter=curFilter;
+					if(xmlOutput!=null)
+						xmlOutput.Close();
+				}
 				c.DataSource=dt.DefaultView;
 				dt.AcceptChanges();
 				return new MethodReturn(place);
@@ -283,22 +292,28 @@ namespace Dbasic.Controls {
 				place.WordI++;
 				XmlTextReader xmlInput=new XmlTextReader(Path.Combine(CRunner.b4pDir,code.vString));
 				xmlInput.XmlResolver=null;
-				c.TableStyles[0].GridColumnStyles.Clear();
-				DataSet temp=new DataSet("temp");
-				// Auto reads an inline schema if there is one; files written by savexml use
-				// IgnoreSchema, so their columns are inferred from the data, as strings.
-				temp.ReadXml(xmlInput,XmlReadMode.Auto);
-				foreach(DataColumn d in temp.Tables[0].Columns)
+				try
 				{
-					c.TableStyles[0].GridColumnStyles.Add(NewColumnStyle(d.ColumnName));
+					c.TableStyles[0].GridColumnStyles.Clear();
+					DataSet temp=new DataSet("temp");
+					// Auto reads the inline schema that savexml writes; a file without one gets
+					// its columns inferred from the data, as strings.
+					temp.ReadXml(xmlInput,XmlReadMode.Auto);
+					foreach(DataColumn d in temp.Tables[0].Columns)
+					{
+						c.TableStyles[0].GridColumnStyles.Add(NewColumnStyle(d.ColumnName));
+					}
+					c.DataSource=temp.Tables[0].DefaultView;
+					c.dataTable=temp.Tables[0];
+					c.dataTable.Locale=CRunner.cul;
+					// Detaching the table lets a later savexml add it to a new DataSet.
+					temp.Tables.Clear();
+					temp=null;
 				}
-				c.DataSource=temp.Tables[0].DefaultView;
-				c.dataTable=temp.Tables[0];
-				c.dataTable.Locale=CRunner.cul;
-				// Detaching the table lets a later savexml add it to a new DataSet.
-				temp.Tables.Clear();
-				temp=null;
-				xmlInput.Close();
+				finally
+				{
+					xmlInput.Close();
+				}
 				return new MethodReturn(place);
 			
 			case "savecsv":
@@ -553,9 +568,9 @@ namespace Dbasic.Controls {
 							if(j==csv2.Length-1 || csv2[j+1]!='"')
 								break;
 						}
-						// Here doubled quotes inside the field are kept as they are; ReadWord,
-						// used for later lines, removes them.
-						arr.Add(csv2.Substring(i+1,j-i-1));
+						// Doubled quotes inside the field become one, as ReadWord does for later
+						// lines.
+						arr.Add(csv2.Substring(i+1,j-i-1).Replace("\"\"","\""));
 						// Moves past the closing quote and the separator that follows it; if the
 						// quoted field ends the line, the extra step also skips the '\n' of CRLF.
 						i=j+2;
@@ -807,10 +822,10 @@ namespace Dbasic.Controls {
 			cb.Height=height;
 			cb.Visible=true;
 			Control parentControl=(Control)((WrapControl)this.CRunner.htControls[parentName]).control;
-			parentControl.Controls.Add(cb);
 			// Adding the same name twice throws, because Hashtable.Add does not accept duplicate
 			// keys.
 			this.CRunner.htControls.Add(name,new WrapControl(cb,this));
+			parentControl.Controls.Add(cb);
 			AddEvents(cb);
 			return new MethodReturn(place);
 		}

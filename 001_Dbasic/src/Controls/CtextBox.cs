@@ -187,10 +187,9 @@ namespace Dbasic.Controls
 			// The parent must already be registered; an unknown name makes the lookup null and the
 			// cast fails.
 			System.Windows.Forms.Control con = (System.Windows.Forms.Control)((WrapControl) CRunner.htControls[parent]).control;
-			con.Controls.Add(txt);
-			// Hashtable.Add throws on a duplicate name, after the box has already been added to
-			// its parent.
+			// Hashtable.Add throws on a duplicate name, before the box is added to its parent.
 			CRunner.htControls.Add(name, (object) new WrapControl(txt, this));
+			con.Controls.Add(txt);
 			AddEvents(txt);
 			return new MethodReturn(place);
 		}

@@ -174,7 +174,9 @@ namespace Dbasic.EnhancedControls {
 				// Make sure our height is appropriate.
 				Height = (int) (g.MeasureString("T", Font).Height * 1.5);
 
-				// Initialize our entire drawing system.
+				// Initialize our entire drawing system; the old bitmap and its Graphics go.
+				if (m_graphics != null) m_graphics.Dispose();
+				if (m_bmp != null) m_bmp.Dispose();
 				m_bmp = new Bitmap(Width, Height);
 				m_graphics = Graphics.FromImage(m_bmp);
 
@@ -202,6 +204,7 @@ namespace Dbasic.EnhancedControls {
 			// A new brush is made whenever ForeColor has changed since the last paint.
 			if (m_brushFore == null || m_brushFore.Color != ForeColor)
 			{
+				if (m_brushFore != null) m_brushFore.Dispose();
 				m_brushFore = new SolidBrush(ForeColor);
 			}
 			if (m_brushDisabled == null)

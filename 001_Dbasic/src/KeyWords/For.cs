@@ -153,7 +153,7 @@ namespace Dbasic.KeyWords.CString
 			place.WordI++;
 			// "d" formats need an integer, so the value is truncated first; 3.7 with "d3" gives
 			// "003".
-			if(sFormat[0]=='d'){
+			if(sFormat.Length>0 && sFormat[0]=='d'){
 				return new MethodReturn(place,((int)d).ToString(sFormat,CRunner.cul),0d);
 			}else{
 				return new MethodReturn(place,d.ToString(sFormat,CRunner.cul),0d);
@@ -239,7 +239,7 @@ namespace Dbasic.KeyWords
 		place.WordI++;
 		RunReturn rr = CRunner.RunCode(place,false,true,ref locals);
 		// The integer is taken as an ARGB value; 0xFF102030 gives "16", "32", "48".
-		Color cr=Color.FromArgb((int)rr.vDouble);
+		Color cr=Color.FromArgb((int)(long)rr.vDouble);
 		place = rr.place;
 		place.WordI++;
 		CRunner.returnObject = new string[]{cr.R.ToString(),cr.G.ToString(),cr.B.ToString()};

@@ -31,7 +31,10 @@ public class CkwShell : CkeyWords
 		place.WordI = place.WordI + 1; // skip )
 		string arguments = vResult.vString;
 		ProcessInfo val = new ProcessInfo();
-		CreateProcess(programName, arguments, val);
+		if (!CreateProcess(programName, arguments, val))
+		{
+			CRunner.ThrowError("Cannot start " + programName + " (error " + GetLastError() + ").", place.LineI);
+		}
 		return new MethodReturn(place);
 	}
 
@@ -55,7 +58,7 @@ public class CkwShell : CkeyWords
 	}
 
 	/// <summary>
-	/// Returns true whatever the native CreateProcess call reports.
+	/// Returns whether the native CreateProcess call started the program; pi gets its handles.
 	/// </summary>
 	public static bool CreateProcess(string ExeName, string CmdLine, ProcessInfo pi)
 	{
@@ -65,7 +68,6 @@ public class CkwShell : CkeyWords
 		}
 		// A zeroed 128-byte buffer is passed as the startup-info argument.
 		byte[] si = new byte[128];
-		CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi);
-		return true;
+		return CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) != 0;
 	}
 }//CkwShell

@@ -177,20 +177,19 @@ namespace Dbasic.KeyWords.CFiles
 			// to resolve against.
 			if(CRunner.b4pDir==""){CRunner.ThrowError("Source Code must be saved before using FileOpen.",place.LineI);}
 			
+			// Checked before any file is opened, so a second open leaves no stream behind.
+			if(CRunner.htStreams.Contains(name)){CRunner.ThrowError("Connection "+name+" is already open.",place.LineI);}
 			Encoding encode = Encoding.UTF8;
 			switch(mod)
 			{
 				case("0"):
 					next = CRunner.nextWord(true,ref place);
 					if(next.Value==","){
-						place.WordI++;
 						next = CRunner.nextWord(true,ref place);
 						if(next.Value.ToLower(CRunner.cul)=="cascii"){encode = Encoding.ASCII;}
 						place.WordI++;
 					}
 					CStreamReader sr = new CStreamReader(Path.Combine(CRunner.b4pDir, filename),encode);
-					// Adding a name that is already open throws, so a connection must be closed
-					// before it is reopened.
 					CRunner.htStreams.Add(name,sr);
 					break;
 					
