@@ -60,6 +60,17 @@ public class BControlsTests
         Pump(150);
         Call(inner, "OnMouseUp", e);
         Assert.Equal("1", Script.Global(r, "clicked"));
+
+        // A tap whose press and release fall on one tick leaves the list at rest.
+        int tick = Environment.TickCount;
+        while (Environment.TickCount == tick) { }
+        Call(inner, "OnMouseDown", e);
+        Call(inner, "OnMouseUp", e);
+        Assert.Equal(0, List(r).Speed);
+
+        // Disposing the touched list stops its mover timer.
+        List(r).Dispose();
+        Assert.False(inner.moverTimer.Enabled);
     }
 
     [Fact]
@@ -70,10 +81,17 @@ public class BControlsTests
         // Elliptic items are made in C# only.
         list.Add(new _pictureListItem("elliptic", null, _listItem._itemFillTypes.elliptic, Color.Yellow, Color.Navy, null));
         _iListInner inner = list.ControlRef;
+        // A new list draws rectangles around its items.
+        Assert.True(list.SeparateItemsWithRectangle);
+        list.SeparateItemsWithRectangle = true;
+        // Four items fill less than the list: the first stays at the top.
+        list.IndexFirstShown = 0;
         using (Bitmap b = new Bitmap(inner.Width, inner.Height))
         {
             inner.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
             NativeStubTests.AssertNear(Color.Red, b.GetPixel(150, 20));
+            // The rectangle's edge in the list's back colour between the first two rows.
+            NativeStubTests.AssertNear(Color.Black, b.GetPixel(150, 39));
             // AddFromString with two colours: a gradient from the first down to the second.
             NativeStubTests.AssertNear(Color.Red, b.GetPixel(150, 42));
             NativeStubTests.AssertNear(Color.Blue, b.GetPixel(150, 77));
@@ -100,6 +118,21 @@ public class BControlsTests
         {
             AppDomain.Unload(domain);
         }
+    }
+
+    [Fact]
+    public void SlideTakesTheRequestedTime()
+    {
+        // 1000 ms at 10 ms ticks: a screen-wide control leaves the screen in about 100 ticks.
+        Control c1 = new Control { Width = Screen.PrimaryScreen.WorkingArea.Width }, c2 = new Control();
+        _clsAnimSlider slider = new _clsAnimSlider();
+        slider.Slide(c1, c2, 1000, _clsAnimSlider._dir.right);
+        MethodInfo tick = typeof(_clsAnimSlider).GetMethod("timer_Tick", BindingFlags.Instance | BindingFlags.NonPublic);
+        int ticks = 0;
+        for (; c1.Right >= 0 && ticks < 1000; ticks++) tick.Invoke(slider, new object[] { null, EventArgs.Empty });
+        // The next tick ends the slide and stops the timer.
+        tick.Invoke(slider, new object[] { null, EventArgs.Empty });
+        Assert.InRange(ticks, 100, 110);
     }
 
     static void RunNew1()

@@ -22,9 +22,9 @@ namespace bControls
 		{
 			sc = Screen.PrimaryScreen.WorkingArea.Width;
 			
-			// Step size in pixels equals the number of ticks; 300 ms at 10 ms ticks moves 30
-			// pixels per tick.
-			int stepCount = timeMS / timerTick;
+			// Step size in pixels is the screen width over the number of ticks; 300 ms at 10 ms
+			// ticks on a 320 pixel screen moves 10 pixels per tick.
+			int stepCount = Math.Max(1, sc / Math.Max(1, timeMS / timerTick));
 			
 			// With left, the first control moves right until its left edge is past 0; with right,
 			// it moves left until it is fully off screen.
@@ -33,8 +33,8 @@ namespace bControls
 			else
 				timerJump = -stepCount;
 
-			// Each call builds a new timer, so a call made before the previous slide ends leaves
-			// the older timer running.
+			// Each call builds a new timer; the one of an earlier call is disposed, so it stops.
+			if (timer != null) timer.Dispose();
 			timer = new Timer();
 
 			tc1 = c1;

@@ -342,7 +342,7 @@ namespace bControls
 			
 			_height = this.Height;
 						
-			ItemHeight = _height / 8;
+			ItemHeight = Math.Max(_height / 8, 5);
 
 			ScreenBuffer = new Bitmap (Math.Max (1, this.Width), Math.Max (1, getHeight));
 
@@ -391,6 +391,15 @@ namespace bControls
 				ScreenBuffer.Dispose();
 			
 			gradientCache.Dispose();
+
+			if (disposing)
+			{
+				moverTimer.Dispose();
+				if (g != null) g.Dispose();
+				if (brush != null) brush.Dispose();
+				LabelBrush1.Dispose(); LabelBrush2.Dispose(); SelectedBrush.Dispose();
+				ListBackBrush = null; ListBackPen = null;
+			}
 			
 			base.Dispose(disposing);
 		}
@@ -441,7 +450,7 @@ namespace bControls
 			{
 				_YChangeForStopPercent = value;
 				YChangeForStop = (int) (_YChangeForStopPercent * Screen.PrimaryScreen.Bounds.Height);
-				if (YChangeForStop < 3) YChangeForStop = 4;
+				if (YChangeForStop < 4) YChangeForStop = 4;
 			}
 		}
 		
@@ -555,9 +564,7 @@ namespace bControls
 
 					if ((this.Items != null) && (Items.Count > this.CurrentPosition + j) && (Items[CurrentPosition + j] != null))
 					{//draw item
-						// The test reads CurrentPosition + j while the draw uses j, so the two
-						// agree only when CurrentPosition is 0.
-						Items[j].draw(g, brush, r);
+						Items[CurrentPosition + j].draw(g, brush, r);
 					}
 				}
 				
@@ -734,8 +741,8 @@ namespace bControls
 					if (Speed < 200)
 					{
 						// Flick speed is pixels per 100 ms; 60 pixels in 150 ms gives 40. It is
-						// set only while Speed is under 200.
-						Speed = ((distance) * (scaleY) / (clickTicks));
+						// set only while Speed is under 200. A tap within one tick counts as 1 ms.
+						Speed = ((distance) * (scaleY) / Math.Max(1, clickTicks));
 					}
 				}
 			}
@@ -768,7 +775,8 @@ namespace bControls
 			
 			base.OnClick(e);
 			
-			moverTimer.Enabled = true;
+			// A handler may have disposed the list; its timer stays off then.
+			moverTimer.Enabled = !IsDisposed;
 
 		}
 
@@ -940,7 +948,7 @@ namespace bControls
 			try
 			{
 				//try to fill the screen with the items above
-				while (itemsCount - index < getHeight / ItemHeight)
+				while (index > 0 && itemsCount - index < getHeight / ItemHeight)
 				{
 					index--;
 					

@@ -61,18 +61,6 @@ namespace bControls
             if (item.lblList == null)
                 return;
 
-            if (
-                (item.lblList != null &&
-                item.lblList.DrawRectAroundItems &&
-                item.lblList.ListBackPen!=null))
-            {
-                // The outline is drawn before the bitmap, so the bitmap covers its top and left
-                // edges.
-                g.DrawRectangle(item.lblList.ListBackPen,rect);
-            }
-
-
-
             _BitmapKey key = new _BitmapKey(item.BackColor, item.BackColor2, item.GradientFillDirection);
             Size s = new Size(rect.Width, rect.Height);
 
@@ -93,6 +81,15 @@ namespace bControls
                 gr.Dispose();
             }
             g.DrawImage(bkgnd, rect.X, rect.Y);
+
+            // The outline is drawn over the bitmap, as the base drawer draws it over the fill.
+            if (
+                (item.lblList != null &&
+                item.lblList.DrawRectAroundItems &&
+                item.lblList.ListBackPen!=null))
+            {
+                g.DrawRectangle(item.lblList.ListBackPen,rect);
+            }
         }
 
 

@@ -248,6 +248,8 @@ namespace bControls
 
         public virtual void Dispose()
         {
+            _font.Dispose(); itemBrush.Dispose();
+            if (_textStringBrush != null) _textStringBrush.Dispose();
         }
     }
     public class _textListItem : _listItem
@@ -528,8 +530,8 @@ namespace bControls
         public static double DLLVersion { get { return 0.9; } }
         public bool SeparateItemsWithRectangle
         {
-            get { return !_List.DrawRectAroundItems; }
-            set { _List.DrawRectAroundItems = !value; _List.Refresh(); }
+            get { return _List.DrawRectAroundItems; }
+            set { _List.DrawRectAroundItems = value; _List.MyRefresh(); }
         }
         public void Add(_listItem item)
         {
@@ -560,7 +562,10 @@ namespace bControls
                 catch { throw; }
             }
             else itemBitmap = null;
-            return this.AddFromString(itemText, itemBitmap, backColor, foreColor);
+            _listItem item = this.AddFromString(itemText, itemBitmap, backColor, foreColor);
+            // The item loaded the bitmap, so it disposes it.
+            ((_pictureListItem)item).ImageLoadedFromFile = itemBitmap != null;
+            return item;
         }
         /// <summary>
         /// Modled after the way the original bList worked, note the loss of transparency in the colors.
