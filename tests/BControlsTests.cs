@@ -81,6 +81,8 @@ public class BControlsTests
         // Elliptic items are made in C# only.
         list.Add(new _pictureListItem("elliptic", null, _listItem._itemFillTypes.elliptic, Color.Yellow, Color.Navy, null));
         _iListInner inner = list.ControlRef;
+        // A double-line item made without its lines gets empty ones.
+        new _bListItemDblLine().CreateNew(null, null, inner);
         // A new list draws rectangles around its items.
         Assert.True(list.SeparateItemsWithRectangle);
         list.SeparateItemsWithRectangle = true;

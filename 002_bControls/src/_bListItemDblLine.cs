@@ -48,15 +48,15 @@ namespace bControls
         }
 
         /// <summary>
-        /// A null line is replaced by an empty _listItem bound to the same list. The item starts
+        /// A null line is replaced by an empty _pictureListItem bound to the same list. The item starts
         /// with a flat white fill.
         /// </summary>
         public void CreateNew(_listItem line1, _listItem line2, _iListInner list)
         {
             if (line1 == null)
-                line1 = new _listItem(list);
+                line1 = new _pictureListItem(null, "", list);
             if (line2 == null)
-                line2 = new _listItem(list);
+                line2 = new _pictureListItem(null, "", list);
 
             _Item = new _doubleLineListItem(line1, line2, list,
                 _listItem._itemFillTypes.normal,Color.White,Color.White);
