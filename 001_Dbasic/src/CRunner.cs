@@ -850,8 +850,8 @@ namespace Dbasic
                     catch
                     {
                         // A sub with an error label restarts at that label. A Return in progress
-                        // is not redirected.
-                        if (proc.Reg.Contains("~error") && !blnReturnFlag)
+                        // is not redirected, nor an error of the code run from the label itself.
+                        if (proc.Reg.Contains("~error") && !blnReturnFlag && !subsPlace.Equals(proc.Reg["~error"]))
                         {
                             subsPlace = (Place)proc.Reg["~error"];
                             continue;
