@@ -48,8 +48,8 @@ namespace bControls
         }
 
         /// <summary>
-        /// A null line is replaced by an empty _pictureListItem bound to the same list. The item starts
-        /// with a flat white fill.
+        /// A null line is replaced by an empty _pictureListItem bound to the same list. The item
+        /// starts with a flat white fill.
         /// </summary>
         public void CreateNew(_listItem line1, _listItem line2, _iListInner list)
         {
