@@ -315,6 +315,7 @@ Sub Globals
     s = """"
 End Sub
 Sub App_Start
+    ErrorLabel(done)
     FileOpen(c1, ""ctl_text.txt"", cWrite)
     FileWrite(c1, ""one"")
     FileClose(c1)
@@ -334,9 +335,13 @@ Sub App_Start
     FileOpen(c4, ""ctl_utf8.txt"", cRead, cASCII)
     s = s & FileRead(c4)
     FileClose(c4)
+    FileOpen(c4, ""ctl_utf8.txt"", cRead, , cASCII)
+    s = s & FileRead(c4)
+    FileClose(c4)
+done:
 End Sub
 ");
-        Assert.Equal("onetwo@eof@2.5hi??t??", Script.Global(r, "s"));
+        Assert.Equal("onetwo@eof@2.5hi??t????t??", Script.Global(r, "s"));
         Assert.Empty(r.htStreams);
         Assert.Equal(10, new FileInfo(Path.Combine(Script.Dir, "ctl_random.dat")).Length);
     }

@@ -186,6 +186,7 @@ namespace Dbasic.KeyWords.CFiles
 					next = CRunner.nextWord(true,ref place);
 					if(next.Value==","){
 						next = CRunner.nextWord(true,ref place);
+						if(next.Value==","){next = CRunner.nextWord(true,ref place);}
 						if(next.Value.ToLower(CRunner.cul)=="cascii"){encode = Encoding.ASCII;}
 						place.WordI++;
 					}
