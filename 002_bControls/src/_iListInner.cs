@@ -736,13 +736,13 @@ namespace bControls
 				}
 				else
 				{
-					int scaleY = 100;
+					int speedPeriodMs = 100;
 
 					if (Speed < 200)
 					{
 						// Flick speed is pixels per 100 ms; 60 pixels in 150 ms gives 40. It is
 						// set only while Speed is under 200. A tap within one tick counts as 1 ms.
-						Speed = ((distance) * (scaleY) / Math.Max(1, clickTicks));
+						Speed = ((distance) * (speedPeriodMs) / Math.Max(1, clickTicks));
 					}
 				}
 			}
