@@ -14,24 +14,24 @@ namespace bControls
 		
 		Timer timer = null;
 
-		int sc = 320; 
+		int screenWidth = 320; 
 		
 		public enum _dir {left, right};
 		
 		public void Slide (Control c1, Control c2, int timeMS, _dir dirc)
 		{
-			sc = Screen.PrimaryScreen.WorkingArea.Width;
+			screenWidth = Screen.PrimaryScreen.WorkingArea.Width;
 			
 			// Step size in pixels is the screen width over the number of ticks; 300 ms at 10 ms
 			// ticks on a 320 pixel screen moves 10 pixels per tick.
-			int stepCount = Math.Max(1, sc / Math.Max(1, timeMS / timerTick));
+			int stepSize = Math.Max(1, screenWidth / Math.Max(1, timeMS / timerTick));
 			
 			// With left, the first control moves right until its left edge is past 0; with right,
 			// it moves left until it is fully off screen.
 			if (dirc == _dir.left)
-				timerJump = stepCount;
+				timerJump = stepSize;
 			else
-				timerJump = -stepCount;
+				timerJump = -stepSize;
 
 			// Each call builds a new timer; the one of an earlier call is disposed, so it stops.
 			if (timer != null) timer.Dispose();
@@ -81,7 +81,7 @@ namespace bControls
 					if (tc1.Left > 0)
 					{
 						timer.Enabled = false;
-						if (tc2 != null) tc2.Left  = sc;
+						if (tc2 != null) tc2.Left  = screenWidth;
 						if (tc1 != null) tc1.Left  = 0;
 					}
 					else
