@@ -74,8 +74,8 @@ namespace bControls
             set { smoothChangeColor = value; }
         }
         public int SmoothColorTick { get { return _smoothColorTick; } set { _smoothColorTick = value; } }
-        Color _newBackColor = Color.Purple; int j = 0;
-        int jCounter = 0; int rJump = 0, gJump = 0, bJump = 0;
+        Color _newBackColor = Color.Purple; int jumps = 0;
+        int jumpCounter = 0; int rJump = 0, gJump = 0, bJump = 0;
         private Color _backColor = Color.FromArgb(20, 20, 20);
         public Color BackColor
         {
@@ -89,9 +89,9 @@ namespace bControls
                 // at the end. Without an owner the colour is applied at once.
                 if (SmoothChangeColor && lblList != null) //use this only if possible.
                 {
-                    // Each assignment creates a new timer that shares jCounter and the step fields
-                    // with any fade still running. Setting BackColor again during a fade restarts
-                    // the count for both timers.
+                    // Each assignment creates a new timer that shares jumpCounter and the step
+                    // fields with any fade still running. Setting BackColor again during a fade
+                    // restarts the count for both timers.
                     System.Windows.Forms.Timer colorSmoothTimer =
                         new System.Windows.Forms.Timer();
                     // The list's cPPC flag switches to a 15 ms interval, and the fade always takes
@@ -100,14 +100,14 @@ namespace bControls
                     if (_iListInner.cPPC) colorSmoothTimer.Interval = 15;
                     colorSmoothTimer.Tick += new EventHandler(colorSmoothTimer_Tick);
                     _newBackColor = value;
-                    j = 10;
+                    jumps = 10;
                     // Each step is an integer tenth of the channel difference, truncated toward
                     // zero, so the ten steps need not land on the target. From R 20 to 255 the
                     // step is (20 - 255) / 10 = -23, and ten ticks would reach only 250.
-                    rJump = (_backColor.R - _newBackColor.R) / j;
-                    gJump = (_backColor.G - _newBackColor.G) / j;
-                    bJump = (_backColor.B - _newBackColor.B) / j;
-                    jCounter = 0;
+                    rJump = (_backColor.R - _newBackColor.R) / jumps;
+                    gJump = (_backColor.G - _newBackColor.G) / jumps;
+                    bJump = (_backColor.B - _newBackColor.B) / jumps;
+                    jumpCounter = 0;
                     colorSmoothTimer.Enabled = true;
                 }
                 else
@@ -124,7 +124,7 @@ namespace bControls
         void colorSmoothTimer_Tick(object sender, EventArgs e)
         {
             ((System.Windows.Forms.Timer)sender).Enabled = false;
-            jCounter++;
+            jumpCounter++;
             // Clamping keeps Color.FromArgb within 0..255, because a truncated step could
             // otherwise push a channel past either end before the last tick.
             int r_ = Math.Max(0, _backColor.R - rJump); if (r_ > 255) r_ = 255; //in case of any trouble...
@@ -133,7 +133,7 @@ namespace bControls
             _backColor = Color.FromArgb(r_, g_, b_);
             // The last tick snaps to the stored target, so the fade always ends on the exact
             // colour despite the truncated steps.
-            if (jCounter >= j)
+            if (jumpCounter >= jumps)
             {
                 _backColor = _newBackColor;
                 ((System.Windows.Forms.Timer)sender).Enabled = false;
@@ -142,7 +142,7 @@ namespace bControls
             }
             else
             {
-                if (jCounter < j)
+                if (jumpCounter < jumps)
                     ((System.Windows.Forms.Timer)sender).Enabled = true;
             }
         }
