@@ -34,7 +34,7 @@ namespace bControls
 
 		public bool lastDraggingUpdated = true;
 		private bool _allowClicks = true;
-		int icou = 0;
+		int clicksAllowedCount = 0;
 		public bool allowClicks
 		{
 			get
@@ -45,7 +45,7 @@ namespace bControls
 			{
 				_allowClicks = value;
 
-				if (value) icou ++;
+				if (value) clicksAllowedCount ++;
 			}
 		}
 		public bool fingerJustGotUp = false;
