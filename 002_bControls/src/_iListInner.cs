@@ -284,8 +284,7 @@ namespace bControls
 
 				// FirstPixel is zero or negative while scrolled; -130 with items 40 high gives
 				// item 3.
-				int tempFirstItem =  Math.Max (0, -(FirstPixel / ItemHeight));
-				return tempFirstItem;
+				return Math.Max (0, -(FirstPixel / ItemHeight));
 			}
 		}
 

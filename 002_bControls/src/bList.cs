@@ -572,11 +572,10 @@ namespace bControls
         /// </summary>
         public _listItem AddFromString(string itemText, System.Drawing.Bitmap bitmap, int backColor, int foreColor)
         {
-            System.Drawing.Bitmap itemBitmap = bitmap;
             _listItem item;
             // The int colours pass through Color.FromArgb(int), so the alpha byte in the top eight
             // bits is kept as given. A value such as 0xFF0000 has alpha 0.
-            item = new _pictureListItem(itemText, itemBitmap,
+            item = new _pictureListItem(itemText, bitmap,
                 _listItem._itemFillTypes.normal, Color.FromArgb(backColor), Color.White,
                 this._List);
             item.ForeColor = Color.FromArgb(foreColor);
