@@ -41,7 +41,7 @@ namespace bControls
 
             public _TRIVERTEX(int x, int y, Color color)
                 : this(x, y,
-                    (ushort)color.R, (ushort)color.G, (ushort)color.B, (ushort)color.A)
+                    color.R, color.G, color.B, color.A)
             {
             }
 
