@@ -267,7 +267,7 @@ namespace bControls
             set { _TextPadding = value; }
         }
 
-        public override void drawInner(System.Drawing.Graphics g, System.Drawing.Brush brush1)
+        public override void drawInner(System.Drawing.Graphics g, System.Drawing.Brush brush)
         {
             // This is the vertical middle of the row. Half the measured height of "A" is
             // subtracted below so the text is centred on it, roughly.
