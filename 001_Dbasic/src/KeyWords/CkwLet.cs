@@ -154,74 +154,73 @@ public class CkwLet : CkeyWords
         // Skips the "=" and then "New", so nextWord reaches the literal.
         place.WordI = place.WordI + 1;
         place.WordI = place.WordI + 1; // skip New
-		int num7;
+		int index;
         // The literal is scanned once to count sizes and then evaluated from this saved position.
-        Place place2 = place;
+        Place literalStart = place;
 		if (CRunner.nextWord(false, ref place).Value == "(")
 		{
-			// num counts columns from the commas at depth 2 in the first row only. num2 counts
-			// rows from the commas at depth 1. For ((1,2,3),(4,5,6)) that gives 2 rows and 3
-			// columns.
-			int num = 1;
-			int num2 = 1;
-            int num6 = 1; //left paranthesis count
-            bool tempBool = true;
-            while (num6 > 0)
+			// Columns are counted from the commas at depth 2 in the first row only, rows from the
+			// commas at depth 1. For ((1,2,3),(4,5,6)) that gives 2 rows and 3 columns.
+			int columns = 1;
+			int rows = 1;
+            int open = 1; //left paranthesis count
+            bool firstRow = true;
+            while (open > 0)
 			{
-				Word obj = CRunner.nextWord(true, ref place);
-				string value = obj.Value;
+				Word w = CRunner.nextWord(true, ref place);
+				string value = w.Value;
 				if (value == "(")
 				{
-					num6++;
+					open++;
 				}
 				else if (value == ")")
 				{
-					num6--;
+					open--;
 				}
 				if (value == ",")
 				{
-					if (num6 == 1.0)
+					if (open == 1.0)
 					{
-						num2++;
+						rows++;
                         // After the first comma between rows, later row commas no longer add
                         // columns, so every row is assumed to be as wide as the first.
-                        tempBool = false;
+                        firstRow = false;
                     }
-					else if (tempBool&&num6 == 2.0)
+					else if (firstRow&&open == 2.0)
 					{
-						num++;
+						columns++;
 					}
 				}
 			}
-            place = place2;
+            place = literalStart;
 			System.Type elementType = arrayType;
 			int[] lengths = new int[2]
 			{
-				num2,
-				num
+				rows,
+				columns
 			};
 			Array array = Array.CreateInstance(elementType, lengths);
 			int[] indices = new int[2];
             // Steps back one word so that each row's "+2" skip lands on the first element.
             place.WordI = place.WordI - 1; //skip the ','
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < rows; i++)
 			{
 				indices[0] = i;
                 place.WordI = place.WordI + 2; // skips a ( and a ,
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < columns; j++)
 				{
 					indices[1] = j;
 					if (arrayType == typeof(string) || arrayType == typeof(char) || arrayType == typeof(bool))
 					{
-                        RunReturn obj2 = CRunner.RunCode(place, true, true, ref locals);
-                        place = obj2.place;
-						array.SetValue(Convert.ChangeType(obj2.vString, arrayType, CRunner.cul), indices);
+                        RunReturn rr = CRunner.RunCode(place, true, true, ref locals);
+                        place = rr.place;
+						array.SetValue(Convert.ChangeType(rr.vString, arrayType, CRunner.cul), indices);
 					}
 					else
 					{
-                        RunReturn obj3 = CRunner.RunCode(place, false, true, ref locals);
-                        place = obj3.place;
-						array.SetValue(Convert.ChangeType(obj3.vDouble, arrayType, CRunner.cul), indices);
+                        RunReturn rr = CRunner.RunCode(place, false, true, ref locals);
+                        place = rr.place;
+						array.SetValue(Convert.ChangeType(rr.vDouble, arrayType, CRunner.cul), indices);
 					}
                     place.WordI = place.WordI + 1; // skips the ',' or ')'
 				}
@@ -231,54 +230,54 @@ public class CkwLet : CkeyWords
 		}
 		// In the one-dimensional case, only commas at the outer depth count as elements, so
 		// (1,f(2,3)) gives 2 elements, not 3.
-		int num3 = 1;
-		int num4 = 1;
-		while (num4 > 0)
+		int count = 1;
+		int depth = 1;
+		while (depth > 0)
 		{
-			Word obj4 = CRunner.nextWord(true, ref place);
-			string value2 = obj4.Value;
-			if (value2 == "(")
+			Word w = CRunner.nextWord(true, ref place);
+			string value = w.Value;
+			if (value == "(")
 			{
-				num4++;
+				depth++;
 			}
-			else if (value2 == ")")
+			else if (value == ")")
 			{
-				num4--;
+				depth--;
 			}
-			else if (value2 == "," && num4 == 1.0)
+			else if (value == "," && depth == 1.0)
 			{
-				num3++;
+				count++;
 			}
 		}
-        place = place2;
+        place = literalStart;
 		System.Type elementType2 = arrayType;
-		int[] lengths2 = new int[1]
+		int[] sizes = new int[1]
 		{
-			num3
+			count
 		};
-		Array array2 = Array.CreateInstance(elementType2, lengths2);
-		num7 = 0;
-		Word word2;
+		Array list = Array.CreateInstance(elementType2, sizes);
+		index = 0;
+		Word next;
 		// Elements are evaluated until a ")" follows an element. If that comes earlier than the
 		// counted length, the rest of the array keeps its default values.
 		do
 		{
 			if (arrayType == typeof(string) || arrayType == typeof(char) || arrayType == typeof(bool))
 			{
-                RunReturn obj5 = CRunner.RunCode(place, true, true, ref locals);
-                place = obj5.place;
-				array2.SetValue(Convert.ChangeType(obj5.vString, arrayType, CRunner.cul), num7);
+                RunReturn rr = CRunner.RunCode(place, true, true, ref locals);
+                place = rr.place;
+				list.SetValue(Convert.ChangeType(rr.vString, arrayType, CRunner.cul), index);
 			}
 			else
 			{
-                RunReturn obj6 = CRunner.RunCode(place, false, true, ref locals);
-                place = obj6.place;
-				array2.SetValue(Convert.ChangeType(obj6.vDouble, arrayType, CRunner.cul), num7);
+                RunReturn rr = CRunner.RunCode(place, false, true, ref locals);
+                place = rr.place;
+				list.SetValue(Convert.ChangeType(rr.vDouble, arrayType, CRunner.cul), index);
 			}
-			num7++;
-            word2 = CRunner.nextWord(true, ref place);
+			index++;
+            next = CRunner.nextWord(true, ref place);
 		}
-		while (word2.Value != ")");
-		return array2;
+		while (next.Value != ")");
+		return list;
 	}
 }//CkwLet
