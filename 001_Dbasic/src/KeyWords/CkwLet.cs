@@ -43,14 +43,14 @@ public class CkwLet : CkeyWords
 				{
                     // The element type is taken from the array already stored under this name, so
                     // the array must have been declared before "name() = New (...)".
-                    CRunner.globals.Arrays[(object)sName] = HandleArrayKeyword(ref place, ref locals, ((Array)CRunner.globals.Arrays[(object)sName]).GetType().GetElementType());
+                    CRunner.globals.Arrays[sName] = HandleArrayKeyword(ref place, ref locals, ((Array)CRunner.globals.Arrays[sName]).GetType().GetElementType());
 				}
 				else
 				{
 					place = CRunner.RunCode(place, true, true, ref locals).place;
                     // The right-hand side is expected to leave an array in returnObject, for
                     // example the result of StrSplit.
-                    CRunner.globals.Arrays[(object)sName] = CRunner.returnObject;
+                    CRunner.globals.Arrays[sName] = CRunner.returnObject;
 				}
 				return new MethodReturn(place);
 			}
@@ -86,20 +86,20 @@ public class CkwLet : CkeyWords
 
 		if (arrayIndexCount > 0)
 		{
-			Array array = (Array)CRunner.globals.Arrays[(object)sName];
+			Array array = (Array)CRunner.globals.Arrays[sName];
 			System.Type elementType = array.GetType().GetElementType();
 			object val;
 			// String, char and bool elements are evaluated as strings and converted. Every other
 			// element type is evaluated as a number and then converted.
 			if (elementType == typeof(string) || elementType == typeof(char) || elementType == typeof(bool)) // If the array is a string, we get the word as is.
 			{
-                RunReturn rr4 = CRunner.RunCode(place, true, true, ref locals); place = rr4.place;
-				val = Convert.ChangeType(rr4.vString, elementType, CRunner.cul);
+                RunReturn rr = CRunner.RunCode(place, true, true, ref locals); place = rr.place;
+				val = Convert.ChangeType(rr.vString, elementType, CRunner.cul);
 			}
 			else
 			{
-                RunReturn rr5 = CRunner.RunCode(place, false, true, ref locals); place = rr5.place;
-				val = Convert.ChangeType(rr5.vDouble, elementType, CRunner.cul);
+                RunReturn rr = CRunner.RunCode(place, false, true, ref locals); place = rr.place;
+				val = Convert.ChangeType(rr.vDouble, elementType, CRunner.cul);
 			}
 			// SetValue throws if the number of indices does not match the rank of the stored
 			// array.
@@ -128,7 +128,7 @@ public class CkwLet : CkeyWords
                 place = vResult.place;
                 value = vResult.vString;
 
-                CRunner.globals.Reg[(object)sName] = (object)value;
+                CRunner.globals.Reg[sName] = value;
             }
             else
             {
@@ -136,7 +136,7 @@ public class CkwLet : CkeyWords
                 place = vResult.place;
                 value = vResult.vString;
 
-                locals.Reg[(object)sName] = (object)value;
+                locals.Reg[sName] = value;
             }
         }
 
@@ -154,7 +154,6 @@ public class CkwLet : CkeyWords
         // Skips the "=" and then "New", so nextWord reaches the literal.
         place.WordI = place.WordI + 1;
         place.WordI = place.WordI + 1; // skip New
-		int index;
         // The literal is scanned once to count sizes and then evaluated from this saved position.
         Place literalStart = place;
 		if (CRunner.nextWord(false, ref place).Value == "(")
@@ -179,27 +178,26 @@ public class CkwLet : CkeyWords
 				}
 				if (value == ",")
 				{
-					if (open == 1.0)
+					if (open == 1)
 					{
 						rows++;
                         // After the first comma between rows, later row commas no longer add
                         // columns, so every row is assumed to be as wide as the first.
                         firstRow = false;
                     }
-					else if (firstRow&&open == 2.0)
+					else if (firstRow&&open == 2)
 					{
 						columns++;
 					}
 				}
 			}
             place = literalStart;
-			System.Type elementType = arrayType;
 			int[] lengths = new int[2]
 			{
 				rows,
 				columns
 			};
-			Array array = Array.CreateInstance(elementType, lengths);
+			Array array = Array.CreateInstance(arrayType, lengths);
 			int[] indices = new int[2];
             // Steps back one word so that each row's "+2" skip lands on the first element.
             place.WordI = place.WordI - 1; //skip the ','
@@ -244,19 +242,18 @@ public class CkwLet : CkeyWords
 			{
 				depth--;
 			}
-			else if (value == "," && depth == 1.0)
+			else if (value == "," && depth == 1)
 			{
 				count++;
 			}
 		}
         place = literalStart;
-		System.Type elementType2 = arrayType;
 		int[] sizes = new int[1]
 		{
 			count
 		};
-		Array list = Array.CreateInstance(elementType2, sizes);
-		index = 0;
+		Array list = Array.CreateInstance(arrayType, sizes);
+		int index = 0;
 		Word next;
 		// Elements are evaluated until a ")" follows an element. If that comes earlier than the
 		// counted length, the rest of the array keeps its default values.
