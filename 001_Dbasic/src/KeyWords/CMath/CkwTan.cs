@@ -24,8 +24,8 @@ namespace Dbasic.KeyWords.CMath {
             RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
 			place = RunReturn.place;
             place.WordI ++;
-            double object1 = RunReturn.vDouble;
-			return new MethodReturn(place,System.Math.Tan(object1).ToString(Dbasic.CRunner.cul),0.0);
+            double value = RunReturn.vDouble;
+			return new MethodReturn(place,System.Math.Tan(value).ToString(Dbasic.CRunner.cul),0.0);
         }
         #endregion
     }

@@ -23,10 +23,10 @@ namespace Dbasic.KeyWords.CString {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , true , true , ref locals);
 			place = RunReturn.place;
-			string object1 = RunReturn.vString;
+			string text = RunReturn.vString;
 			//':',"(",")"
             place.WordI ++;
-			return new MethodReturn(place, object1.ToUpper(), 0d);
+			return new MethodReturn(place, text.ToUpper(), 0d);
         }
         #endregion
     }

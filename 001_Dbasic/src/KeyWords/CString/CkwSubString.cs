@@ -19,26 +19,26 @@ namespace Dbasic.KeyWords.CString {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , true , true , ref locals);
 			place = RunReturn.place;
-			string object1 = RunReturn.vString;
+			string text = RunReturn.vString;
             place.WordI ++;
             RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             place.WordI ++;
 			// The value is truncated toward zero, so 2.9 becomes 2. A negative start or length
 			// still makes Substring throw.
-			int object2 = (Int32)RunReturn.vDouble;
+			int start = (Int32)RunReturn.vDouble;
             RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             place.WordI ++;
-			int object3 = (Int32)RunReturn.vDouble;
+			int length = (Int32)RunReturn.vDouble;
             // If start plus length runs past the end, the string is padded with spaces so
             // Substring does not throw. For example, "abc" with 1,5 becomes "abc   " and returns
             // "bc   ".
-            if(object2+object3>object1.Length) {
-                string tempString = new string(' ',object2+object3-object1.Length);
-                object1+=tempString;
+            if(start+length>text.Length) {
+                string padding = new string(' ',start+length-text.Length);
+                text+=padding;
             }
-			return new MethodReturn(place, object1.Substring(object2,object3), 0d);
+			return new MethodReturn(place, text.Substring(start,length), 0d);
         }
         #endregion
     }

@@ -19,12 +19,12 @@ namespace Dbasic.KeyWords.Time {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , false , true , ref locals);
 			place = RunReturn.place;
-            long object1 = (long)RunReturn.vDouble;
+            long ticks = (long)RunReturn.vDouble;
 			//':',"(",')'
             place.WordI ++;
 			// The argument is a tick count, where one tick is 100 ns and zero is 1 Jan 0001. It is
 			// formatted with the current script time format.
-			System.DateTime cTime = new DateTime(object1);
+			System.DateTime cTime = new DateTime(ticks);
 			return new MethodReturn(place,cTime.ToString(Dbasic.CRunner.timeFormat,Dbasic.CRunner.cul),0d);
         }
         #endregion

@@ -23,31 +23,31 @@ namespace Dbasic.KeyWords.Time {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
 			place = RunReturn.place;
-			long object1 = (long)RunReturn.vDouble;
+			long ticks = (long)RunReturn.vDouble;
             //' '
 			place.WordI ++;
             RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
 			place = RunReturn.place;
-            double object2 = RunReturn.vDouble;
+            double hours = RunReturn.vDouble;
             //' '
 			place.WordI ++;
             RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
 			place = RunReturn.place;
-            double object3 = RunReturn.vDouble;
+            double minutes = RunReturn.vDouble;
             //' '
 			place.WordI ++;
             RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
 			place = RunReturn.place;
-            double object4 = RunReturn.vDouble;
+            double seconds = RunReturn.vDouble;
 			//':',"(",')'
             place.WordI ++;
 
-            System.DateTime cTime = new DateTime(object1);
+            System.DateTime cTime = new DateTime(ticks);
             // Fractional and negative amounts work. For example, 1.5 hours adds 90 minutes. A
             // result outside the DateTime range throws.
-            cTime = cTime.AddHours(object2);
-            cTime = cTime.AddMinutes(object3);
-            cTime = cTime.AddSeconds(object4);
+            cTime = cTime.AddHours(hours);
+            cTime = cTime.AddMinutes(minutes);
+            cTime = cTime.AddSeconds(seconds);
 			return new MethodReturn(place,cTime.Ticks.ToString(Dbasic.CRunner.cul),0.0);
         }
         #endregion

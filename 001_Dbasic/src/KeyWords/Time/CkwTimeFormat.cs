@@ -19,13 +19,13 @@ namespace Dbasic.KeyWords.Time {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , true , true  , ref locals);
 			place = RunReturn.place;
-			string object1=RunReturn.vString;
+			string format=RunReturn.vString;
 			//':',"(",')'
             place.WordI ++;
             // Upper-case M, S and T are folded to lower case, so "HH:MM" means minutes. The side
             // effect is that month "M" can never be expressed. The change is global for all later
             // Time, TimeParse calls.
-            Dbasic.CRunner.timeFormat = object1.Replace("M","m").Replace("S","s").Replace("T","t");
+            Dbasic.CRunner.timeFormat = format.Replace("M","m").Replace("S","s").Replace("T","t");
 			return new MethodReturn(place);
         }
         #endregion

@@ -19,8 +19,8 @@ namespace Dbasic.KeyWords.Time {
         /// hour, 0-23, as a string.
         /// </summary>
         public override  MethodReturn Method(Place place, ref Locals locals) {
-            int object1 = System.DateTime.Now.Hour;
-			return new MethodReturn(place, object1.ToString(Dbasic.CRunner.cul), 0d);
+            int hour = System.DateTime.Now.Hour;
+			return new MethodReturn(place, hour.ToString(Dbasic.CRunner.cul), 0d);
         }
         #endregion
     }

@@ -19,11 +19,11 @@ namespace Dbasic.KeyWords.Time {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
-            long object1 = (long)RunReturn.vDouble;
+            long ticks = (long)RunReturn.vDouble;
 			//':',"(",')'
             place.WordI ++;
             // The argument is a tick count. It returns that time's hour, 0-23, as a string.
-            System.DateTime cTime=new DateTime(object1);
+            System.DateTime cTime=new DateTime(ticks);
 			return new MethodReturn(place, cTime.Hour.ToString(Dbasic.CRunner.cul), 0d);
         }
         #endregion

@@ -18,8 +18,8 @@ namespace Dbasic.KeyWords.Time {
         /// Takes no arguments and returns the current local minute, 0-59.
         /// </summary>
         public override  MethodReturn Method(Place place, ref Locals locals) {
-            int object1 = System.DateTime.Now.Minute;
-			return new MethodReturn(place, object1.ToString(Dbasic.CRunner.cul), 0d);
+            int minute = System.DateTime.Now.Minute;
+			return new MethodReturn(place, minute.ToString(Dbasic.CRunner.cul), 0d);
         }
         #endregion
     }

@@ -19,11 +19,11 @@ namespace Dbasic.KeyWords.Time {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
-            long object1 = (long)RunReturn.vDouble;
+            long ticks = (long)RunReturn.vDouble;
 			//':',"(",')'
             place.WordI ++;
             // Returns the minute, 0-59, of the given tick count.
-            System.DateTime cTime=new DateTime(object1);
+            System.DateTime cTime=new DateTime(ticks);
 			return new MethodReturn(place, cTime.Minute.ToString(Dbasic.CRunner.cul), 0d);
         }
         #endregion

@@ -19,13 +19,13 @@ namespace Dbasic.KeyWords.Time {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , true , true  , ref locals);
 			place = RunReturn.place;
-			string object1 = RunReturn.vString;
+			string text = RunReturn.vString;
 			//':',"(",')'
             place.WordI ++;
             System.DateTime cTime;
             // The text must match the current time format exactly.
             try{
-                cTime=System.DateTime.ParseExact(object1,Dbasic.CRunner.timeFormat,Dbasic.CRunner.cul);
+                cTime=System.DateTime.ParseExact(text,Dbasic.CRunner.timeFormat,Dbasic.CRunner.cul);
             }
             catch{
                 // A parse failure yields 0 ticks rather than an error, so scripts cannot tell a

@@ -18,8 +18,8 @@ namespace Dbasic.KeyWords.Time {
         /// Takes no arguments and returns the current local second, 0-59.
         /// </summary>
         public override  MethodReturn Method(Place place, ref Locals locals) {
-            int object1 = System.DateTime.Now.Second;
-			return new MethodReturn(place, object1.ToString(Dbasic.CRunner.cul), 0d);
+            int second = System.DateTime.Now.Second;
+			return new MethodReturn(place, second.ToString(Dbasic.CRunner.cul), 0d);
         }
         #endregion
     }
