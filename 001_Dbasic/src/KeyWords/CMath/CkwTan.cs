@@ -21,7 +21,7 @@ namespace Dbasic.KeyWords.CMath {
         public override  MethodReturn Method(Place place, ref Locals locals) {
 			//':',"(")
             place.WordI ++;
-            RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+            RunReturn RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             place.WordI ++;
             double value = RunReturn.vDouble;

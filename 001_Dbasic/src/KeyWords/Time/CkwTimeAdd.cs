@@ -21,22 +21,22 @@ namespace Dbasic.KeyWords.Time {
         public override  MethodReturn Method(Place place, ref Locals locals) {
 			//':',"(")
             place.WordI ++;
-            RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+            RunReturn RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
 			long ticks = (long)RunReturn.vDouble;
             //' '
 			place.WordI ++;
-            RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+            RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             double hours = RunReturn.vDouble;
             //' '
 			place.WordI ++;
-            RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+            RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             double minutes = RunReturn.vDouble;
             //' '
 			place.WordI ++;
-            RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+            RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             double seconds = RunReturn.vDouble;
 			//':',"(",')'
