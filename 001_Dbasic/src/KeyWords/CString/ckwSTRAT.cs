@@ -16,13 +16,13 @@ public class CkwStrAt : CkeyWords
 		place.WordI = place.WordI + 1; // skip (
 		RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
 		place = vResult.place;
-		string str1 = vResult.vString;
+		string text = vResult.vString;
 		
 		place.WordI = place.WordI + 1; // skip ,
 		vResult = CRunner.RunCode(place, false, true, ref locals);
 		place = vResult.place;
 		place.WordI = place.WordI + 1; // skip )
 		int index = (int)vResult.vDouble;
-		return new MethodReturn(place, str1[index].ToString(CRunner.cul), 0.0);
+		return new MethodReturn(place, text[index].ToString(CRunner.cul), 0.0);
 	}
 }//CkwStrAt

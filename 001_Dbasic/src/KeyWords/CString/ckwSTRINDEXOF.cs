@@ -16,19 +16,19 @@ public class CkwStrIndexOf : CkeyWords
 		place.WordI = place.WordI + 1; // skip (
 		RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
 		place = vResult.place;
-		string str1 = vResult.vString;
+		string text = vResult.vString;
 		
 		place.WordI = place.WordI + 1; // skip ,
 		vResult = CRunner.RunCode(place, true, true, ref locals);
 		place = vResult.place;
 		place.WordI = place.WordI + 1; // skip ,
-		string str2 = vResult.vString;
+		string value = vResult.vString;
 		
 		
 		vResult = CRunner.RunCode(place, false, true, ref locals);
 		place = vResult.place;
 		place.WordI = place.WordI + 1; // skip )
 		int startIndex = (int)vResult.vDouble;
-		return new MethodReturn(place, str1.IndexOf(str2, startIndex).ToString(CRunner.cul), 0.0);
+		return new MethodReturn(place, text.IndexOf(value, startIndex).ToString(CRunner.cul), 0.0);
 	}
 }//CkwStrIndexOf

@@ -16,7 +16,7 @@ public class CkwStrInsert : CkeyWords
 		place.WordI = place.WordI + 1; // skip (
 		RunReturn vResult = CRunner.RunCode(place, true, true, ref locals);
 		place = vResult.place;
-		string str1 = vResult.vString;
+		string text = vResult.vString;
 		
 		place.WordI = place.WordI + 1; // skip ,
 		vResult = CRunner.RunCode(place, false, true, ref locals);
@@ -25,10 +25,10 @@ public class CkwStrInsert : CkeyWords
 		int idx = (int)vResult.vDouble;
 		
 		vResult = CRunner.RunCode(place, true, true, ref locals);
-		string str2;
+		string value;
 		place = vResult.place;
 		place.WordI = place.WordI + 1; // skip )
-		str2 = vResult.vString;
-		return new MethodReturn(place, str1.Insert(idx, str2), 0.0);
+		value = vResult.vString;
+		return new MethodReturn(place, text.Insert(idx, value), 0.0);
 	}
 }//CkwStrInsert

@@ -23,10 +23,10 @@ public class CkwStrSplit : CkeyWords
 		
 		vResult = CRunner.RunCode(place, true, true, ref locals);
 		place = vResult.place;
-		string containString2 = vResult.vString;
+		string separators = vResult.vString;
 		
 		place.WordI = place.WordI + 1; // pass )
-		CRunner.returnObject = containString.Split(containString2.ToCharArray());
+		CRunner.returnObject = containString.Split(separators.ToCharArray());
         return new MethodReturn(place, "", 0.0);
 	}
 }//CkwStrSplit
