@@ -28,7 +28,7 @@ namespace Dbasic.Controls
 			CEnhancedHashtable hashtable;
 			RunReturn runReturn;
 			string str;
-			string str1;
+			string key;
 			Word nextWord;
 			// The name must already be registered in htControls; a missing entry gives a null
 			// WrapControl here.
@@ -42,29 +42,29 @@ namespace Dbasic.Controls
 			{
 				place.WordI = place.WordI + 1;
 			}
-			string str2 = str;
-			if (str2 != null)
+			string member = str;
+			if (member != null)
 			{
 				// IsInterned returns null for strings not in the intern pool, so a member word
 				// that is not a known literal falls through to the final return.
-				str2 = string.IsInterned(str2);
-				if (str2 != "add")
+				member = string.IsInterned(member);
+				if (member != "add")
 				{
-					if (str2 != "addorupdate")
+					if (member != "addorupdate")
 					{
-						if (str2 != "count")
+						if (member != "count")
 						{
-							if (str2 != "remove")
+							if (member != "remove")
 							{
-								if (str2 != "contains")
+								if (member != "contains")
 								{
-									if (str2 != "clear")
+									if (member != "clear")
 									{
-										if (str2 != "item")
+										if (member != "item")
 										{
-											if (str2 != "getkey")
+											if (member != "getkey")
 											{
-												if (str2 != "getvalue")
+												if (member != "getvalue")
 												{
 													return new MethodReturn(place);
 												}
@@ -78,7 +78,7 @@ namespace Dbasic.Controls
 													place = runReturn.place;
 													// Steps past the closing ")".
 													place.WordI = place.WordI + 1;
-													return new MethodReturn(place, hashtable.GetValue((int)runReturn.vDouble), (double)0);
+													return new MethodReturn(place, hashtable.GetValue((int)runReturn.vDouble), 0);
 												}
 											}
 											else
@@ -87,7 +87,7 @@ namespace Dbasic.Controls
 												runReturn = this.CRunner.RunCode(place, false, true, ref locals);
 												place = runReturn.place;
 												place.WordI = place.WordI + 1;
-												return new MethodReturn(place, hashtable.GetKey((int)runReturn.vDouble), (double)0);
+												return new MethodReturn(place, hashtable.GetKey((int)runReturn.vDouble), 0);
 											}
 										}
 										else
@@ -97,9 +97,9 @@ namespace Dbasic.Controls
 											// getkey/getvalue, which take a numeric index.
 											runReturn = this.CRunner.RunCode(place, true, true, ref locals);
 											place = runReturn.place;
-											str1 = runReturn.vString;
+											key = runReturn.vString;
 											place.WordI = place.WordI + 1;
-											return new MethodReturn(place, hashtable.Item(str1), (double)0);
+											return new MethodReturn(place, hashtable.Item(key), 0);
 										}
 									}
 									else
@@ -116,7 +116,7 @@ namespace Dbasic.Controls
 									place.WordI = place.WordI + 1;
 									// The boolean comes back as the lowercase text "true" or
 									// "false" so scripts compare against lowercase literals.
-									return new MethodReturn(place, hashtable.Contains(runReturn.vString).ToString(CRunner.cul).ToLower(CRunner.cul), (double)0);
+									return new MethodReturn(place, hashtable.Contains(runReturn.vString).ToString(CRunner.cul).ToLower(CRunner.cul), 0);
 								}
 							}
 							else
@@ -130,12 +130,12 @@ namespace Dbasic.Controls
 								runReturn = this.CRunner.RunCode(place, true, true, ref locals);
 								place = runReturn.place;
 								place.WordI = place.WordI + 1;
-								return new MethodReturn(place, hashtable.Remove(runReturn.vString).ToString(CRunner.cul).ToLower(CRunner.cul), (double)0);
+								return new MethodReturn(place, hashtable.Remove(runReturn.vString).ToString(CRunner.cul).ToLower(CRunner.cul), 0);
 							}
 						}
 						else
 						{
-							return new MethodReturn(place, hashtable.Count.ToString(CRunner.cul), (double)0);
+							return new MethodReturn(place, hashtable.Count.ToString(CRunner.cul), 0);
 						}
 					}
 					else
@@ -193,12 +193,12 @@ namespace Dbasic.Controls
 			RunReturn runReturn = this.CRunner.RunCode(place, true, true, ref locals);
 			place = runReturn.place;
 			// Object names are lowercased so later lookups by name are case-insensitive.
-			string str = runReturn.vString.ToLower(CRunner.cul);
+			string name = runReturn.vString.ToLower(CRunner.cul);
 			place.WordI = place.WordI + 1;
-			var item = new CEnhancedHashtable(str);
+			var item = new CEnhancedHashtable(name);
 			// Hashtable.Add throws if the name is already registered, so a duplicate name fails
 			// here.
-			CRunner.htControls.Add(str, new WrapControl(item, this));
+			CRunner.htControls.Add(name, new WrapControl(item, this));
 			return new MethodReturn(place);
 		}
 
@@ -208,13 +208,13 @@ namespace Dbasic.Controls
 			int x;
 			int y;
 			int width;
-			string str;
-			string str1;
+			string name;
+			string parent;
 			// Only the name out of the designer line is used; position and width are ignored for
 			// this non-visual object.
-			CBuildDesigner.ArrayListGetProperties(s, out str1, out str, out index, out x, out y, out width);
-			var item = new CEnhancedHashtable(str.ToLower(CRunner.cul));
-			CRunner.htControls.Add(str.ToLower(CRunner.cul), new WrapControl(item, this));
+			CBuildDesigner.ArrayListGetProperties(s, out parent, out name, out index, out x, out y, out width);
+			var item = new CEnhancedHashtable(name.ToLower(CRunner.cul));
+			CRunner.htControls.Add(name.ToLower(CRunner.cul), new WrapControl(item, this));
 		}
 	}
 }

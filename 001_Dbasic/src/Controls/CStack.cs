@@ -37,20 +37,20 @@ namespace Dbasic.Controls
 			{
 				place.WordI = place.WordI + 1;
 			}
-			string str1 = str;
-			if (str1 != null)
+			string member = str;
+			if (member != null)
 			{
 				// A word not in the intern pool becomes null and matches no member.
-				str1 = string.IsInterned(str1);
-				if (str1 != "push")
+				member = string.IsInterned(member);
+				if (member != "push")
 				{
-					if (str1 != "peek")
+					if (member != "peek")
 					{
-						if (str1 != "count")
+						if (member != "count")
 						{
-							if (str1 != "pop")
+							if (member != "pop")
 							{
-								if (str1 != "clear")
+								if (member != "clear")
 								{
 									return new MethodReturn(place);
 								}
@@ -66,17 +66,17 @@ namespace Dbasic.Controls
 							{
 								// Items are cast to string, so only string values pushed by this
 								// class are expected.
-								return new MethodReturn(place, (string)stack.Pop(), (double)0);
+								return new MethodReturn(place, (string)stack.Pop(), 0);
 							}
 						}
 						else
 						{
-							return new MethodReturn(place, stack.Count.ToString(CRunner.cul), (double)0);
+							return new MethodReturn(place, stack.Count.ToString(CRunner.cul), 0);
 						}
 					}
 					else
 					{
-						return new MethodReturn(place, (string)stack.Peek(), (double)0);
+						return new MethodReturn(place, (string)stack.Peek(), 0);
 					}
 				}
 				else
@@ -106,10 +106,10 @@ namespace Dbasic.Controls
 			RunReturn runReturn = this.CRunner.RunCode(place, true, true, ref locals);
 			place = runReturn.place;
 			// Lowercased so name lookups are case-insensitive; a duplicate name makes Add throw.
-			string str = runReturn.vString.ToLower(CRunner.cul);
+			string name = runReturn.vString.ToLower(CRunner.cul);
 			place.WordI = place.WordI + 1;
 			var item = new Stack();
-			CRunner.htControls.Add(str, new WrapControl(item, this));
+			CRunner.htControls.Add(name, new WrapControl(item, this));
 			return new MethodReturn(place);
 		}
 
@@ -120,11 +120,11 @@ namespace Dbasic.Controls
 			int x;
 			int y;
 			int width;
-			string str;
-			string str1;
+			string name;
+			string parent;
 			// Only the name from the designer line is used for a stack.
-			CBuildDesigner.ArrayListGetProperties(s, out str1, out str, out index, out x, out y, out width);
-			CRunner.htControls.Add(str.ToLower(CRunner.cul), new WrapControl(item, this));
+			CBuildDesigner.ArrayListGetProperties(s, out parent, out name, out index, out x, out y, out width);
+			CRunner.htControls.Add(name.ToLower(CRunner.cul), new WrapControl(item, this));
 		}
 	}
 }
