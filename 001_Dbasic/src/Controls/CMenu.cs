@@ -26,8 +26,8 @@ namespace Dbasic.Controls {
 
             // Skip the dot after the control name so nextWord lands on the property name.
             place.WordI++;
-            Word var = CRunner.nextWord(true, ref place);
-            word = var.Value;
+            Word w = CRunner.nextWord(true, ref place);
+            word = w.Value;
 
             // On assignment, step past the equals sign so RunCode starts at the value expression.
             if (assign)	place.WordI += 1;
@@ -135,23 +135,23 @@ namespace Dbasic.Controls {
 			CEnhancedMenu m = new CEnhancedMenu();
 
             string parent, name, text;
-            bool enabled, checked1;
+            bool enabled, isChecked;
 
-			CBuildDesigner.MenuGetProperties(s, out parent, out name, out text, out enabled, out checked1);
+			CBuildDesigner.MenuGetProperties(s, out parent, out name, out text, out enabled, out isChecked);
 			m.name = name.ToLower(CRunner.cul);
 			m.Text = text;
 			m.Enabled = enabled;
-			m.Checked = checked1;
+			m.Checked = isChecked;
 			CRunner.htControls.Add(m.name, new WrapControl(m, this));
 
-			object obj = ((WrapControl)CRunner.htControls[parent]).control;
+			object parentControl = ((WrapControl)CRunner.htControls[parent]).control;
 
             // A form parent means a top-level entry in its main menu; any other parent is taken as
             // a menu item.
-            if (obj is CEnhancedForm)
-				((CEnhancedForm)obj).mainMenu1.MenuItems.Add(m);
+            if (parentControl is CEnhancedForm)
+				((CEnhancedForm)parentControl).mainMenu1.MenuItems.Add(m);
 			else
-				((CEnhancedMenu)obj).MenuItems.Add(m);
+				((CEnhancedMenu)parentControl).MenuItems.Add(m);
 
 				AddEvents(m);
 		}

@@ -24,8 +24,8 @@ namespace Dbasic.Controls {
 			num = (CEnhancedNumUpDown)wrap.control;
 	
 			place.WordI++;
-			Word var = CRunner.nextWord(true, ref place);
-			word = var.Value;
+			Word w = CRunner.nextWord(true, ref place);
+			word = w.Value;
 
 			if (assign)	place.WordI += 1;
 			
@@ -140,10 +140,10 @@ namespace Dbasic.Controls {
 			string parent;
 			int left, top, width;
 
-            Word var = CRunner.nextWord(false, ref place);
+            Word wParent = CRunner.nextWord(false, ref place);
 			// A bare word naming an existing control is taken as the parent directly; otherwise
 			// the argument is evaluated as a string expression.
-			if((var.KeyWord & Other.CConstants.Immediate) == Other.CConstants.Immediate && CRunner.htControls.Contains(var.Value.ToLower(CRunner.cul)))
+			if((wParent.KeyWord & Other.CConstants.Immediate) == Other.CConstants.Immediate && CRunner.htControls.Contains(wParent.Value.ToLower(CRunner.cul)))
 				parent = CRunner.nextWord(true, ref place).Value.ToLower(CRunner.cul);
 			else {
                 rr = CRunner.RunCode(place, true, true, ref locals);

@@ -15,15 +15,15 @@ namespace Dbasic.Controls {
         protected override MethodReturn Property(string name, Place place, bool assign, ref Locals locals) {
             OpenFileDialog dialog;
             string word;
-            RunReturn rr, file1;
+            RunReturn rr, rrFilter;
             DialogResult dr;
 
             WrapControl wrap = (WrapControl)CRunner.htControls[name];
             dialog = (OpenFileDialog)wrap.control;
 
             place.WordI++;
-            Word var = CRunner.nextWord(true, ref place);
-            word = var.Value;
+            Word w = CRunner.nextWord(true, ref place);
+            word = w.Value;
 
             if (assign) place.WordI += 1;
 
@@ -39,9 +39,9 @@ namespace Dbasic.Controls {
 
                 case "filter":
                     if (assign) {
-                        file1 = CRunner.RunCode(place, true, true, ref locals);
-                        place = file1.place;
-                        dialog.Filter = file1.vString;
+                        rrFilter = CRunner.RunCode(place, true, true, ref locals);
+                        place = rrFilter.place;
+                        dialog.Filter = rrFilter.vString;
                         return new MethodReturn(place);
                     }
                     return new MethodReturn(place, dialog.Filter, 0);
