@@ -109,9 +109,9 @@ namespace Dbasic.Controls
             }
             else
             {
-                RunReturn rrName = CRunner.RunCode(place, true, true, ref locals);
-                place = rrName.place;
-                sParent = rrName.vString.ToLower(CRunner.cul);
+                RunReturn rrParent = CRunner.RunCode(place, true, true, ref locals);
+                place = rrParent.place;
+                sParent = rrParent.vString.ToLower(CRunner.cul);
             }
 
             // Each argument is followed by one separator token, so every value is followed by a
@@ -119,9 +119,9 @@ namespace Dbasic.Controls
             place.WordI++;
 
             //Name
-            RunReturn rrName2 = CRunner.RunCode(place, true, true, ref locals);
-            place = rrName2.place;
-            string sName = rrName2.vString.ToLower(CRunner.cul);
+            RunReturn rrName = CRunner.RunCode(place, true, true, ref locals);
+            place = rrName.place;
+            string sName = rrName.vString.ToLower(CRunner.cul);
             place.WordI++;
 
             //x

@@ -61,9 +61,9 @@ namespace Dbasic.Controls
 		public MethodReturn addTimer(Place place, ref Locals locals)
 		{
 			place.WordI++;
-			RunReturn rr1 = CRunner.RunCode(place, true, true, ref locals);
-			place = rr1.place;
-			string name = rr1.vString.ToLower(CRunner.cul);
+			RunReturn rr = CRunner.RunCode(place, true, true, ref locals);
+			place = rr.place;
+			string name = rr.vString.ToLower(CRunner.cul);
 			place.WordI++;
 			
 			// Registered before the name is set, so a duplicate name throws before the timer is

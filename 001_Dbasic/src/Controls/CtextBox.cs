@@ -125,11 +125,11 @@ namespace Dbasic.Controls
 			string parent;
 			Dbasic.EnhancedControls.CEnhancedTextBox txt;
 
-			Word w0 = CRunner.nextWord(false, ref place);
+			Word wParent = CRunner.nextWord(false, ref place);
 			// An immediate word that already names a control is taken as the parent directly;
 			// otherwise the parent is an expression evaluated to a string.
-			if ((w0.KeyWord & Dbasic.Other.CConstants.Immediate) == Dbasic.Other.CConstants.Immediate &&
-				CRunner.htControls.Contains(w0.Value.ToLower(CRunner.cul)))
+			if ((wParent.KeyWord & Dbasic.Other.CConstants.Immediate) == Dbasic.Other.CConstants.Immediate &&
+				CRunner.htControls.Contains(wParent.Value.ToLower(CRunner.cul)))
 			{
 				// Is an immediate control.
 				parent = CRunner.nextWord(true, ref place).Value.ToLower(CRunner.cul);
@@ -142,34 +142,34 @@ namespace Dbasic.Controls
 			}
 			place.WordI++;
 
-			RunReturn rr1 = CRunner.RunCode(place, true, true, ref locals);
-			place = rr1.place;
-			name = rr1.vString.ToLower(CRunner.cul);
+			RunReturn rrName = CRunner.RunCode(place, true, true, ref locals);
+			place = rrName.place;
+			name = rrName.vString.ToLower(CRunner.cul);
 			place.WordI++;
 
-			RunReturn rr3 = CRunner.RunCode(place, false, true, ref locals);
-			place = rr3.place;
-			left = (int) rr3.vDouble;
+			RunReturn rrLeft = CRunner.RunCode(place, false, true, ref locals);
+			place = rrLeft.place;
+			left = (int) rrLeft.vDouble;
 			place.WordI++;
 
-			RunReturn rr4 = CRunner.RunCode(place, false, true, ref locals);
-			place = rr4.place;
-			top = (int) rr4.vDouble;
+			RunReturn rrTop = CRunner.RunCode(place, false, true, ref locals);
+			place = rrTop.place;
+			top = (int) rrTop.vDouble;
 			place.WordI++;
 
-			RunReturn rr5 = CRunner.RunCode(place, false, true, ref locals);
-			place = rr5.place;
-			width = (int) rr5.vDouble;
+			RunReturn rrWidth = CRunner.RunCode(place, false, true, ref locals);
+			place = rrWidth.place;
+			width = (int) rrWidth.vDouble;
 			place.WordI++;
 
-			RunReturn rr6 = CRunner.RunCode(place, false, true, ref locals);
-			place = rr6.place;
-			height = (int) rr6.vDouble;
+			RunReturn rrHeight = CRunner.RunCode(place, false, true, ref locals);
+			place = rrHeight.place;
+			height = (int) rrHeight.vDouble;
 			place.WordI++;
 
-			RunReturn rr2 = CRunner.RunCode(place, true, true, ref locals);
-			place = rr2.place;
-			string text = rr2.vString;
+			RunReturn rrText = CRunner.RunCode(place, true, true, ref locals);
+			place = rrText.place;
+			string text = rrText.vString;
 
 			Color backColor = Color.FromArgb(255,255,255);
 			place.WordI++;
