@@ -134,7 +134,7 @@ namespace Dbasic.Controls {
 		/// Creates a list box with parent, name, left, top, width and height. Events are wired only
 		/// for subs that already exist.
 		/// </summary>
-		public MethodReturn addCombo(Place place, ref Locals locals) {
+		public MethodReturn addListBox(Place place, ref Locals locals) {
             CEnhancedListBox list;
             RunReturn RunReturn;
             string name; 

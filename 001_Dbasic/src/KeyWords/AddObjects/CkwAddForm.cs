@@ -72,8 +72,7 @@ namespace Dbasic.KeyWords.AddObjects
         }
         public override MethodReturn Method(Place place, ref Locals locals)
         {
-            // The list box reuses a method named addCombo on its own handler.
-            return new MethodReturn(CRunner.CListBox.addCombo(place, ref locals).place);
+            return new MethodReturn(CRunner.CListBox.addListBox(place, ref locals).place);
         }
     }
 
