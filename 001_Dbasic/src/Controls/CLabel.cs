@@ -54,7 +54,7 @@ namespace Dbasic.Controls {
             CEnhancedLabel lbl;
             RunReturn RunReturn;
             string name;
-            string parentType;
+            string parentName;
             string text;
             int left;
             int top;
@@ -66,12 +66,12 @@ namespace Dbasic.Controls {
             // A word that is an immediate and names an existing control is taken as the parent
             // directly, with no evaluation.
             if(((word1.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word1.Value.ToLower(Dbasic.CRunner.cul)))) {
-                parentType=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
+                parentName=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
             }
             else {
                 RunReturn = CRunner.RunCode(place , true , true , ref locals);
                 place = RunReturn.place;
-                parentType=RunReturn.vString.ToLower(Dbasic.CRunner.cul);
+                parentName=RunReturn.vString.ToLower(Dbasic.CRunner.cul);
             }
             place.WordI ++;//Move past the ",".
             RunReturn = CRunner.RunCode(place , true , true , ref locals);
@@ -112,7 +112,7 @@ namespace Dbasic.Controls {
             lbl.Visible = true;
 			// The parent must already be registered; an unknown parent throws before the label
 			// is registered.
-			Control parent=(Control)((WrapControl)CRunner.htControls[parentType]).control;
+			Control parent=(Control)((WrapControl)CRunner.htControls[parentName]).control;
             // Names are lower-cased, so they are case-insensitive. A duplicate name throws from
             // Hashtable.Add.
             CRunner.htControls.Add(name,new WrapControl(lbl,this));

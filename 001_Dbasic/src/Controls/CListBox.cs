@@ -138,7 +138,7 @@ namespace Dbasic.Controls {
             CEnhancedListBox list;
             RunReturn RunReturn;
             string name; 
-            string parentType; 
+            string parentName; 
             int left; 
             int top; 
             int width;
@@ -147,12 +147,12 @@ namespace Dbasic.Controls {
             place.WordI ++;//Move past the ":".
             Word word1 = CRunner.nextWord(false , ref place);
             if(((word1.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word1.Value.ToLower(Dbasic.CRunner.cul)))) {
-                parentType=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
+                parentName=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
             }
             else {
                 RunReturn = CRunner.RunCode(place , true , true , ref locals);
                 place = RunReturn.place;
-                parentType=RunReturn.vString.ToLower(Dbasic.CRunner.cul);
+                parentName=RunReturn.vString.ToLower(Dbasic.CRunner.cul);
             }
             place.WordI ++;//Move past the ",".
             RunReturn = CRunner.RunCode(place , true , true , ref locals);
@@ -187,7 +187,7 @@ namespace Dbasic.Controls {
             list.ForeColor = textColor;
             list.Visible = true;
             // The parent must already be registered. A duplicate name throws.
-			Control parent=(Control)((WrapControl)CRunner.htControls[parentType]).control;
+			Control parent=(Control)((WrapControl)CRunner.htControls[parentName]).control;
             CRunner.htControls.Add(name,new WrapControl(list,this));
             parent.Controls.Add(list);
             AddEvents(list);
@@ -197,15 +197,15 @@ namespace Dbasic.Controls {
         /// A handler is attached only when the script defines a sub named name_event, so events
         /// with no sub cost nothing.
         /// </summary>
-        private void AddEvents(CEnhancedListBox txt) {
-            if(CRunner.htSubs.Contains(txt.name+"_selectionchanged")) {
-                txt.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
+        private void AddEvents(CEnhancedListBox list) {
+            if(CRunner.htSubs.Contains(list.name+"_selectionchanged")) {
+                list.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
             }
-            if(CRunner.htSubs.Contains(txt.name+"_gotfocus")) {
-                txt.GotFocus += new EventHandler(GotFocus);
+            if(CRunner.htSubs.Contains(list.name+"_gotfocus")) {
+                list.GotFocus += new EventHandler(GotFocus);
             }
-            if(CRunner.htSubs.Contains(txt.name+"_lostfocus")) {
-                txt.LostFocus += new EventHandler(LostFocus);
+            if(CRunner.htSubs.Contains(list.name+"_lostfocus")) {
+                list.LostFocus += new EventHandler(LostFocus);
             }
         }
         /// <summary>
@@ -214,29 +214,29 @@ namespace Dbasic.Controls {
         /// selected.
         /// </summary>
         private void SelectedIndexChanged(Object sender , EventArgs e) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
-            if(!txtBox.selectionEvent) {
+            CEnhancedListBox list = (CEnhancedListBox)sender;
+            if(!list.selectionEvent) {
                 return;
             }
-            Place place = (Place)CRunner.htSubs[txtBox.name+"_selectionchanged"];
+            Place place = (Place)CRunner.htSubs[list.name+"_selectionchanged"];
             Hashtable parameters = new Hashtable();
-            parameters.Add("sender",txtBox.name);
-            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[2]).Value , txtBox.SelectedIndex.ToString(Dbasic.CRunner.cul));
-            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[3]).Value , (txtBox.SelectedIndex >= 0 ? txtBox.SelectedItem.ToString() : ""));
+            parameters.Add("sender",list.name);
+            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[2]).Value , list.SelectedIndex.ToString(Dbasic.CRunner.cul));
+            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[3]).Value , (list.SelectedIndex >= 0 ? list.SelectedItem.ToString() : ""));
             CRunner.StartSub(place , parameters);
         }
         private void GotFocus(Object sender , EventArgs e) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
-            Place place = (Place)CRunner.htSubs[txtBox.name+"_gotfocus"];
+            CEnhancedListBox list = (CEnhancedListBox)sender;
+            Place place = (Place)CRunner.htSubs[list.name+"_gotfocus"];
             Hashtable parameters = new Hashtable();
-            parameters.Add("sender",txtBox.name);
+            parameters.Add("sender",list.name);
             CRunner.StartSub(place , parameters);
         }
         private void LostFocus(Object sender , EventArgs e) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
-            Place place = (Place)CRunner.htSubs[txtBox.name+"_lostfocus"];
+            CEnhancedListBox list = (CEnhancedListBox)sender;
+            Place place = (Place)CRunner.htSubs[list.name+"_lostfocus"];
             Hashtable parameters = new Hashtable();
-            parameters.Add("sender",txtBox.name);
+            parameters.Add("sender",list.name);
             CRunner.StartSub(place , parameters);
         }
         /// <summary>
@@ -244,16 +244,16 @@ namespace Dbasic.Controls {
         /// ignored. Adding the same event twice fires it twice.
         /// </summary>
         public override void AddRunTimeEvent(Object sender, String eventName) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
+            CEnhancedListBox list = (CEnhancedListBox)sender;
             switch(eventName) {
                 case "selectionchanged":
-                    txtBox.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
+                    list.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
                     break;
                 case "gotfocus":
-                    txtBox.GotFocus += new EventHandler(GotFocus);
+                    list.GotFocus += new EventHandler(GotFocus);
                     break;
                 case "lostfocus":
-                    txtBox.LostFocus += new EventHandler(LostFocus);
+                    list.LostFocus += new EventHandler(LostFocus);
                     break;
             }
         }
