@@ -35,8 +35,8 @@ namespace Dbasic.Controls
 		{
 			RunReturn rr;
 			place.WordI++;//Move past the "(".
-			Word word1 = CRunner.nextWord(false, ref place);
-			if (((word1.KeyWord & Other.CConstants.Immediate) == Other.CConstants.Immediate) && CRunner.htControls.Contains(word1.Value.ToLower(CRunner.cul)))
+			Word word = CRunner.nextWord(false, ref place);
+			if (((word.KeyWord & Other.CConstants.Immediate) == Other.CConstants.Immediate) && CRunner.htControls.Contains(word.Value.ToLower(CRunner.cul)))
 			{
 				parent = CRunner.nextWord(true, ref place).Value.ToLower(CRunner.cul);
 			}

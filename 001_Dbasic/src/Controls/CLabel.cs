@@ -22,8 +22,8 @@ namespace Dbasic.Controls {
             CEnhancedLabel lbl = (CEnhancedLabel)wc.control;
 			//Get the property name.
             place.WordI ++;
-            Word word1 = CRunner.nextWord(true , ref place);
-			String propertyName=word1.Value;
+            Word word = CRunner.nextWord(true , ref place);
+			String propertyName=word.Value;
             if(assign) {
                 place.WordI++;//Move past the "="
             }
@@ -62,10 +62,10 @@ namespace Dbasic.Controls {
             int height;
 			Color textColor=Color.Black;
             place.WordI ++;//Move past the ":".
-            Word word1 = CRunner.nextWord(false , ref place);
+            Word word = CRunner.nextWord(false , ref place);
             // A word that is an immediate and names an existing control is taken as the parent
             // directly, with no evaluation.
-            if(((word1.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word1.Value.ToLower(Dbasic.CRunner.cul)))) {
+            if(((word.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word.Value.ToLower(Dbasic.CRunner.cul)))) {
                 parentName=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
             }
             else {

@@ -23,8 +23,8 @@ namespace Dbasic.Controls {
             CEnhancedListBox list = (CEnhancedListBox)wc.control;
 			//Get the property name.
             place.WordI ++;
-            Word word1 = CRunner.nextWord(true , ref place);
-			String propertyName=word1.Value;
+            Word word = CRunner.nextWord(true , ref place);
+			String propertyName=word.Value;
             if(assign) {
                 place.WordI++;//Move past the "="
             }
@@ -34,8 +34,8 @@ namespace Dbasic.Controls {
 			}
             switch(propertyName) {//Check for control specific properties.
                 case "add":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     // Evaluation starts at the "(" word, so the bracketed expression is parsed as
@@ -46,8 +46,8 @@ namespace Dbasic.Controls {
                     list.Items.Add(RunReturn.vString);
 					return new MethodReturn(place);
 				case "insert":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     RunReturn = CRunner.RunCode(place , false , true , ref locals);
@@ -63,8 +63,8 @@ namespace Dbasic.Controls {
 				case "count":
 					return new MethodReturn(place,list.Items.Count.ToString(Dbasic.CRunner.cul),0.0);
                 case "removeat":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     RunReturn = CRunner.RunCode(place , false , true , ref locals);
@@ -78,8 +78,8 @@ namespace Dbasic.Controls {
                     list.selectionEvent = true;
 					return new MethodReturn(place);
                 case "remove":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     RunReturn = CRunner.RunCode(place , true , true , ref locals);
@@ -145,8 +145,8 @@ namespace Dbasic.Controls {
 			int height;
             Color textColor=Color.Black;
             place.WordI ++;//Move past the ":".
-            Word word1 = CRunner.nextWord(false , ref place);
-            if(((word1.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word1.Value.ToLower(Dbasic.CRunner.cul)))) {
+            Word word = CRunner.nextWord(false , ref place);
+            if(((word.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word.Value.ToLower(Dbasic.CRunner.cul)))) {
                 parentName=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
             }
             else {

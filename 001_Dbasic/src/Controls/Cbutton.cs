@@ -24,8 +24,8 @@ namespace Dbasic.Controls
 			WrapControl wc = (WrapControl)CRunner.htControls[name];
 			CEnhancedButton btn = (CEnhancedButton)wc.control;
 			place.WordI++;
-			Word word1 = CRunner.nextWord(true, ref place);
-			string propertyName = word1.Value;
+			Word word = CRunner.nextWord(true, ref place);
+			string propertyName = word.Value;
 			if (assign)
 			{
 				place.WordI++;//Move past the "="
