@@ -43,8 +43,8 @@ namespace Dbasic.Controls {
 				code=this.CRunner.RunCode(place,true,true,ref locals);
 				place=code.place;
 				place.WordI++;
-				string name2=code.vString;
-				DataGridTextBoxColumn tc=NewColumnStyle(name2);
+				string columnName=code.vString;
+				DataGridTextBoxColumn tc=NewColumnStyle(columnName);
 				code=this.CRunner.RunCode(place,false,true,ref locals);
 				place=code.place;
 				bool isUni=false;
@@ -66,21 +66,21 @@ namespace Dbasic.Controls {
 				}
 				// An unknown type code leaves type null, and Type.GetType(null) throws before
 				// anything is added. Only 1 (string) and 2 (double) are handled.
-				dt.Columns.Add(name2,Type.GetType(type));
+				dt.Columns.Add(columnName,Type.GetType(type));
 				// Existing rows get 0 or an empty string before AllowDBNull is turned off; without
 				// this, the rule would fail on the nulls the new column starts with.
 				for(int i=0;i<dt.Rows.Count;i++)
 				{
 					if(type=="System.Double")
-						dt.Rows[i][name2]=0;
+						dt.Rows[i][columnName]=0;
 					else
-						dt.Rows[i][name2]="";
+						dt.Rows[i][columnName]="";
 				}
 				// If there are duplicate values when Unique is set to true, such as several 0s or
 				// empty strings, this throws and the column is taken out again.
-				dt.Columns[name2].AllowDBNull=false;
-				try{dt.Columns[name2].Unique=isUni;}
-				catch{dt.Columns.Remove(name2);throw;}
+				dt.Columns[columnName].AllowDBNull=false;
+				try{dt.Columns[columnName].Unique=isUni;}
+				catch{dt.Columns.Remove(columnName);throw;}
 				c.TableStyles[0].GridColumnStyles.Add(tc);
 				return new MethodReturn(place);
 
@@ -378,7 +378,7 @@ namespace Dbasic.Controls {
 				code=this.CRunner.RunCode(place,true,true,ref locals);
 				place=code.place;
 				place.WordI++;
-				string colNmae=code.vString;
+				string colName=code.vString;
 				code=this.CRunner.RunCode(place,false,true,ref locals);
 				place=code.place;
 				place.WordI++;
@@ -390,7 +390,7 @@ namespace Dbasic.Controls {
 				}
 				// Takes a column name and turns it into the grid column index through the table
 				// ordinal.
-				c.CurrentCell=new DataGridCell(row2,dt.Columns[colNmae].Ordinal);
+				c.CurrentCell=new DataGridCell(row2,dt.Columns[colName].Ordinal);
 				return new MethodReturn(place);
 
 			case "casesensitive":
@@ -533,12 +533,12 @@ namespace Dbasic.Controls {
 			return word+sep;
 		}
 
-		private void LoadCSV(string fileName,char sep,bool headerExist,bool createColumns,DataTable dt,EnhancedControls.CEnhancedTable cmb,Place place)
+		private void LoadCSV(string fileName,char sep,bool headerExist,bool createColumns,DataTable dt,EnhancedControls.CEnhancedTable table,Place place)
 		{
 		try{
 			using(StreamReader reader=new StreamReader(Path.Combine(CRunner.b4pDir,fileName),System.Text.Encoding.UTF8))
 			{
-				cmb.DataSource=null;
+				table.DataSource=null;
 				StringBuilder csv=new StringBuilder();
 				char[] buffer=new char[4096];
 				int count=0;
@@ -606,21 +606,21 @@ namespace Dbasic.Controls {
 					dt.DefaultView.Sort="";
 					dt.Columns.Clear();
 					dt.Rows.Clear();
-					cmb.TableStyles[0].GridColumnStyles.Clear();
+					table.TableStyles[0].GridColumnStyles.Clear();
 					for(j=0;j<columns;j++)
 					{
 						if(!headerExist)
 						{
 							DataGridColumnStyle desc=NewColumnStyle("Column"+(j+1));
 							desc.Width=(int)(75*CRunner.scaleX);
-							cmb.TableStyles[0].GridColumnStyles.Add(desc);
+							table.TableStyles[0].GridColumnStyles.Add(desc);
 							dt.Columns.Add("Column"+(j+1),Type.GetType("System.String"));
 						}
 						else
 						{
 							DataGridColumnStyle desc=NewColumnStyle(arr[j].ToString());
 							desc.Width=(int)(75*CRunner.scaleX);
-							cmb.TableStyles[0].GridColumnStyles.Add(desc);
+							table.TableStyles[0].GridColumnStyles.Add(desc);
 							dt.Columns.Add(arr[j].ToString(),Type.GetType("System.String"));
 						}
 					}
@@ -681,7 +681,7 @@ namespace Dbasic.Controls {
 					dt.Rows.Add(row);
 				}
 			}
-		}finally{cmb.DataSource=dt.DefaultView;}
+		}finally{table.DataSource=dt.DefaultView;}
 		}
 		private string ReadWord(ref string data,ref int i,char sep)
 		{
@@ -719,32 +719,32 @@ namespace Dbasic.Controls {
 			c.HeaderText=name;
 			return c;
 		}
-		private void AddEvents(EnhancedControls.CEnhancedTable cmb)
+		private void AddEvents(EnhancedControls.CEnhancedTable table)
 		{
 			// The handler is attached only if the script defines a sub named after the table plus
 			// _selectionchanged.
-			if(this.CRunner.htSubs.Contains(cmb.name+"_selectionchanged"))
-				cmb.CurrentCellChanged+=new EventHandler(SelectionChanged);
+			if(this.CRunner.htSubs.Contains(table.name+"_selectionchanged"))
+				table.CurrentCellChanged+=new EventHandler(SelectionChanged);
 		}
 		private void SelectionChanged(object sender,EventArgs e)
 		{
-			EnhancedControls.CEnhancedTable cmb=(EnhancedControls.CEnhancedTable)sender;
-			Place location=(Place)this.CRunner.htSubs[cmb.name+"_selectionchanged"];
+			EnhancedControls.CEnhancedTable table=(EnhancedControls.CEnhancedTable)sender;
+			Place location=(Place)this.CRunner.htSubs[table.name+"_selectionchanged"];
 			System.Collections.Hashtable ht=new System.Collections.Hashtable();
-			ht.Add("sender",cmb.name);
+			ht.Add("sender",table.name);
 			// Words 2 and 3 of the sub's declaration line are the script's parameter names; they
 			// receive the column name and the row number.
-			ht.Add(((Word)((Line)this.CRunner.lines[location.LineI]).words[2]).Value,cmb.TableStyles[0].GridColumnStyles[cmb.CurrentCell.ColumnNumber].MappingName);
-			ht.Add(((Word)((Line)this.CRunner.lines[location.LineI]).words[3]).Value,cmb.CurrentCell.RowNumber.ToString(CRunner.cul));
+			ht.Add(((Word)((Line)this.CRunner.lines[location.LineI]).words[2]).Value,table.TableStyles[0].GridColumnStyles[table.CurrentCell.ColumnNumber].MappingName);
+			ht.Add(((Word)((Line)this.CRunner.lines[location.LineI]).words[3]).Value,table.CurrentCell.RowNumber.ToString(CRunner.cul));
 			this.CRunner.StartSub(location,ht);
 		}
 		public override void AddRunTimeEvent(object sender,string name)
 		{
-			EnhancedControls.CEnhancedTable lbl=(EnhancedControls.CEnhancedTable)sender;
+			EnhancedControls.CEnhancedTable table=(EnhancedControls.CEnhancedTable)sender;
 			switch(name)
 			{
 			case "selectionchanged":
-				lbl.CurrentCellChanged+=new EventHandler(SelectionChanged);
+				table.CurrentCellChanged+=new EventHandler(SelectionChanged);
 				break;
 			}
 		}
@@ -758,27 +758,27 @@ namespace Dbasic.Controls {
 			CBuildDesigner.TableGetProperties(s,out parentName,out name,out left,out top,out width,out height,out text,out backColor,out foreColor,out enabled,out visible,out fontSize);
 			// Control names are lowercased so lookups in htControls do not depend on case.
 			name=name.ToLower(CRunner.cul);
-			EnhancedControls.CEnhancedTable cmb=new EnhancedControls.CEnhancedTable(name);
-			cmb.name=name;
-			cmb.Left=left;
-			cmb.Top=top;
-			cmb.Width=width;
-			cmb.Height=height;
-			cmb.Text=text;
-			cmb.propColor=backColor;
-			cmb.ForeColor=foreColor;
-			cmb.Enabled=enabled;
-			cmb.Visible=visible;
-			cmb.Font=new Font(cmb.Font.Name,fontSize,cmb.Font.Style);
-			this.CRunner.htControls.Add(cmb.name,new WrapControl(cmb,this));
+			EnhancedControls.CEnhancedTable table=new EnhancedControls.CEnhancedTable(name);
+			table.name=name;
+			table.Left=left;
+			table.Top=top;
+			table.Width=width;
+			table.Height=height;
+			table.Text=text;
+			table.propColor=backColor;
+			table.ForeColor=foreColor;
+			table.Enabled=enabled;
+			table.Visible=visible;
+			table.Font=new Font(table.Font.Name,fontSize,table.Font.Style);
+			this.CRunner.htControls.Add(table.name,new WrapControl(table,this));
 			Control parentControl=(Control)((WrapControl)this.CRunner.htControls[parentName]).control;
-			parentControl.Controls.Add(cmb);
-			AddEvents(cmb);
+			parentControl.Controls.Add(table);
+			AddEvents(table);
 		}
         public MethodReturn addTable(Place place,ref Locals locals)
         {
         	place.WordI++;
-			EnhancedControls.CEnhancedTable cb;
+			EnhancedControls.CEnhancedTable table;
 			RunReturn code;
 			string parentName,name;
 			int left,top,width,height;
@@ -814,19 +814,19 @@ namespace Dbasic.Controls {
 			place=code.place;
 			height=(int)code.vDouble;
 			place.WordI++;
-			cb=new EnhancedControls.CEnhancedTable(name);
-			cb.name=name;
-			cb.Left=left;
-			cb.Top=top;
-			cb.Width=width;
-			cb.Height=height;
-			cb.Visible=true;
+			table=new EnhancedControls.CEnhancedTable(name);
+			table.name=name;
+			table.Left=left;
+			table.Top=top;
+			table.Width=width;
+			table.Height=height;
+			table.Visible=true;
 			Control parentControl=(Control)((WrapControl)this.CRunner.htControls[parentName]).control;
 			// Adding the same name twice throws, because Hashtable.Add does not accept duplicate
 			// keys.
-			this.CRunner.htControls.Add(name,new WrapControl(cb,this));
-			parentControl.Controls.Add(cb);
-			AddEvents(cb);
+			this.CRunner.htControls.Add(name,new WrapControl(table,this));
+			parentControl.Controls.Add(table);
+			AddEvents(table);
 			return new MethodReturn(place);
 		}
 	}
