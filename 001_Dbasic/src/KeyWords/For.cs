@@ -8,7 +8,7 @@ namespace Dbasic.KeyWords
 {
 	
 	 /// <summary>
-	 /// Runs a For loop; the upper bound is read into iFrom and the loop variable is re-read from
+	 /// Runs a For loop; the upper bound is read into iTo and the loop variable is re-read from
 	 /// storage each pass so changes made in the body take effect.
 	 /// </summary>
 	 public class CkwFor:CkeyWords
@@ -20,7 +20,7 @@ namespace Dbasic.KeyWords
 		{
 			
 			RunReturn rr;
-			double iFrom;
+			double iTo;
 			double iStep=0;
 			double iIndex;
 			
@@ -44,7 +44,7 @@ namespace Dbasic.KeyWords
     		place = rr.place;
 			place.WordI++;
 			rr = CRunner.RunCode(place,false,true,ref locals);
-			iFrom = rr.vDouble;
+			iTo = rr.vDouble;
 			place = rr.place;
 			if(CRunner.CheckNextWord(place)){
 				if(CRunner.nextWord(true,ref place).Value=="step"){
@@ -73,7 +73,7 @@ namespace Dbasic.KeyWords
 
 			if(blnIsArray==false){
 				if(iStep>0){
-					while(iIndex<=iFrom){
+					while(iIndex<=iTo){
 						rr = CRunner.RunCode(place,true,false,ref locals);
 						if(CRunner.blnReturnFlag||CRunner.blnExitFlag){break;}
 						// The body must end at Next; any other terminating word means the block is
@@ -86,7 +86,7 @@ namespace Dbasic.KeyWords
 						ht[wName] = iIndex.ToString(CRunner.cul);
 					}
 				}else if(iStep<0){
-					while(iIndex>=iFrom){
+					while(iIndex>=iTo){
 						rr = CRunner.RunCode(place,true,false,ref locals);
 						if(CRunner.blnReturnFlag||CRunner.blnExitFlag){break;}
 						if(rr.word.Value!="next"){CRunner.ThrowError("Syntax Error",rr.place.LineI);}
@@ -97,7 +97,7 @@ namespace Dbasic.KeyWords
 				}
 			}else{
 				if(iStep>0){
-					while(iIndex<=iFrom){
+					while(iIndex<=iTo){
 						rr = CRunner.RunCode(place,true,false,ref locals);
 						if(CRunner.blnReturnFlag||CRunner.blnExitFlag){break;}
 						if(rr.word.Value!="next"){CRunner.ThrowError("Syntax Error",rr.place.LineI);}
@@ -106,7 +106,7 @@ namespace Dbasic.KeyWords
 						((string[])CRunner.globals.Arrays[wName])[vI] = iIndex.ToString(CRunner.cul);
 					}
 				}else if(iStep<0){
-					while(iIndex>=iFrom){
+					while(iIndex>=iTo){
 						rr = CRunner.RunCode(place,true,false,ref locals);
 						if(CRunner.blnReturnFlag||CRunner.blnExitFlag){break;}
 						if(rr.word.Value!="next"){CRunner.ThrowError("Syntax Error",rr.place.LineI);}
@@ -181,7 +181,7 @@ namespace Dbasic.KeyWords
 			string[] sA = null;
 			
 			Line line = (Line)CRunner.lines[place.LineI];
-			string stringToLower = line.page.nameToLower;
+			string pageName = line.page.nameToLower;
 			// An empty name lists every control; otherwise only the direct children of the named
 			// form, panel or menu are listed.
 			if(rr.vString==""){
@@ -191,7 +191,7 @@ namespace Dbasic.KeyWords
 					sA[iI++] = CRunner.ReturnFullName(de.Key.ToString());
 				}
 			}else{
-				WrapControl wp = (WrapControl)CRunner.htControls[CRunner.FixRuntimeControlName(rr.vString.ToLower(CRunner.cul),stringToLower)];
+				WrapControl wp = (WrapControl)CRunner.htControls[CRunner.FixRuntimeControlName(rr.vString.ToLower(CRunner.cul),pageName)];
 				if(wp.control is Control){
 					Control c = (Control)wp.control;
 					// The array is sized for all children, but only enhanced controls fill it, so
