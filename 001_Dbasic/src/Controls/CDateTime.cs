@@ -192,16 +192,16 @@ namespace Dbasic.Controls
 		public override void ShortAdd(string s)
 		{
 			CEnhancedDateTime cln = new CEnhancedDateTime();
-			string propName;
-			string levelObject;
+			string name;
+			string parentName;
             int left, top, width, height;
 			Color backC, foreC;
             float fontSize;
 			bool enabled, visible;
             string dformat;
-            CBuildDesigner.DateTimeGetProperties(s, out levelObject, out propName, out left, out top, out width, out height, out dformat, out backC, out foreC, out enabled, out visible, out fontSize);
+            CBuildDesigner.DateTimeGetProperties(s, out parentName, out name, out left, out top, out width, out height, out dformat, out backC, out foreC, out enabled, out visible, out fontSize);
             // Names are lowercased so control and sub lookups match the lowercase keys.
-            cln.name = propName.ToLower(CRunner.cul);
+            cln.name = name.ToLower(CRunner.cul);
 		    cln.Left = left;
 			cln.Top = top;
 			cln.Width = width;
@@ -216,11 +216,11 @@ namespace Dbasic.Controls
             // Only the size comes from the designer; family and style stay as they were.
             cln.Font = new Font(cln.Font.Name, fontSize, cln.Font.Style);
 			// Hashtable.Add throws on a duplicate name, and the parent must already be registered
-			// under levelObject.
+			// under parentName.
 			CRunner.htControls.Add(cln.name, new WrapControl(cln, this));
 
             //Add the control to its parent
-            Control parent = (Control)((WrapControl)CRunner.htControls[levelObject]).control;
+            Control parent = (Control)((WrapControl)CRunner.htControls[parentName]).control;
 			parent.Controls.Add(cln);
 
             AddEvents(cln);

@@ -30,8 +30,8 @@ public class CkwShell : CkeyWords
 		place = vResult.place;
 		place.WordI = place.WordI + 1; // skip )
 		string arguments = vResult.vString;
-		ProcessInfo val = new ProcessInfo();
-		if (!CreateProcess(programName, arguments, val))
+		ProcessInfo processInfo = new ProcessInfo();
+		if (!CreateProcess(programName, arguments, processInfo))
 		{
 			CRunner.ThrowError("Cannot start " + programName + " (error " + GetLastError() + ").", place.LineI);
 		}
