@@ -1473,10 +1473,10 @@ namespace Dbasic
                 return Color.FromArgb(
                     int.Parse(((Constant)htConstants[s]).Value, cul));
             }
-            r = (int)(int.Parse(s.Substring(0, i1), cul));
+            r = int.Parse(s.Substring(0, i1), cul);
             int i2 = s.IndexOf(",", i1 + 1);
-            b = (int)(int.Parse(s.Substring(i1 + 1, i2 - i1 - 1), cul));
-            g = (int)(int.Parse(s.Substring(i2 + 1, s.Length - i2 - 1), cul));
+            b = int.Parse(s.Substring(i1 + 1, i2 - i1 - 1), cul);
+            g = int.Parse(s.Substring(i2 + 1, s.Length - i2 - 1), cul);
 
             return Color.FromArgb(r, b, g);
         }

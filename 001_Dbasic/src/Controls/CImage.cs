@@ -279,7 +279,7 @@ namespace Dbasic.Controls
             }
 
             // An empty file keeps the current Image.
-            if (img.picFile.Length > 0) img.Image = (System.Drawing.Image) CRunner.BitmapFromString(img.picFile);
+            if (img.picFile.Length > 0) img.Image = CRunner.BitmapFromString(img.picFile);
 
         }
 

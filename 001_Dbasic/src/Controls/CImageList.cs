@@ -153,7 +153,7 @@ namespace Dbasic.Controls
 
                         place.WordI++;
 
-                        return new MethodReturn(place, ((Image)(Bitmap)al[(int)rrReturn.vDouble]).Width.ToString(CRunner.cul), 0);
+                        return new MethodReturn(place, ((Bitmap)al[(int)rrReturn.vDouble]).Width.ToString(CRunner.cul), 0);
                     }
                 case "height":
                      {
@@ -163,7 +163,7 @@ namespace Dbasic.Controls
 
                         place.WordI++;
 
-                        return new MethodReturn(place, ((Image)(Bitmap)al[(int)rrReturn.vDouble]).Height.ToString(CRunner.cul), 0);
+                        return new MethodReturn(place, ((Bitmap)al[(int)rrReturn.vDouble]).Height.ToString(CRunner.cul), 0);
                     }
 
                

@@ -43,7 +43,7 @@ namespace Dbasic.Controls {
 						num.Value = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Value).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Value.ToString(CRunner.cul), 0);
 																  
 				case "minimum":
 					if (assign) {
@@ -52,7 +52,7 @@ namespace Dbasic.Controls {
 						num.Minimum = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Minimum).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Minimum.ToString(CRunner.cul), 0);
 
 				case "maximum":
 					if (assign) {
@@ -61,7 +61,7 @@ namespace Dbasic.Controls {
 						num.Maximum = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Maximum).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Maximum.ToString(CRunner.cul), 0);
 																	
 
 				case "increment":
@@ -71,7 +71,7 @@ namespace Dbasic.Controls {
 						num.Increment = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Increment).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Increment.ToString(CRunner.cul), 0);
 			}
 			// An unknown property is silently ignored.
 			return new MethodReturn(place);

@@ -69,7 +69,7 @@ namespace Dbasic.Controls
 			// Registered before the name is set, so a duplicate name throws before the timer is
 			// configured.
 			Dbasic.EnhancedControls.CEnhancedTimer tmr = new Dbasic.EnhancedControls.CEnhancedTimer();
-			CRunner.htControls.Add(name, (object) new WrapControl(tmr, this));
+			CRunner.htControls.Add(name, new WrapControl(tmr, this));
 			tmr.name = name;
 			// New timers start stopped; the script must set enabled to true.
 			tmr.Enabled = false;
@@ -122,7 +122,7 @@ namespace Dbasic.Controls
 			tmr.Enabled = false;
 			// Throws if the designer's interval is not an integer in CRunner.cul.
 			tmr.Interval = Int32.Parse(interval, CRunner.cul);
-			CRunner.htControls.Add(tmr.name, (object) new WrapControl(tmr, this));
+			CRunner.htControls.Add(tmr.name, new WrapControl(tmr, this));
 			AddEvents(tmr);
 		}
 	}

@@ -188,7 +188,7 @@ namespace Dbasic.Controls
 			// cast fails.
 			System.Windows.Forms.Control con = (System.Windows.Forms.Control)((WrapControl) CRunner.htControls[parent]).control;
 			// Hashtable.Add throws on a duplicate name, before the box is added to its parent.
-			CRunner.htControls.Add(name, (object) new WrapControl(txt, this));
+			CRunner.htControls.Add(name, new WrapControl(txt, this));
 			con.Controls.Add(txt);
 			AddEvents(txt);
 			return new MethodReturn(place);
@@ -310,7 +310,7 @@ namespace Dbasic.Controls
 			txt.Font = new Font(txt.Font.Name, fontSize, txt.Font.Style);
 			// Registered before the parent lookup, so a missing parent leaves the name registered
 			// but the box unparented.
-			CRunner.htControls.Add(txt.name, (object) new WrapControl(txt, this));
+			CRunner.htControls.Add(txt.name, new WrapControl(txt, this));
 			System.Windows.Forms.Control con = (System.Windows.Forms.Control)((WrapControl) CRunner.htControls[parent]).control;
 			con.Controls.Add(txt);
 			AddEvents(txt);

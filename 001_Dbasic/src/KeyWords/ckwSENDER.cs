@@ -15,7 +15,7 @@ public class CkwSender : CkeyWords {
 
     public MethodReturn MethodHelper(Place place, ref Locals locals, bool fullName)
     {
-        var varname = (string)locals.Reg[(object)"sender"];
+        var varname = (string)locals.Reg["sender"];
         // Without a following ".", only the name is returned: the full name or the name without
         // module names.
         if (!CRunner.CheckNextWord(place) || CRunner.nextWord(false, ref place).Value != ".")
@@ -28,7 +28,7 @@ public class CkwSender : CkeyWords {
             }
         
         }
-        CControls control = ((WrapControl)CRunner.htControls[(object)varname]).cControl;
+        CControls control = ((WrapControl)CRunner.htControls[varname]).cControl;
         
         bool includeStart = false;
         // A member call at the start of a statement, or right after for, then or else, is run as a
