@@ -68,9 +68,7 @@ namespace Dbasic.Controls {
 						place.WordI++;
 					}
 				}
-				object rt = null;
-				
-				rt = m.Invoke(o, parms);
+				object rt = m.Invoke(o, parms);
 				string vString;
 				// A null return gives an empty string to the script.
 				if ( rt != null )

@@ -95,7 +95,7 @@ namespace Dbasic.Controls
 			Place place = (Place) CRunner.htSubs[tmr.name + "_tick"];
 			System.Collections.Hashtable parameters = new System.Collections.Hashtable();
 			parameters.Add("sender", tmr.name);
-			CRunner.StartSub(place, parameters);;
+			CRunner.StartSub(place, parameters);
 		}
 
 		public override void AddRunTimeEvent(object sender, string eventName)

@@ -275,7 +275,7 @@ namespace Dbasic.Controls
 			Place place = (Place) CRunner.htSubs[txt.name + "_lostfocus"];
 			Hashtable parameters = new Hashtable();
 			parameters.Add("sender", txt.name);
-			CRunner.StartSub(place, parameters);;
+			CRunner.StartSub(place, parameters);
 		}
 
 		/// <summary>

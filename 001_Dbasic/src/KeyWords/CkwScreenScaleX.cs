@@ -11,8 +11,7 @@ namespace Dbasic.KeyWords
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
 			// Returns the horizontal scale both as culture-formatted text and as a number.
-			MethodReturn methodReturn = new MethodReturn(place, CRunner.scaleX.ToString(CRunner.cul), CRunner.scaleX);
-			return methodReturn;
+			return new MethodReturn(place, CRunner.scaleX.ToString(CRunner.cul), CRunner.scaleX);
 		}
 	}
 }

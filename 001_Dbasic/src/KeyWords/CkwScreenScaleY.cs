@@ -11,8 +11,7 @@ namespace Dbasic.KeyWords
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
 			// Returns the vertical scale both as culture-formatted text and as a number.
-			MethodReturn methodReturn = new MethodReturn(place, CRunner.scaleY.ToString(CRunner.cul), CRunner.scaleY);
-			return methodReturn;
+			return new MethodReturn(place, CRunner.scaleY.ToString(CRunner.cul), CRunner.scaleY);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Dbasic.KeyWords {
         public override  MethodReturn Method(Place place, ref Locals locals) {
             place.WordI ++;
             RunReturn RunReturn = CRunner.RunCode(place , true , true , ref locals);
-            place = RunReturn.place;;
+            place = RunReturn.place;
             place.WordI ++;
             // Only the text "true", in any case, shows the wait cursor. Anything else restores the
             // default cursor.

@@ -31,7 +31,6 @@ public class CkwMsgbox : CkeyWords
 		if (CRunner.nextWord(false, ref place).Value == ",")
 		{
 			place.WordI = place.WordI + 1; // skipping the ","
-			vResult = new RunReturn();
 			
 			vResult = CRunner.RunCode(place, true, true, ref locals);
 			place = vResult.place;

@@ -39,13 +39,11 @@ public class CkwSender : CkeyWords {
             includeStart = word is "for" or "then" or "else";
         }
         else includeStart = true;
-        MethodReturn vResult = control.Run(varname, place, includeStart, ref locals);
-        return vResult;
+        return control.Run(varname, place, includeStart, ref locals);
     }
 
 public override MethodReturn Method(Place place, ref Locals locals)
     {
-        var result = MethodHelper(place, ref locals, false);
-        return result;
+        return MethodHelper(place, ref locals, false);
     }
 }

@@ -27,7 +27,6 @@ public class CkwRound : CkeyWords
 		if (CRunner.nextWord(false, ref place).Value == ",")
 		{
 			place.WordI = place.WordI + 1; // skip ,
-			vResult = new RunReturn();
 			
 			
 			vResult = CRunner.RunCode(place, false, true, ref locals);
