@@ -387,8 +387,6 @@ namespace Dbasic
                     }
             }
 
-            if (returnType == STRING)
-                return RunCode(place, returnType, stopAtEndOfLine, new StringBuilder(), -1, ref locals);
             return RunCode(place, returnType, stopAtEndOfLine, new StringBuilder(), -1, ref locals);
         }
 
