@@ -18,8 +18,8 @@ public class CkwSelect : CkeyWords
 	public override MethodReturn Method(Place place, ref Locals locals)
 	{
 
-		// вытащить селект
-		int selectI = CRunner.GetWord(place.LineI, place.WordI).Level; //Получаем позицию на аррей
+		// take out the select
+		int selectI = CRunner.GetWord(place.LineI, place.WordI).Level; //get the position in the array
 		
 		// At selectI the list holds its length, followed by pairs of (case word, case position).
 		// The entry at selectI+length holds the position after "end select".
@@ -59,7 +59,7 @@ public class CkwSelect : CkeyWords
                     // "else" matches by copying the selector, so it always succeeds when it is
                     // reached.
                     s = selected;
-                    place.WordI = place.WordI + 1; //пропуск else
+                    place.WordI = place.WordI + 1; //skip else
                 }
 
                 // An empty variable prints as "" but compares equal to "0", so an unset variable
