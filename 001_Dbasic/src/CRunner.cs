@@ -1528,10 +1528,9 @@ namespace Dbasic
                                              ref Place place, bool assign, ref Locals locals)
         {
             #region property string=extendedWord
-            string prop = property;
             {
                 RunReturn rr;
-                switch (prop)
+                switch (property)
                 {
                     #region Run Mishtane Pakad
 
