@@ -645,13 +645,13 @@ namespace Dbasic
                                             place.WordI++;
                                             RunReturn rr = RunCode(place, true, STRING, ref locals);
                                             place = rr.place;
-                                            Word word2 = (Word)((Line)lines[subPlace.LineI]).words[++vLength];
-                                            if (word2.KeyWord == CConstants.GlobalParameter)
+                                            Word param = (Word)((Line)lines[subPlace.LineI]).words[++vLength];
+                                            if (param.KeyWord == CConstants.GlobalParameter)
                                             {
-                                                globals.Arrays.Remove(word2.Value);
-                                                globals.Arrays.Add(word2.Value, returnObject);
+                                                globals.Arrays.Remove(param.Value);
+                                                globals.Arrays.Add(param.Value, returnObject);
                                             }  else
-                                                procReg.Add(word2.Value, rr.vString);
+                                                procReg.Add(param.Value, rr.vString);
                                         }
 
                                         place.WordI++;
@@ -1218,9 +1218,9 @@ namespace Dbasic
                 else //regular one condition
                 {
                     Place lPlace = new Place(place.LineI, place.WordI + 1);
-                    RunReturn rr1 = RunCode(place, STRING, STRING, ref locals);
-                    place = rr1.place;
-                    string lSide = rr1.vString;
+                    RunReturn rr = RunCode(place, STRING, STRING, ref locals);
+                    place = rr.place;
+                    string lSide = rr.vString;
 
                     if (CheckNextWord(place))
                     {
@@ -1232,9 +1232,9 @@ namespace Dbasic
                         {
                             opr = word.Value;
                             rPlace = new Place(place.LineI, place.WordI + 1);
-                            rr1 = RunCode(place, STRING, STRING, ref locals);
-                            place = rr1.place;
-                            rSide = rr1.vString;
+                            rr = RunCode(place, STRING, STRING, ref locals);
+                            place = rr.place;
+                            rSide = rr.vString;
 
                             condResult = Compare(lSide, opr, rSide, lPlace, rPlace);
                         }
@@ -1244,12 +1244,12 @@ namespace Dbasic
                             // the loop below read it as and/or/then.
                             if (place.WordI < ((Line)lines[place.LineI]).words.Count - 1)
                                 place.WordI--;
-                            condResult = bool.Parse(rr1.vString);
+                            condResult = bool.Parse(rr.vString);
                         }
                     }
                     else //empty condition- Boolean cast
                     {
-                            condResult = bool.Parse(rr1.vString);
+                            condResult = bool.Parse(rr.vString);
                     }
                 }
 

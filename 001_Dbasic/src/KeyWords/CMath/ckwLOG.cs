@@ -20,9 +20,9 @@ public class CkwLog : CkeyWords
 		
 		RunReturn vResult = CRunner.RunCode(place, false, true, ref locals);
 		place = vResult.place;
-		double number1 = vResult.vDouble;
+		double number = vResult.vDouble;
 		
 		place.WordI = place.WordI + 1; // skip )
-		return new MethodReturn(place, Math.Log10(number1).ToString(CRunner.cul), 0.0);
+		return new MethodReturn(place, Math.Log10(number).ToString(CRunner.cul), 0.0);
 	}
 }//CkwLog

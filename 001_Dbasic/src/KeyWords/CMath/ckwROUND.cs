@@ -20,9 +20,9 @@ public class CkwRound : CkeyWords
 		
 		RunReturn vResult = CRunner.RunCode(place, false, true, ref locals);
 		place = vResult.place;
-		double number1 = vResult.vDouble;
+		double number = vResult.vDouble;
 		
-		int number2 = 0;
+		int digits = 0;
 		
 		if (CRunner.nextWord(false, ref place).Value == ",")
 		{
@@ -31,10 +31,10 @@ public class CkwRound : CkeyWords
 			
 			vResult = CRunner.RunCode(place, false, true, ref locals);
 			place = vResult.place;
-			number2 = (int)vResult.vDouble;
+			digits = (int)vResult.vDouble;
 		}
 		
 		place.WordI = place.WordI + 1; // skip )
-		return new MethodReturn(place, Math.Round(number1, number2).ToString(CRunner.cul), 0.0);
+		return new MethodReturn(place, Math.Round(number, digits).ToString(CRunner.cul), 0.0);
 	}
 }//CkwRound

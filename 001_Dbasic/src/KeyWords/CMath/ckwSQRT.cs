@@ -19,9 +19,9 @@ public class CkwSqrt : CkeyWords
 		
 		RunReturn vResult = CRunner.RunCode(place, false, true, ref locals);
 		place = vResult.place;
-		double number1 = vResult.vDouble;
+		double number = vResult.vDouble;
 		
 		place.WordI = place.WordI + 1; // skip )
-		return new MethodReturn(place, Math.Sqrt(number1).ToString(CRunner.cul), 0.0);
+		return new MethodReturn(place, Math.Sqrt(number).ToString(CRunner.cul), 0.0);
 	}
 }//CkwSqrt
