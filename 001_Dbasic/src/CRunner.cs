@@ -387,8 +387,6 @@ namespace Dbasic
                     }
             }
 
-            if (returnType == STRING)
-                return RunCode(place, returnType, stopAtEndOfLine, new StringBuilder(), -1, ref locals);
             return RunCode(place, returnType, stopAtEndOfLine, new StringBuilder(), -1, ref locals);
         }
 
@@ -647,13 +645,13 @@ namespace Dbasic
                                             place.WordI++;
                                             RunReturn rr = RunCode(place, true, STRING, ref locals);
                                             place = rr.place;
-                                            Word word2 = (Word)((Line)lines[subPlace.LineI]).words[++vLength];
-                                            if (word2.KeyWord == CConstants.GlobalParameter)
+                                            Word param = (Word)((Line)lines[subPlace.LineI]).words[++vLength];
+                                            if (param.KeyWord == CConstants.GlobalParameter)
                                             {
-                                                globals.Arrays.Remove(word2.Value);
-                                                globals.Arrays.Add(word2.Value, returnObject);
+                                                globals.Arrays.Remove(param.Value);
+                                                globals.Arrays.Add(param.Value, returnObject);
                                             }  else
-                                                procReg.Add(word2.Value, rr.vString);
+                                                procReg.Add(param.Value, rr.vString);
                                         }
 
                                         place.WordI++;
@@ -1220,9 +1218,9 @@ namespace Dbasic
                 else //regular one condition
                 {
                     Place lPlace = new Place(place.LineI, place.WordI + 1);
-                    RunReturn rr1 = RunCode(place, STRING, STRING, ref locals);
-                    place = rr1.place;
-                    string lSide = rr1.vString;
+                    RunReturn rr = RunCode(place, STRING, STRING, ref locals);
+                    place = rr.place;
+                    string lSide = rr.vString;
 
                     if (CheckNextWord(place))
                     {
@@ -1234,9 +1232,9 @@ namespace Dbasic
                         {
                             opr = word.Value;
                             rPlace = new Place(place.LineI, place.WordI + 1);
-                            rr1 = RunCode(place, STRING, STRING, ref locals);
-                            place = rr1.place;
-                            rSide = rr1.vString;
+                            rr = RunCode(place, STRING, STRING, ref locals);
+                            place = rr.place;
+                            rSide = rr.vString;
 
                             condResult = Compare(lSide, opr, rSide, lPlace, rPlace);
                         }
@@ -1246,12 +1244,12 @@ namespace Dbasic
                             // the loop below read it as and/or/then.
                             if (place.WordI < ((Line)lines[place.LineI]).words.Count - 1)
                                 place.WordI--;
-                            condResult = bool.Parse(rr1.vString);
+                            condResult = bool.Parse(rr.vString);
                         }
                     }
                     else //empty condition- Boolean cast
                     {
-                            condResult = bool.Parse(rr1.vString);
+                            condResult = bool.Parse(rr.vString);
                     }
                 }
 
@@ -1473,10 +1471,10 @@ namespace Dbasic
                 return Color.FromArgb(
                     int.Parse(((Constant)htConstants[s]).Value, cul));
             }
-            r = (int)(int.Parse(s.Substring(0, i1), cul));
+            r = int.Parse(s.Substring(0, i1), cul);
             int i2 = s.IndexOf(",", i1 + 1);
-            b = (int)(int.Parse(s.Substring(i1 + 1, i2 - i1 - 1), cul));
-            g = (int)(int.Parse(s.Substring(i2 + 1, s.Length - i2 - 1), cul));
+            b = int.Parse(s.Substring(i1 + 1, i2 - i1 - 1), cul);
+            g = int.Parse(s.Substring(i2 + 1, s.Length - i2 - 1), cul);
 
             return Color.FromArgb(r, b, g);
         }
@@ -1530,10 +1528,9 @@ namespace Dbasic
                                              ref Place place, bool assign, ref Locals locals)
         {
             #region property string=extendedWord
-            string prop = property;
             {
                 RunReturn rr;
-                switch (prop)
+                switch (property)
                 {
                     #region Run Mishtane Pakad
 

@@ -23,8 +23,8 @@ namespace Dbasic.Controls {
             CEnhancedListBox list = (CEnhancedListBox)wc.control;
 			//Get the property name.
             place.WordI ++;
-            Word word1 = CRunner.nextWord(true , ref place);
-			String propertyName=word1.Value;
+            Word word = CRunner.nextWord(true , ref place);
+			String propertyName=word.Value;
             if(assign) {
                 place.WordI++;//Move past the "="
             }
@@ -34,8 +34,8 @@ namespace Dbasic.Controls {
 			}
             switch(propertyName) {//Check for control specific properties.
                 case "add":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     // Evaluation starts at the "(" word, so the bracketed expression is parsed as
@@ -46,8 +46,8 @@ namespace Dbasic.Controls {
                     list.Items.Add(RunReturn.vString);
 					return new MethodReturn(place);
 				case "insert":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     RunReturn = CRunner.RunCode(place , false , true , ref locals);
@@ -63,8 +63,8 @@ namespace Dbasic.Controls {
 				case "count":
 					return new MethodReturn(place,list.Items.Count.ToString(Dbasic.CRunner.cul),0.0);
                 case "removeat":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     RunReturn = CRunner.RunCode(place , false , true , ref locals);
@@ -78,8 +78,8 @@ namespace Dbasic.Controls {
                     list.selectionEvent = true;
 					return new MethodReturn(place);
                 case "remove":
-                    word1 = CRunner.GetWord(place.LineI , place.WordI);
-                    if(word1.Value != "(") {
+                    word = CRunner.GetWord(place.LineI , place.WordI);
+                    if(word.Value != "(") {
                         CRunner.ThrowError("Missing \"(\".",place.LineI);
                     }
                     RunReturn = CRunner.RunCode(place , true , true , ref locals);
@@ -134,25 +134,25 @@ namespace Dbasic.Controls {
 		/// Creates a list box with parent, name, left, top, width and height. Events are wired only
 		/// for subs that already exist.
 		/// </summary>
-		public MethodReturn addCombo(Place place, ref Locals locals) {
+		public MethodReturn addListBox(Place place, ref Locals locals) {
             CEnhancedListBox list;
             RunReturn RunReturn;
             string name; 
-            string parentType; 
+            string parentName; 
             int left; 
             int top; 
             int width;
 			int height;
             Color textColor=Color.Black;
             place.WordI ++;//Move past the ":".
-            Word word1 = CRunner.nextWord(false , ref place);
-            if(((word1.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word1.Value.ToLower(Dbasic.CRunner.cul)))) {
-                parentType=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
+            Word word = CRunner.nextWord(false , ref place);
+            if(((word.KeyWord & CConstants.Immediate) == CConstants.Immediate) && (CRunner.htControls.Contains(word.Value.ToLower(Dbasic.CRunner.cul)))) {
+                parentName=CRunner.nextWord(true , ref place).Value.ToLower(Dbasic.CRunner.cul);
             }
             else {
                 RunReturn = CRunner.RunCode(place , true , true , ref locals);
                 place = RunReturn.place;
-                parentType=RunReturn.vString.ToLower(Dbasic.CRunner.cul);
+                parentName=RunReturn.vString.ToLower(Dbasic.CRunner.cul);
             }
             place.WordI ++;//Move past the ",".
             RunReturn = CRunner.RunCode(place , true , true , ref locals);
@@ -187,7 +187,7 @@ namespace Dbasic.Controls {
             list.ForeColor = textColor;
             list.Visible = true;
             // The parent must already be registered. A duplicate name throws.
-			Control parent=(Control)((WrapControl)CRunner.htControls[parentType]).control;
+			Control parent=(Control)((WrapControl)CRunner.htControls[parentName]).control;
             CRunner.htControls.Add(name,new WrapControl(list,this));
             parent.Controls.Add(list);
             AddEvents(list);
@@ -197,15 +197,15 @@ namespace Dbasic.Controls {
         /// A handler is attached only when the script defines a sub named name_event, so events
         /// with no sub cost nothing.
         /// </summary>
-        private void AddEvents(CEnhancedListBox txt) {
-            if(CRunner.htSubs.Contains(txt.name+"_selectionchanged")) {
-                txt.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
+        private void AddEvents(CEnhancedListBox list) {
+            if(CRunner.htSubs.Contains(list.name+"_selectionchanged")) {
+                list.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
             }
-            if(CRunner.htSubs.Contains(txt.name+"_gotfocus")) {
-                txt.GotFocus += new EventHandler(GotFocus);
+            if(CRunner.htSubs.Contains(list.name+"_gotfocus")) {
+                list.GotFocus += new EventHandler(GotFocus);
             }
-            if(CRunner.htSubs.Contains(txt.name+"_lostfocus")) {
-                txt.LostFocus += new EventHandler(LostFocus);
+            if(CRunner.htSubs.Contains(list.name+"_lostfocus")) {
+                list.LostFocus += new EventHandler(LostFocus);
             }
         }
         /// <summary>
@@ -214,29 +214,29 @@ namespace Dbasic.Controls {
         /// selected.
         /// </summary>
         private void SelectedIndexChanged(Object sender , EventArgs e) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
-            if(!txtBox.selectionEvent) {
+            CEnhancedListBox list = (CEnhancedListBox)sender;
+            if(!list.selectionEvent) {
                 return;
             }
-            Place place = (Place)CRunner.htSubs[txtBox.name+"_selectionchanged"];
+            Place place = (Place)CRunner.htSubs[list.name+"_selectionchanged"];
             Hashtable parameters = new Hashtable();
-            parameters.Add("sender",txtBox.name);
-            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[2]).Value , txtBox.SelectedIndex.ToString(Dbasic.CRunner.cul));
-            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[3]).Value , (txtBox.SelectedIndex >= 0 ? txtBox.SelectedItem.ToString() : ""));
+            parameters.Add("sender",list.name);
+            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[2]).Value , list.SelectedIndex.ToString(Dbasic.CRunner.cul));
+            parameters.Add(((Word)((Line)CRunner.lines[place.LineI]).words[3]).Value , (list.SelectedIndex >= 0 ? list.SelectedItem.ToString() : ""));
             CRunner.StartSub(place , parameters);
         }
         private void GotFocus(Object sender , EventArgs e) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
-            Place place = (Place)CRunner.htSubs[txtBox.name+"_gotfocus"];
+            CEnhancedListBox list = (CEnhancedListBox)sender;
+            Place place = (Place)CRunner.htSubs[list.name+"_gotfocus"];
             Hashtable parameters = new Hashtable();
-            parameters.Add("sender",txtBox.name);
+            parameters.Add("sender",list.name);
             CRunner.StartSub(place , parameters);
         }
         private void LostFocus(Object sender , EventArgs e) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
-            Place place = (Place)CRunner.htSubs[txtBox.name+"_lostfocus"];
+            CEnhancedListBox list = (CEnhancedListBox)sender;
+            Place place = (Place)CRunner.htSubs[list.name+"_lostfocus"];
             Hashtable parameters = new Hashtable();
-            parameters.Add("sender",txtBox.name);
+            parameters.Add("sender",list.name);
             CRunner.StartSub(place , parameters);
         }
         /// <summary>
@@ -244,16 +244,16 @@ namespace Dbasic.Controls {
         /// ignored. Adding the same event twice fires it twice.
         /// </summary>
         public override void AddRunTimeEvent(Object sender, String eventName) {
-            CEnhancedListBox txtBox = (CEnhancedListBox)sender;
+            CEnhancedListBox list = (CEnhancedListBox)sender;
             switch(eventName) {
                 case "selectionchanged":
-                    txtBox.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
+                    list.SelectedIndexChanged += new EventHandler(SelectedIndexChanged);
                     break;
                 case "gotfocus":
-                    txtBox.GotFocus += new EventHandler(GotFocus);
+                    list.GotFocus += new EventHandler(GotFocus);
                     break;
                 case "lostfocus":
-                    txtBox.LostFocus += new EventHandler(LostFocus);
+                    list.LostFocus += new EventHandler(LostFocus);
                     break;
             }
         }

@@ -24,8 +24,8 @@ namespace Dbasic.Controls {
 			num = (CEnhancedNumUpDown)wrap.control;
 	
 			place.WordI++;
-			Word var = CRunner.nextWord(true, ref place);
-			word = var.Value;
+			Word w = CRunner.nextWord(true, ref place);
+			word = w.Value;
 
 			if (assign)	place.WordI += 1;
 			
@@ -43,7 +43,7 @@ namespace Dbasic.Controls {
 						num.Value = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Value).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Value.ToString(CRunner.cul), 0);
 																  
 				case "minimum":
 					if (assign) {
@@ -52,7 +52,7 @@ namespace Dbasic.Controls {
 						num.Minimum = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Minimum).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Minimum.ToString(CRunner.cul), 0);
 
 				case "maximum":
 					if (assign) {
@@ -61,7 +61,7 @@ namespace Dbasic.Controls {
 						num.Maximum = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Maximum).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Maximum.ToString(CRunner.cul), 0);
 																	
 
 				case "increment":
@@ -71,7 +71,7 @@ namespace Dbasic.Controls {
 						num.Increment = (decimal)rr.vDouble;
 						return new MethodReturn(place);
 					}
-					return new MethodReturn(place, ((decimal)num.Increment).ToString(CRunner.cul), 0);
+					return new MethodReturn(place, num.Increment.ToString(CRunner.cul), 0);
 			}
 			// An unknown property is silently ignored.
 			return new MethodReturn(place);
@@ -140,10 +140,10 @@ namespace Dbasic.Controls {
 			string parent;
 			int left, top, width;
 
-            Word var = CRunner.nextWord(false, ref place);
+            Word wParent = CRunner.nextWord(false, ref place);
 			// A bare word naming an existing control is taken as the parent directly; otherwise
 			// the argument is evaluated as a string expression.
-			if((var.KeyWord & Other.CConstants.Immediate) == Other.CConstants.Immediate && CRunner.htControls.Contains(var.Value.ToLower(CRunner.cul)))
+			if((wParent.KeyWord & Other.CConstants.Immediate) == Other.CConstants.Immediate && CRunner.htControls.Contains(wParent.Value.ToLower(CRunner.cul)))
 				parent = CRunner.nextWord(true, ref place).Value.ToLower(CRunner.cul);
 			else {
                 rr = CRunner.RunCode(place, true, true, ref locals);

@@ -61,15 +61,15 @@ namespace Dbasic.Controls
 		public MethodReturn addTimer(Place place, ref Locals locals)
 		{
 			place.WordI++;
-			RunReturn rr1 = CRunner.RunCode(place, true, true, ref locals);
-			place = rr1.place;
-			string name = rr1.vString.ToLower(CRunner.cul);
+			RunReturn rr = CRunner.RunCode(place, true, true, ref locals);
+			place = rr.place;
+			string name = rr.vString.ToLower(CRunner.cul);
 			place.WordI++;
 			
 			// Registered before the name is set, so a duplicate name throws before the timer is
 			// configured.
 			Dbasic.EnhancedControls.CEnhancedTimer tmr = new Dbasic.EnhancedControls.CEnhancedTimer();
-			CRunner.htControls.Add(name, (object) new WrapControl(tmr, this));
+			CRunner.htControls.Add(name, new WrapControl(tmr, this));
 			tmr.name = name;
 			// New timers start stopped; the script must set enabled to true.
 			tmr.Enabled = false;
@@ -95,7 +95,7 @@ namespace Dbasic.Controls
 			Place place = (Place) CRunner.htSubs[tmr.name + "_tick"];
 			System.Collections.Hashtable parameters = new System.Collections.Hashtable();
 			parameters.Add("sender", tmr.name);
-			CRunner.StartSub(place, parameters);;
+			CRunner.StartSub(place, parameters);
 		}
 
 		public override void AddRunTimeEvent(object sender, string eventName)
@@ -122,7 +122,7 @@ namespace Dbasic.Controls
 			tmr.Enabled = false;
 			// Throws if the designer's interval is not an integer in CRunner.cul.
 			tmr.Interval = Int32.Parse(interval, CRunner.cul);
-			CRunner.htControls.Add(tmr.name, (object) new WrapControl(tmr, this));
+			CRunner.htControls.Add(tmr.name, new WrapControl(tmr, this));
 			AddEvents(tmr);
 		}
 	}

@@ -15,7 +15,7 @@ public class CkwSender : CkeyWords {
 
     public MethodReturn MethodHelper(Place place, ref Locals locals, bool fullName)
     {
-        var varname = (string)locals.Reg[(object)"sender"];
+        var varname = (string)locals.Reg["sender"];
         // Without a following ".", only the name is returned: the full name or the name without
         // module names.
         if (!CRunner.CheckNextWord(place) || CRunner.nextWord(false, ref place).Value != ".")
@@ -28,7 +28,7 @@ public class CkwSender : CkeyWords {
             }
         
         }
-        CControls control = ((WrapControl)CRunner.htControls[(object)varname]).cControl;
+        CControls control = ((WrapControl)CRunner.htControls[varname]).cControl;
         
         bool includeStart = false;
         // A member call at the start of a statement, or right after for, then or else, is run as a
@@ -39,13 +39,11 @@ public class CkwSender : CkeyWords {
             includeStart = word is "for" or "then" or "else";
         }
         else includeStart = true;
-        MethodReturn vResult = control.Run(varname, place, includeStart, ref locals);
-        return vResult;
+        return control.Run(varname, place, includeStart, ref locals);
     }
 
 public override MethodReturn Method(Place place, ref Locals locals)
     {
-        var result = MethodHelper(place, ref locals, false);
-        return result;
+        return MethodHelper(place, ref locals, false);
     }
 }

@@ -21,11 +21,11 @@ namespace Dbasic.KeyWords.CMath {
         public override  MethodReturn Method(Place place, ref Locals locals) {
 			//':',"(")
             place.WordI ++;
-            RunReturn RunReturn = CRunner.RunCode(place , 0 == 1 , 1 == 1  , ref locals);
+            RunReturn RunReturn = CRunner.RunCode(place , false , true  , ref locals);
 			place = RunReturn.place;
             place.WordI ++;
-            double object1 = RunReturn.vDouble;
-			return new MethodReturn(place,System.Math.Tan(object1).ToString(Dbasic.CRunner.cul),0.0);
+            double value = RunReturn.vDouble;
+			return new MethodReturn(place,System.Math.Tan(value).ToString(Dbasic.CRunner.cul),0.0);
         }
         #endregion
     }
